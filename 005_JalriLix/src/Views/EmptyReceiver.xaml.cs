@@ -1,0 +1,97 @@
+using FenleRix.Util;
+using JalriLix.Utils;
+using JalriLix.ViewModel;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Shapes;
+using System.Windows.Threading;
+
+namespace JalriLix.Views
+{
+    /// <summary>
+    /// Interaction logic for EmptyReceiver.xaml
+    /// </summary>
+    public partial class EmptyReceiver : Window
+    {
+        IMainViewModel vm;
+        private static uint uiWindowCount;
+
+        public EmptyReceiver()
+        {
+            uiWindowCount++;
+            InitializeComponent();
+            Loaded += EmptyReceiver_Loaded;
+        }
+
+        private void EmptyReceiver_Loaded(object sender, RoutedEventArgs e)
+        {
+            vm = (IMainViewModel)DataContext;
+        }
+
+
+        private void btnPairNow_Click(object sender, RoutedEventArgs e)
+        {
+            Logger.Instance.LogDebug("Empty Receiver Pair Now button clicked.");
+            // Read again in case the click comes before Loaded has run.
+            if (vm == null)
+            {
+                vm = (IMainViewModel)DataContext;
+            }
+            vm.ShowAdvancedSettingsConnectivityTab(true);
+            Hide();
+        }
+
+        private void btnLater_Click(object sender, RoutedEventArgs e)
+        {
+            Logger.Instance.LogDebug("Empty Receiver Later button clicked hence hiding the prompt.");
+            Hide();
+        }
+
+        public void ShowWindow()
+        {
+            // Queued at idle priority on the window's own dispatcher, so callers on other threads
+            // can use it, and layout work already pending runs first.
+            Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new Action(() =>
+            {
+                Logger.Instance.LogInfo($"EmptyReceiver.ShowWindow()");
+                // Shown before positioning, because the presentation source and the actual size
+                // only exist once the window is visible.
+                Show();
+
+                System.Drawing.Rectangle workingArea = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea;
+
+                var source = PresentationSource.FromVisual(this);
+                if (source != null && source.CompositionTarget != null)
+                {
+                    // The working area excludes the taskbar and is in device pixels; this converts
+                    // it to WPF units. At 150% scaling, device (1920, 1040) becomes (1280, about
+                    // 693).
+                    Matrix transformToDevice = source.CompositionTarget.TransformFromDevice;
+                    Point bottomRightDevice = transformToDevice.Transform(
+                        new Point(workingArea.Right, workingArea.Bottom));
+                    // Keeps a 20-unit gap from the right edge; the bottom sits flush with the
+                    // working area.
+                    Left = bottomRightDevice.X - this.ActualWidth - 20;
+                    Top = bottomRightDevice.Y - this.ActualHeight;
+                    this.Visibility = System.Windows.Visibility.Visible;
+                    
+                    ActivateWindow();
+                }
+                else
+                {
+                    Logger.Instance.LogInfo($"EmptyReceiver_Loaded() - presentation source or composition target is null");
+                }
+            }));
+        }
+
+        private void ActivateWindow()
+        {
+            Logger.Instance.LogInfo($"EmptyReceiver.ActivateWindow()");
+            // Keeps the prompt above other windows.
+            Topmost = true;
+            Activate();
+        }
+    }
+}
