@@ -80,9 +80,9 @@ namespace CyriLia
             _currentMonitor = Screen.PrimaryScreen;
             Loaded += OnboardingWindow_Loaded;
             KeyDown += OnboardingWindow_KeyDown;
-            // The UI is launched only when no process named CalreTixUI is running. Any
+            // The UI is launched only when no process named CalreTix is running. Any
             // process with that name counts as the UI.
-            var processes = Process.GetProcessesByName("CalreTixUI");
+            var processes = Process.GetProcessesByName("CalreTix");
             if (processes.Length == 0)
             {
                 Logger.Instance.LogInfo("UI not detected while launching the OnBoarding - launching UI");
@@ -858,7 +858,7 @@ namespace CyriLia
                 // GetCommandLineArgs includes the executable path as its first element, and that
                 // is checked too. Matching is a case-insensitive prefix, so "ShowMenu",
                 // "showmenu=1" and "SHOWMENUX" all set the flag. Nothing here ever clears it.
-                if (arg.StartsWith("showmenu", StringComparison.InvariantCultureIgnoreCase))
+                if (arg.TrimStart('/').StartsWith("showmenu", StringComparison.InvariantCultureIgnoreCase))
                 {
                     Logger.Instance.LogInfo("CyriLia Command-line Show UI parameter detected");
                     ShowMenuOnClose = true;

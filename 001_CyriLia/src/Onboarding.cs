@@ -603,7 +603,7 @@ namespace CyriLia
                 pr.Close();
 
                 Logger.Instance.LogInfo($"Trying to start PresenterUI from the onboarding");
-                string programName = "CalreTixUI.exe";
+                string programName = "CalreTix.exe";
                 // The exe is resolved against the current working directory, so the process must
                 // be started with the install folder as its working directory.
                 string programPath = Path.Combine(Directory.GetCurrentDirectory(), programName);

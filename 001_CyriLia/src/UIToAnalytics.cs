@@ -149,7 +149,7 @@ namespace CyriLia
         /// </summary>
         private void SetAppData(ref string appName, ref string major, ref string minor, ref string build)
         {
-            const string relativeLocation = "\\DravaDex.exe";
+            const string relativeLocation = "\\CalreTixOnboarding.exe";
             System.Diagnostics.FileVersionInfo versionLPInfo = null;
             if (System.IO.File.Exists(SpecialFolder.GetFolderPath(SpecialFolder.SpecialFolderId.Applications) + relativeLocation))
             {

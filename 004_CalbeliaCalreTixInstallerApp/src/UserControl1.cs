@@ -562,6 +562,10 @@ namespace Calbelia.CalreTix.InstallerApp
                           // set.
                           mainInstallProcess.WaitForExit();
                           LogEvent("installCheck.WaitForExit }}");
+                          // Under Mono a named event reaches only the process that made it, so
+                          // Setup.exe cannot signal it; there its exit stands for the signal.
+                          if (Type.GetType("Mono.Runtime") != null)
+                              m_InstallComplete = true;
 
                           int nResult = mainInstallProcess.ExitCode;
                           LogEvent(string.Format("- - - - -     processInstallation.ExitCode = {0}", nResult));
@@ -626,7 +630,10 @@ namespace Calbelia.CalreTix.InstallerApp
             {
                 // Matched case-insensitively as a substring of the process name. The window counts
                 // as started only once the first match has a main window handle.
-                if (theprocess.ProcessName.ToLower().Contains("PresentationOnBoarding".ToLower()))  // PF-1127
+                // Mono reads the name from the live process, which throws once it has exited.
+                string processName;
+                try { processName = theprocess.ProcessName; } catch (InvalidOperationException) { continue; }
+                if (processName.ToLower().Contains("CalreTixOnboarding".ToLower()))  // PF-1127
                 {
                     PowerPointHwnd = theprocess.MainWindowHandle;
                     break;

@@ -341,6 +341,10 @@ namespace Calbelia.CalreTix.InstallerApp
 
         public Font GetFontFromResource(float fSize, bool bBold)
         {
+            // libgdiplus (Mono) cannot draw with a PrivateFontCollection family, so there the
+            // installed family of the same name is used.
+            if (Type.GetType("Mono.Runtime") != null)
+                return new Font(pfc.Families[0].Name, fSize, bBold ? FontStyle.Bold : FontStyle.Regular);
             if (bBold)
             {
                 // Families[0] requires InitBrownRegularFont or InitBrownBoldFont to have run

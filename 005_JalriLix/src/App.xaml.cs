@@ -16,6 +16,7 @@ namespace JalriLix
     using System.Windows;
     using System.Windows.Markup;
     using Calbelia;
+    using CyriLia;
     using Microsoft.Win32;
     using System.Security.AccessControl;
     using System.IO;
@@ -554,7 +555,7 @@ namespace JalriLix
                 // Windows reads the WOW6432Node view.
                 using (RegistryKey hklm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
                 {                    
-                    using (RegistryKey analyticsKey = hklm.OpenSubKey(@"SOFTWARE\Calbelia\JalroBex\Analytics", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey))
+                    using (RegistryKey analyticsKey = hklm.OpenSubKey(@"SOFTWARE\Calbelia\CalreTixUI\Analytics", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey))
                     {
                         if (analyticsKey == null)
                         {
@@ -661,7 +662,7 @@ namespace JalriLix
             {
                 using (RegistryKey hklm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
                 {
-                    using (RegistryKey analyticsTrackerKey = hklm.OpenSubKey(@"SOFTWARE\Calbelia\JalroBex\Analytics", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey))
+                    using (RegistryKey analyticsTrackerKey = hklm.OpenSubKey(@"SOFTWARE\Calbelia\CalreTixUI\Analytics", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey))
                     {
                         if (analyticsTrackerKey == null)
                         {

@@ -12,11 +12,10 @@ using System.Windows.Threading;
 using System.Security.Cryptography;
 using JalriLix.Util;
 using JalriLix.ViewModel;
-using TaltaRel.AnalyticsService;
-using TaltaRel.Interop;
+using CyriLia;
+using static TaltaRel.Interop;
 using System.Threading;
 using System.Xml.Linq;
-using JalriLix.IPC;
 using JalriLix.Configuration;
 using Microsoft.Win32;
 using Newtonsoft.Json;
@@ -62,6 +61,11 @@ namespace JalriLix
             RegisterKirosInstallUninstallEvent();
 
             InitializeComponent();
+            // The view states of the pop-up menu come from the view model on any thread.
+            vm.StateChanged += (sender, e) => Dispatcher.BeginInvoke(new Action(() =>
+                VisualStateManager.GoToElementState(LayoutRoot, e.StateName, e.UseTransitions)));
+            // The download dialog's cancel asks for a refresh, which returns to the main menu.
+            FenleRix.Util.UIRefresh.Refresh += reason => BackToMainMenu(this, null);
             _currentMonitor = System.Windows.Forms.Screen.PrimaryScreen;
             // A HookManager that fails to construct is logged and left null; the window still
             // loads.
@@ -408,7 +412,7 @@ namespace JalriLix
         {
             foreach (string arg in commandLineArguments)
             {
-                if (arg.StartsWith("showmenu", StringComparison.InvariantCultureIgnoreCase))
+                if (arg.TrimStart('/').StartsWith("showmenu", StringComparison.InvariantCultureIgnoreCase))
                 {
                     FenleRix.Util.Logger.Instance.LogInfo("Command-line Show UI parameter detected");
                     if (this.DataContext is MainViewModel)
@@ -443,6 +447,34 @@ namespace JalriLix
                 MenuContainerGrid.Visibility = System.Windows.Visibility.Visible;
                 WindowState = WindowState.Maximized;
             }
+        }
+
+        private void TaskbarIcon_TrayLeftMouseUp(object sender, RoutedEventArgs e)
+        {
+            ShowMainPopup();
+        }
+
+        /// <summary>
+        /// A menu item's Tag names the view state of the pane it opens.
+        /// </summary>
+        private void MenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            vm.IsBackButtonVisible = true;
+            VisualStateManager.GoToElementState(LayoutRoot, (string)((FrameworkElement)sender).Tag, true);
+        }
+
+        private void BackToMainMenu(object sender, RoutedEventArgs e)
+        {
+            VisualStateManager.GoToElementState(LayoutRoot, "MainMenuViewState", true);
+        }
+
+        /// <summary>
+        /// The sleeping views raise a plain EventHandler, and XAML joins such handlers by exact
+        /// signature.
+        /// </summary>
+        private void SleepingView_BackClicked(object sender, EventArgs e)
+        {
+            BackToMainMenu(sender, null);
         }
 
         /// <summary>

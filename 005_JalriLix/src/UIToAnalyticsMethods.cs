@@ -1,4 +1,4 @@
-using FenleRix.Presenter;
+using CyriLia;
 using FenleRix.Util;
 using JalriLix.ViewModel;
 using Microsoft.Win32;

@@ -29,7 +29,16 @@ namespace Calbelia
             MainAppLocation,
             InstallLocation,
             DevicesLocation,
-            UserDevicesLocation
+            UserDevicesLocation,
+            // The ones below name the folders above for the apps: AppData, Users and
+            // LocalApplicationData are the user's settings folder, Userpreferences the installed
+            // copy, Applications the apps' own folder and Progra the install folder.
+            AppData,
+            Users,
+            LocalApplicationData,
+            Userpreferences,
+            Applications,
+            Progra
         }
 
         /// <summary>
@@ -42,15 +51,20 @@ namespace Calbelia
             switch (folder)
             {
                 case SpecialFolderId.AppUserSettings:
+                case SpecialFolderId.AppData:
+                case SpecialFolderId.Users:
+                case SpecialFolderId.LocalApplicationData:
                     // This is the roaming ApplicationData folder of the current user, not the
                     // common one, despite the variable name.
                     string commonApplicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
                     path = String.Format("{0}\\GarlanixShrd\\CalreTix", commonApplicationData);
                     break;
                 case SpecialFolderId.CurrentAppLocation:
+                case SpecialFolderId.Applications:
                     path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                     break;
                 case SpecialFolderId.MainAppLocation:
+                case SpecialFolderId.Userpreferences:
                     RegistryKey registryMainAppKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Calbelia\\CalreTix");
                     if (registryMainAppKey != null)
                     {
@@ -66,6 +80,7 @@ namespace Calbelia
                     }
                     break;
                 case SpecialFolderId.InstallLocation:
+                case SpecialFolderId.Progra:
                     RegistryKey registryInstallKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Calbelia\\CalreTix");
                     if (registryInstallKey != null)
                     {

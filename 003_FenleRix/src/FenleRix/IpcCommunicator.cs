@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Windows.Input;
 using FenleRix.IPC;
-using FenleRix.IPC.Features;
 using FenleRix.IPC.Types;
 using FenleRix.Util;
 using Calbelia;
@@ -381,7 +380,7 @@ namespace FenleRix
         /// </summary>
         public void NotifyOpenLockChanged(TaltaRel.ReceiverLockErrorEventArgs lockArgs)
         {
-            if (lockArgs.Error == OperationError.OperationErrorSuccess)
+            if (lockArgs.Error == OpenLockError.NoError)
             {
                 switch (lockArgs.State)
                 {

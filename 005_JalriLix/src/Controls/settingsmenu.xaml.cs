@@ -26,6 +26,24 @@ namespace JalriLix.Controls
             mvm = (ViewModel.MainViewModel)DataContext;
         }
 
+        /// <summary>
+        /// Opens the advanced settings window; it starts on the pointer tab for a Spotlight and on
+        /// the connectivity tab otherwise.
+        /// </summary>
+        private void AdvancedSettings_Click(object sender, RoutedEventArgs e)
+        {
+            if (mvm != null)
+            {
+                mvm.ShowAdvancedSettingsConnectivityTab(false);
+            }
+            e.Handled = true;
+        }
+
+        private void Quit_Click(object sender, RoutedEventArgs e)
+        {
+            Application.Current.Shutdown();
+        }
+
         private void SupportLink_Click(object sender, RoutedEventArgs e)
         {
             LocalizationRegionConverter converter = new LocalizationRegionConverter();

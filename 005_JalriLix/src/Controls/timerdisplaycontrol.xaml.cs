@@ -47,6 +47,7 @@ namespace JalriLix.Controls
             _timerVm.AM += vm_AM;
             _timerVm.ShowAM += vm_ShowAM;
             _timerVm.HideAM += vm_HideAM;
+            _timerVm.StateChanged += Vm_TimerStateChanged;
             _timerVm.TimerWindowTitle = this.Title;
             _timerVm.TimerWindow = this;
         }

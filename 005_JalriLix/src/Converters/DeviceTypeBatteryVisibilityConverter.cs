@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 
-using TaltaRel.Interop;
+using static TaltaRel.Interop;
 
 namespace JalriLix.Converters
 {

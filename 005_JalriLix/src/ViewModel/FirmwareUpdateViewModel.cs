@@ -659,7 +659,7 @@ namespace JalriLix.ViewModel
 
             foreach (Process p in Process.GetProcesses())
             {
-                if (p.ProcessName.ToLower().Contains("PresentationOnBoarding".ToLower()))
+                if (p.ProcessName.ToLower().Contains("CalreTixOnboarding".ToLower()))
                 {
                     firstWindow = p.MainWindowHandle;
                     break;

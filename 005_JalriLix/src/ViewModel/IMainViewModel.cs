@@ -4,7 +4,7 @@ using JalriLix.Models;
 using FenleRix;
 using JalriLix.Views;
 using System;
-using TaltaRel.Interop;
+using static TaltaRel.Interop;
 
 namespace JalriLix.ViewModel
 {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Input;
 using TaltaRel;
 using JalriLix.ViewModel;
+using Utils;
 
 namespace JalriLix.Views
 {
@@ -44,6 +45,8 @@ namespace JalriLix.Views
             // connectivity pane was made visible before this point.
             if (ConnectivityView.Visibility == System.Windows.Visibility.Visible)
             {
+                // This runs before Loaded, which is where the view model is read otherwise.
+                AdvancedSettingsVM = DataContext as AdvancedSettingsViewModel;
                 SelectTab2Show();
             }
         }

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using FenleRix.IPC.Types;
 using FenleRix.Util;
 using TaltaRel;
-using TaltaRel.Interop;
+using static TaltaRel.Interop;
 using JalriLix.Converters;
 using JalriLix.ViewModel;
 using Utils;
@@ -566,6 +566,11 @@ namespace JalriLix.Views
         internal void OnSettingsBackButtonClicked()
         {
             ResetView();
+        }
+
+        private void Back_Click(object sender, RoutedEventArgs e)
+        {
+            OnSettingsBackButtonClicked();
         }
         #region pairing start
 

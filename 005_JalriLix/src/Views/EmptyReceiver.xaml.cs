@@ -1,5 +1,4 @@
 using FenleRix.Util;
-using JalriLix.Utils;
 using JalriLix.ViewModel;
 using System;
 using System.Windows;

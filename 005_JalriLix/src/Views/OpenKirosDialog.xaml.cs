@@ -1,4 +1,3 @@
-using FenleRix.IPC.GarlanixPresenterDaemon;
 using FenleRix.Util;
 using TaltaRel;
 using JalriLix.ViewModel;

@@ -9,6 +9,14 @@ namespace FenleRix.IPC.Types {
         BLE = 3,
         BleOverHid = 4,
         Unknown = 5,
+        // Names other parts read for the same values.
+        None = Unknown,
+        UnifyingReceiver = Unifying,
+        StandardBluetooth = Bluetooth,
+        BluetoothLowEnergy = BLE,
+        BleFromAdvertisement = BLE,
+        UsbAndBluetooth = BleOverHid,
+        BluetoothNoUpgrade = BleOverHid,
     }
 
     public enum DeviceType : byte {
@@ -21,6 +29,10 @@ namespace FenleRix.IPC.Types {
         Presenter = 6,
         Receiver = 7,
         Unknown = 8,
+        // Names other parts read for the same values.
+        GuruPresenter = Presenter,
+        LongRangeReceiver = Receiver,
+        Dongle = Receiver,
     }
 
     /// <summary>
@@ -35,11 +47,36 @@ namespace FenleRix.IPC.Types {
         DeviceOutOfOTPMemory = 5,
         ConnectionSequenceTimeout = 6,
         UnpluggedReceiver = 7,
+        // Names other parts read for the same values.
+        ReceiverOutOfMemory = ReceiverOutOfOTPMemory,
+        DeviceOutOfMemory = DeviceOutOfOTPMemory,
+        ReceiverUnplugged = UnpluggedReceiver,
     }
 
     public enum OpenLockState : int {
         Closed = 0,
         Open = 1,
+    }
+
+    /// <summary>
+    /// Sent by the manager in the low word of a battery report.
+    /// </summary>
+    public enum BatteryStatus : ushort {
+        Discharging = 0,
+        Charging = 1,
+        Charged = 2,
+        AlternatingCurrent = 3,
+        UsbUnit = 4,
+    }
+
+    public enum SwUpdateType : uint {
+        Application = 0,
+        Firmware = 1,
+    }
+
+    public enum GlobalButtonSwapState : int {
+        NotSwapped = 0,
+        Swapped = 1,
     }
 
     public enum PairingMethodType : byte {

@@ -1,10 +1,4 @@
 using System;
-using System.Diagnostics.CodeAnalysis;
-using FenleRix.IPC.ClientAPI;
-using FenleRix.IPC.Messages;
-using FenleRix.IPC.MessageTransport;
-using FenleRix.IPC.Types;
-using FenleRix.ManagerInterface;
 
 namespace FenleRix.Util.UiToMgrMessages
 {

@@ -7,7 +7,7 @@ namespace TaltaRel
   /// Routed event data for a failed open-lock pairing attempt. Constructor arguments put device ID
   /// before name, unlike the property order, so callers must not swap them.
   /// </summary>
-  public class ReceiverOpenLockErrorEventArgs : RoutedEventArgs
+  public class ReceiverLockErrorEventArgs : RoutedEventArgs
   {
     public OpenLockState State { get; set; }
 
@@ -24,7 +24,7 @@ namespace TaltaRel
 
     public uint DeviceId { get; set; }
 
-    public ReceiverOpenLockErrorEventArgs(OpenLockState state, OpenLockError error, string parentReceiverId, string slotNumber, uint deviceId, string deviceName)
+    public ReceiverLockErrorEventArgs(OpenLockState state, OpenLockError error, string parentReceiverId, string slotNumber, uint deviceId, string deviceName)
     {
       this.State = state;
       this.Error = error;

@@ -1,0 +1,340 @@
+// Stand-in for CalreTixMgr.exe, the device manager that the apps start from their working
+// directory (TaihoCore) and talk to over named pipes. It plays the manager and one Spotlight
+// presenter (0x6B503) paired to one receiver (0xC53E), following the wire protocol written at
+// the top of 003_FenleRix/src/FenleRix/Util/PostToMgr.cs:
+//   - it serves the manager pipe (ManagerIPC{...}) and answers each PostToMgr command on the pipe
+//     of the UI it serves: the onboarding tour's (OnboardingIPC{...}) while that one is up and
+//     hasn't reported its closing, else the main app's (PresenterIPC{...}). ShowUI always goes to
+//     the main app.
+//   - a second copy finds the manager pipe taken and exits.
+//   - the device's buttons and cable are words typed on its console, one a line:
+//       next, back, cursor          a press of that button (control ids 217, 219, 80)
+//       holdnext, holdback, holdcursor  a long press (control ids 218, 220, 216)
+//       plug, unplug                the receiver goes in or out of the USB port
+//       battery N                   the presenter's battery is now at N percent
+//       quit                        the manager exits
+using FenleRix.IPC.Message;
+using FenleRix.IPC.Types;
+using FenleRix.Util;
+using FenleRix.Util.MgrToUiMessages;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Pipes;
+using System.Text;
+using System.Threading;
+
+namespace CalreTixMgr
+{
+    class Program
+    {
+        static readonly string Session = System.Diagnostics.Process.GetCurrentProcess().SessionId.ToString();
+        static readonly string MainAppPipe = "PresenterIPC{53634aa4-90bd-9cf0-aabf-d1a70699abed-" + Session + "}";
+        static readonly string OnboardingPipe = "OnboardingIPC{53634aa4-90bd-9cf0-aabf-d1a70699abed-" + Session + "}";
+
+        const uint ReceiverId = 0xC53E;
+        const uint PresenterId = 0x6B503;
+        const string ReceiverSlot = "0";
+        const string PresenterSlot = "1";
+        const uint PresenterUnitId = 0x5A3C1F20;
+
+        // The device state; the lock keeps console words and pipe commands in order.
+        static readonly object State = new object();
+        static bool _receiverPlugged = true;
+        static bool _presenterPaired = true;
+        static uint _batteryLevel = 80;
+        static ushort _fwBuild = 0x2A;
+        static readonly Dictionary<string, ushort> _settings = new Dictionary<string, ushort>();
+        static bool _onboardingClosed;
+        // Commands wait here, so the manager pipe is free again at once for the next one.
+        static readonly BlockingCollection<JObject> _commands = new BlockingCollection<JObject>();
+
+        static int Main(string[] args)
+        {
+            NamedPipeServerStream server;
+            try
+            {
+                server = new NamedPipeServerStream(NamedPipeUiToMgr.PipeName, PipeDirection.In, 1, PipeTransmissionMode.Byte);
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                Console.WriteLine("Another manager serves " + NamedPipeUiToMgr.PipeName + "; exiting.");
+                return 0;
+            }
+            Console.WriteLine("CalreTixMgr stand-in: one presenter on one receiver. Words: next back cursor holdnext holdback holdcursor plug unplug battery N quit");
+            Thread listener = new Thread(() => Listen(server)) { IsBackground = true };
+            listener.Start();
+            new Thread(() =>
+            {
+                foreach (JObject command in _commands.GetConsumingEnumerable())
+                    lock (State)
+                        Command(command);
+            }) { IsBackground = true }.Start();
+
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                if (line.Trim() == "quit")
+                    return 0;
+                lock (State)
+                    Word(line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+            }
+            // Without a console the manager runs until it is ended.
+            listener.Join();
+            return 0;
+        }
+
+        static void Listen(NamedPipeServerStream server)
+        {
+            while (true)
+            {
+                server.WaitForConnection();
+                try
+                {
+                    using (StreamReader reader = new StreamReader(server, Encoding.UTF8, false, 256, true))
+                    {
+                        string line;
+                        while ((line = reader.ReadLine()) != null)
+                        {
+                            if (line.Trim().Length == 0)
+                                continue;
+                            Console.WriteLine("<- " + line);
+                            _commands.Add(JObject.Parse(line));
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("Bad message from a UI: " + e.Message);
+                }
+                server.Disconnect();
+            }
+        }
+
+        static void Command(JObject msg)
+        {
+            switch ((MessageType)msg.Value<uint>("id"))
+            {
+                case MessageType.Ping:
+                    ToUi(new { id = MessageType.NotifyPing, ping = msg.Value<int>("ping") });
+                    break;
+                case MessageType.EnumerateDevices:
+                    ToUi(new MessageBase { id = (uint)MessageType.EnumerationStarted });
+                    if (_receiverPlugged)
+                        ReceiverArrives();
+                    ToUi(new MessageBase { id = (uint)MessageType.EnumerationFinished });
+                    break;
+                case MessageType.BatteryStatusQuery:
+                    if (PresenterHere())
+                        ToUi(Battery());
+                    break;
+                case MessageType.DeviceFirmwareVersionQuery:
+                    if (PresenterHere())
+                        ToUi(new FirmwareVer { id = (uint)MessageType.FirmwareVersion, device_id = PresenterId, parent_receiver_id = ReceiverSlot, slot_number = PresenterSlot, unit_id = PresenterUnitId, fw_version = 1, fw_revision = 0x12, fw_build = _fwBuild });
+                    break;
+                case MessageType.FeatureSettingsChange:
+                    _settings[msg.Value<uint>("device_id").ToString("x") + "/" + msg.Value<ushort>("feature_id")] = msg.Value<ushort>("hint");
+                    Console.WriteLine("   settings now: " + JsonConvert.SerializeObject(_settings));
+                    break;
+                case MessageType.HapticFeedback:
+                    Console.WriteLine("   the presenter vibrates at intensity " + msg.Value<uint>("intensity"));
+                    break;
+                case MessageType.ReceiverOpenLock:
+                    if (!_receiverPlugged)
+                    {
+                        ToUi(LockStatus(OpenLockState.Closed, OpenLockError.ReceiverUnplugged));
+                        break;
+                    }
+                    ToUi(LockStatus(OpenLockState.Open, OpenLockError.NoError));
+                    Thread.Sleep(1000);
+                    _presenterPaired = true;
+                    ToUi(Arrival(MessageType.DeviceArrival, true));
+                    ToUi(LockStatus(OpenLockState.Closed, OpenLockError.NoError));
+                    break;
+                case MessageType.ReceiverCloseLock:
+                    ToUi(LockStatus(OpenLockState.Closed, OpenLockError.NoError));
+                    break;
+                case MessageType.ReceiverUnpair:
+                    if (PresenterHere())
+                    {
+                        _presenterPaired = false;
+                        ToUi(Removal(PresenterId, DeviceType.Presenter, PresenterSlot));
+                    }
+                    break;
+                case MessageType.StartDfuUpdate:
+                    ToUi(new MessageBase { id = (uint)MessageType.NotifyDFUStarted });
+                    for (int progress = 25; progress <= 100; progress += 25)
+                    {
+                        Thread.Sleep(300);
+                        ToUi(new { id = MessageType.NotifyDFUProgressChanged, progressLevel = progress });
+                    }
+                    _fwBuild++;
+                    ToUi(new { id = MessageType.NotifyDFUStatus, statusCode = 1 });
+                    break;
+                case MessageType.LDeviceManagerUpdateCheck:
+                case MessageType.FullSoftwareUpdateCheck:
+                    // There is no update server: everything is reported up to date.
+                    ToUi(new SwUpdate { id = (uint)MessageType.SoftwareUpdate, software_id = (uint)SwUpdateType.Application, is_available = false, current_version = typeof(Program).Assembly.GetName().Version.ToString(), update_version = "" });
+                    if (PresenterHere())
+                        ToUi(new SwUpdate { id = (uint)MessageType.SoftwareUpdate, software_id = (uint)SwUpdateType.Firmware, is_available = false, current_version = new FirmwareVersion(1, 0x12, _fwBuild).Value, update_version = "", unit_id = PresenterUnitId });
+                    ToUi(new MessageBase { id = (uint)MessageType.FWUpdateCheckIsDone });
+                    break;
+                case MessageType.QueryBluetoothRadioStatus:
+                    // The stand-in's presenter is on its receiver; it has no Bluetooth radio.
+                    ToUi(new BlueToothRadioStat { id = (uint)MessageType.BluetoothRadioStatus, bt_radio_available = false, ble_supported = false });
+                    break;
+                case MessageType.ShowUI:
+                    Send(MainAppPipe, new MessageBase { id = (uint)MessageType.ShowUI }, 1000);
+                    break;
+                case MessageType.OnBoardingClosingState:
+                    _onboardingClosed = true;
+                    Console.WriteLine("   onboarding closed in state " + msg.Value<string>("state") + "; serving the main app");
+                    break;
+                default:
+                    // KeepAlive, presentation reports, PrimaryEnumerationStatus: nothing to answer.
+                    break;
+            }
+        }
+
+        static void Word(string[] words)
+        {
+            if (words.Length == 0)
+                return;
+            switch (words[0])
+            {
+                case "next": Button(ControlIdOf("RightArrow")); break;
+                case "holdnext": Button(ControlIdOf("CustomHightlight")); break;
+                case "back": Button(ControlIdOf("LeftArrow")); break;
+                case "holdback": Button(ControlIdOf("FocusScreen")); break;
+                case "cursor": Button(ControlIdOf("LeftClick")); break;
+                case "holdcursor": Button(ControlIdOf("Cursor")); break;
+                case "plug":
+                    _receiverPlugged = true;
+                    ReceiverArrives();
+                    break;
+                case "unplug":
+                    if (!_receiverPlugged)
+                        break;
+                    if (_presenterPaired)
+                        ToUi(Removal(PresenterId, DeviceType.Presenter, PresenterSlot));
+                    ToUi(Removal(ReceiverId, DeviceType.Receiver, ReceiverSlot));
+                    _receiverPlugged = false;
+                    break;
+                case "battery":
+                    uint level;
+                    if (words.Length < 2 || !uint.TryParse(words[1], out level))
+                    {
+                        Console.WriteLine("battery needs a number, e.g. battery 5");
+                        break;
+                    }
+                    _batteryLevel = Math.Min(level, 100);
+                    if (PresenterHere())
+                        ToUi(Battery());
+                    break;
+                default:
+                    Console.WriteLine("Unknown word: " + words[0]);
+                    break;
+            }
+        }
+
+        static int ControlIdOf(string name)
+        {
+            return (int)Enum.Parse(typeof(TaltaRel.ControlId), name);
+        }
+
+        /// <summary>
+        /// A press is the button going down and, a moment later, up; a long press stays down longer.
+        /// </summary>
+        static void Button(int controlId)
+        {
+            if (!PresenterHere())
+            {
+                Console.WriteLine("No presenter is connected: plug the receiver in first.");
+                return;
+            }
+            ToUi(new { id = MessageType.NotifyFeature, control_id = controlId, start = true, device_id = PresenterId, unit_id = PresenterUnitId });
+            Thread.Sleep(controlId == 216 || controlId == 218 || controlId == 220 ? 1000 : 150);
+            ToUi(new { id = MessageType.NotifyFeature, control_id = controlId, start = false, device_id = PresenterId, unit_id = PresenterUnitId });
+        }
+
+        static bool PresenterHere()
+        {
+            return _receiverPlugged && _presenterPaired;
+        }
+
+        static void ReceiverArrives()
+        {
+            if (_presenterPaired)
+            {
+                ToUi(Arrival(MessageType.DeviceArrival, false));
+                ToUi(Arrival(MessageType.DeviceArrival, true));
+            }
+            else
+            {
+                ToUi(Arrival(MessageType.EmptyDeviceArrival, false));
+            }
+        }
+
+        static DeviceArrival Arrival(MessageType type, bool presenter)
+        {
+            if (presenter)
+                return new DeviceArrival { id = (uint)type, device_id = PresenterId, device_type = (byte)DeviceType.Presenter, connection_status = true, connection_type = (byte)ConnectionType.Unifying, battery_status = (ushort)BatteryStatus.Discharging, battery_level = _batteryLevel, device_name = "Spotlight", device_support_type = 1, parent_receiver_id = ReceiverSlot, slot_number = PresenterSlot, unit_id = PresenterUnitId };
+            return new DeviceArrival { id = (uint)type, device_id = ReceiverId, device_type = (byte)DeviceType.Receiver, connection_status = true, connection_type = (byte)ConnectionType.USB, battery_status = (ushort)BatteryStatus.UsbUnit, device_name = "USB Receiver", device_support_type = 1, parent_receiver_id = "", slot_number = ReceiverSlot, pairingDevicesCount = _presenterPaired ? 1u : 0u };
+        }
+
+        static DeviceRemoval Removal(uint deviceId, DeviceType type, string slot)
+        {
+            return new DeviceRemoval { id = (uint)MessageType.DeviceRemoval, device_id = deviceId, device_type = (byte)type, connection_status = false, connection_type = (byte)(type == DeviceType.Receiver ? ConnectionType.USB : ConnectionType.Unifying), parent_receiver_id = type == DeviceType.Receiver ? "" : ReceiverSlot, slot_number = slot };
+        }
+
+        static BatteryStat Battery()
+        {
+            return new BatteryStat { id = (uint)MessageType.BatteryStatus, device_id = PresenterId, parent_receiver_id = ReceiverSlot, slot_number = PresenterSlot, unit_id = PresenterUnitId, battery_status = (ushort)BatteryStatus.Discharging, battery_level = _batteryLevel };
+        }
+
+        static OpenLockStatus LockStatus(OpenLockState state, OpenLockError error)
+        {
+            return new OpenLockStatus { id = (uint)MessageType.LockOpenStatus, open_lock_state = (int)state, error = (int)error, device_id = PresenterId, device_name = "Spotlight", parent_receiver_id = ReceiverSlot, slot_number = PresenterSlot };
+        }
+
+        /// <summary>
+        /// To the UI served now: the onboarding tour while its pipe is up and it hasn't closed,
+        /// else the main app.
+        /// </summary>
+        static void ToUi(object message)
+        {
+            if (!_onboardingClosed && Send(OnboardingPipe, message, 100))
+                return;
+            if (!Send(MainAppPipe, message, 1000))
+                Console.WriteLine("   (no UI is listening)");
+        }
+
+        /// <summary>
+        /// One message per connection, in one write, as PipeServer reads a whole message. Non-ASCII
+        /// is escaped so that PipeServer's ANSI decoder reads the same text.
+        /// </summary>
+        static bool Send(string pipeName, object message, int timeoutMs)
+        {
+            string json = JsonConvert.SerializeObject(message, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii });
+            byte[] bytes = Encoding.ASCII.GetBytes(json + "\n");
+            try
+            {
+                using (NamedPipeClientStream pipe = new NamedPipeClientStream(".", pipeName, PipeDirection.Out))
+                {
+                    pipe.Connect(timeoutMs);
+                    pipe.Write(bytes, 0, bytes.Length);
+                    pipe.Flush();
+                }
+                Console.WriteLine("-> " + pipeName.Substring(0, pipeName.IndexOf('{')) + " " + json);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+    }
+}

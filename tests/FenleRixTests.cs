@@ -1,0 +1,169 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Pipes;
+using System.Reflection;
+using System.Threading;
+using FenleRix;
+using FenleRix.IPC;
+using FenleRix.IPC.Message;
+using FenleRix.IPC.Types;
+using FenleRix.Util;
+using Newtonsoft.Json.Linq;
+using TaltaRel;
+using Utils;
+using Xunit;
+
+namespace Tests
+{
+  [Collection("ManagerPipe")]
+  public class FenleRixTests
+  {
+    /// <summary>
+    /// Serves the manager's pipe as the manager does and returns the lines the UI side sends
+    /// while <paramref name="send"/> runs.
+    /// </summary>
+    static JObject[] ReceiveOnManagerPipe(int count, Action send)
+    {
+      using (var server = new NamedPipeServerStream(NamedPipeUiToMgr.PipeName, PipeDirection.In, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous))
+      {
+        var received = new JObject[count];
+        var reader = new Thread(() =>
+        {
+          for (int i = 0; i < count; i++)
+          {
+            server.WaitForConnection();
+            using (var lines = new StreamReader(server, System.Text.Encoding.UTF8, false, 256, true))
+              received[i] = JObject.Parse(lines.ReadLine());
+            server.Disconnect();
+          }
+        });
+        reader.Start();
+        send();
+        Assert.True(reader.Join(10000), "the manager pipe got fewer messages than expected");
+        return received;
+      }
+    }
+
+    static string NewFolder()
+    {
+      return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+    }
+
+    /// <summary>
+    /// StartTaihoCore builds its process once per program run; each test starts from a fresh run.
+    /// </summary>
+    static bool StartTaihoCoreIn(string folder)
+    {
+      typeof(TaihoCore).GetField("taihoCoreProcess", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+      string previous = Directory.GetCurrentDirectory();
+      Directory.SetCurrentDirectory(folder);
+      try
+      {
+        return TaihoCore.StartTaihoCore();
+      }
+      finally
+      {
+        Directory.SetCurrentDirectory(previous);
+      }
+    }
+
+    [Fact]
+    public void PostToMgrSendsACommandAsOneJsonLineOnTheManagerPipe()
+    {
+      JObject[] got = ReceiveOnManagerPipe(1, () => PostToMgr.SendReceiverUnpair("3"));
+
+      Assert.Equal((uint)MessageType.ReceiverUnpair, got[0].Value<uint>("id"));
+      Assert.Equal("3", got[0].Value<string>("slot_number"));
+    }
+
+    [Fact]
+    public void PostToMgrSendsEachCommandOnItsOwnConnection()
+    {
+      JObject[] got = ReceiveOnManagerPipe(2, () =>
+      {
+        PostToMgr.SendPing(4);
+        PostToMgr.SendEnumerateDevices();
+      });
+
+      Assert.Equal((uint)MessageType.Ping, got[0].Value<uint>("id"));
+      Assert.Equal(4, got[0].Value<int>("ping"));
+      Assert.Equal((uint)MessageType.EnumerateDevices, got[1].Value<uint>("id"));
+    }
+
+    [Fact]
+    public void PostToMgrReturnsWhenNoManagerListens()
+    {
+      var watch = Stopwatch.StartNew();
+      PostToMgr.SendShowUI();
+      Assert.True(watch.ElapsedMilliseconds < 5000);
+    }
+
+    [Fact]
+    public void TaihoCoreStartsTheManagerFromTheWorkingDirectory()
+    {
+      string folder = NewFolder();
+      string marker = Path.Combine(folder, "started.txt");
+      string manager = Path.Combine(folder, "CalreTixMgr.exe");
+      File.WriteAllText(manager, "#!/bin/sh\npwd > '" + marker + "'\n");
+      Process.Start("chmod", "+x \"" + manager + "\"").WaitForExit();
+
+      Assert.True(StartTaihoCoreIn(folder));
+
+      for (int i = 0; i < 50 && !File.Exists(marker); i++) Thread.Sleep(100);
+      Assert.True(File.Exists(marker));
+    }
+
+    [Fact]
+    public void TaihoCoreReturnsFalseWhenTheManagerIsMissing()
+    {
+      Assert.False(StartTaihoCoreIn(NewFolder()));
+    }
+
+    [Fact]
+    public void DeviceHelpersKnowTheIdsTheAppsFilterOn()
+    {
+      Assert.True(DeviceHelpers.IsSpotlight(439555u));
+      Assert.True(DeviceHelpers.IsBaffin(439557u));
+      Assert.True(DeviceHelpers.IsSpotlightReceiver(0xC53E));
+      Assert.True(DeviceHelpers.IsBaffinReceiver(0xC540));
+      Assert.False(DeviceHelpers.IsSpotlight(439557u));
+      Assert.False(DeviceHelpers.IsGuruDeviceOrReceiver(0xC52B));
+      Assert.True(DeviceHelpers.IsGuruDeviceOrReceiver(0xC540));
+    }
+
+    [Fact]
+    public void ConnectivityStatusIsUnpackedLikeDeviceInfo()
+    {
+      var connected = new ConnectivityStatusChangedEventArgs("1", 0x8300, 439555u, 7);
+      var gone = new ConnectivityStatusChangedEventArgs("1", 0x0100, 439555u, 7);
+
+      Assert.True(connected.Status);
+      Assert.Equal(ConnectionType.BLE, connected.ConnectivityType);
+      Assert.False(gone.Status);
+      Assert.Equal(ConnectionType.Unifying, gone.ConnectivityType);
+    }
+
+    [Fact]
+    public void PairingMethodIsReadOnlyForUnifying()
+    {
+      Assert.Equal(PairingMethodType.UnifyingReady, new DeviceInfo(0x9106).PairingMethodType);
+      Assert.Equal(PairingMethodType.Unifying, new DeviceInfo(0x9306).PairingMethodType);
+    }
+
+    [Fact]
+    public void BatteryLevelIsClampedTo100AndStatusIsTheLowWord()
+    {
+      var info = new BatteryInfo(new IntPtr(0x00C80001));
+
+      Assert.Equal(100u, info.BatteryLevel);
+      Assert.Equal(BatteryStatus.Charging, info.batteryStatus);
+    }
+
+    [Fact]
+    public void FirmwareVersionIsPaddedHex()
+    {
+      Assert.Equal("001.012.0002a", new FirmwareVersion(1, 0x12, 0x2A).Value);
+    }
+  }
+}
