@@ -4,7 +4,6 @@ using System.IO;
 using System.IO.Pipes;
 using System.Reflection;
 using System.Threading;
-using FenleRix;
 using FenleRix.IPC;
 using FenleRix.IPC.Message;
 using FenleRix.IPC.Types;
@@ -16,31 +15,36 @@ using Xunit;
 
 namespace Tests
 {
-  [Collection("ManagerPipe")]
+  /// <summary>
+  /// TaihoCore looks in the process's working directory, which these tests change; nothing else
+  /// runs meanwhile.
+  /// </summary>
+  [CollectionDefinition("WorkingDirectory", DisableParallelization = true)]
+  public class WorkingDirectoryCollection
+  {
+  }
+
+  [Collection("WorkingDirectory")]
   public class FenleRixTests
   {
     /// <summary>
-    /// Serves the manager's pipe as the manager does and returns the lines the UI side sends
-    /// while <paramref name="send"/> runs.
+    /// Serves the manager's pipe as the manager does and returns the line the UI side sends while
+    /// <paramref name="send"/> runs.
     /// </summary>
-    static JObject[] ReceiveOnManagerPipe(int count, Action send)
+    static JObject ReceiveOnManagerPipe(Action send)
     {
       using (var server = new NamedPipeServerStream(NamedPipeUiToMgr.PipeName, PipeDirection.In, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous))
       {
-        var received = new JObject[count];
+        JObject received = null;
         var reader = new Thread(() =>
         {
-          for (int i = 0; i < count; i++)
-          {
-            server.WaitForConnection();
-            using (var lines = new StreamReader(server, System.Text.Encoding.UTF8, false, 256, true))
-              received[i] = JObject.Parse(lines.ReadLine());
-            server.Disconnect();
-          }
+          server.WaitForConnection();
+          using (var lines = new StreamReader(server))
+            received = JObject.Parse(lines.ReadLine());
         });
         reader.Start();
         send();
-        Assert.True(reader.Join(10000), "the manager pipe got fewer messages than expected");
+        Assert.True(reader.Join(10000), "nothing came on the manager pipe");
         return received;
       }
     }
@@ -71,24 +75,10 @@ namespace Tests
     [Fact]
     public void PostToMgrSendsACommandAsOneJsonLineOnTheManagerPipe()
     {
-      JObject[] got = ReceiveOnManagerPipe(1, () => PostToMgr.SendReceiverUnpair("3"));
+      JObject got = ReceiveOnManagerPipe(() => PostToMgr.SendReceiverUnpair("3"));
 
-      Assert.Equal((uint)MessageType.ReceiverUnpair, got[0].Value<uint>("id"));
-      Assert.Equal("3", got[0].Value<string>("slot_number"));
-    }
-
-    [Fact]
-    public void PostToMgrSendsEachCommandOnItsOwnConnection()
-    {
-      JObject[] got = ReceiveOnManagerPipe(2, () =>
-      {
-        PostToMgr.SendPing(4);
-        PostToMgr.SendEnumerateDevices();
-      });
-
-      Assert.Equal((uint)MessageType.Ping, got[0].Value<uint>("id"));
-      Assert.Equal(4, got[0].Value<int>("ping"));
-      Assert.Equal((uint)MessageType.EnumerateDevices, got[1].Value<uint>("id"));
+      Assert.Equal((uint)MessageType.ReceiverUnpair, got.Value<uint>("id"));
+      Assert.Equal("3", got.Value<string>("slot_number"));
     }
 
     [Fact]

@@ -11,6 +11,7 @@ namespace Tests
   // The onboarding state machine and its device lists live in Onboarding, whose IpcCommunicator
   // field needs PresentationCore, which Mono lacks; DeviceArrivedExtensions and the analytics
   // report of the closing state run here.
+  [Collection("AnalyticsClient")]
   public class OnboardingTests
   {
     static DeviceArrivedEventArgs Presenter(bool connected, BatteryStatus status, uint chargeLevel)

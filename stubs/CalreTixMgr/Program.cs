@@ -6,13 +6,14 @@
 //     of the UI it serves: the onboarding tour's (OnboardingIPC{...}) while that one is up and
 //     hasn't reported its closing, else the main app's (PresenterIPC{...}). ShowUI always goes to
 //     the main app.
-//   - a second copy finds the manager pipe taken and exits.
+//   - a second copy finds a manager answering on the manager pipe and exits.
 //   - the device's buttons and cable are words typed on its console, one a line:
 //       next, back, cursor          a press of that button (control ids 217, 219, 80)
 //       holdnext, holdback, holdcursor  a long press (control ids 218, 220, 216)
 //       plug, unplug                the receiver goes in or out of the USB port
 //       battery N                   the presenter's battery is now at N percent
 //       quit                        the manager exits
+//   - it also exits when the apps signal the global shutdown event (Interop.SendGlobalShutdownEvent).
 using FenleRix.IPC.Message;
 using FenleRix.IPC.Types;
 using FenleRix.Util;
@@ -57,6 +58,20 @@ namespace CalreTixMgr
             NamedPipeServerStream server;
             try
             {
+                // Under Mono a second server of the same name takes the pipe over, so a copy first
+                // looks for a manager that answers.
+                using (NamedPipeClientStream probe = new NamedPipeClientStream(".", NamedPipeUiToMgr.PipeName, PipeDirection.Out))
+                {
+                    probe.Connect(200);
+                }
+                Console.WriteLine("Another manager serves " + NamedPipeUiToMgr.PipeName + "; exiting.");
+                return 0;
+            }
+            catch (Exception e) when (e is TimeoutException || e is IOException)
+            {
+            }
+            try
+            {
                 server = new NamedPipeServerStream(NamedPipeUiToMgr.PipeName, PipeDirection.In, 1, PipeTransmissionMode.Byte);
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
@@ -73,6 +88,16 @@ namespace CalreTixMgr
                     lock (State)
                         Command(command);
             }) { IsBackground = true }.Start();
+
+            try
+            {
+                EventWaitHandle shutdown = new EventWaitHandle(false, EventResetMode.ManualReset, @"Global\LPresenterManagerGlobal-{823931F7-452F-4644-8F71-5E1234403424}");
+                ThreadPool.RegisterWaitForSingleObject(shutdown, (state, timedOut) => Environment.Exit(0), null, Timeout.Infinite, true);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("No global shutdown event: " + e.Message);
+            }
 
             string line;
             while ((line = Console.ReadLine()) != null)

@@ -12,7 +12,7 @@ namespace laclient
     {
         static int Main(string[] args)
         {
-            string logFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "laclient.log");
+            string logFile = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location.Replace('\\', Path.DirectorySeparatorChar)), "laclient.log");
             int debugOut = Array.IndexOf(args, "--debugout");
             if (debugOut >= 0 && debugOut + 1 < args.Length)
                 logFile = args[debugOut + 1];

@@ -1,0 +1,132 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Calbelia.CalreTix.InstallerApp;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Tests
+{
+  public class InstallerTests
+  {
+    static string NewFolder()
+    {
+      return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+    }
+
+    /// <summary>
+    /// A payload folder holding the Setup.exe stand-in, with the answer file when one is given.
+    /// </summary>
+    static string NewPayload(string answer = null)
+    {
+      string payload = NewFolder();
+      foreach (string file in new[] { "Setup.exe", "FenleRix.dll", "Newtonsoft.Json.dll", "options.xml" })
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), Path.Combine(payload, file));
+      if (answer != null)
+        File.WriteAllText(Path.Combine(payload, "Setup.answer.txt"), answer);
+      return payload;
+    }
+
+    /// <summary>
+    /// Setup.exe, started by the installer, inherits this process's environment: each test gives
+    /// it an empty machine registry of its own (Mono keeps HKLM under MONO_REGISTRY_PATH).
+    /// </summary>
+    public InstallerTests()
+    {
+      Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", NewFolder());
+    }
+
+    static int Check(string payload, out bool calvara, bool analytics = true)
+    {
+      calvara = false;
+      using (var installer = new frmAnimation())
+        return installer.ShouldProceedWithInstall("1.0", payload, ref calvara, false, false, analytics, true, true);
+    }
+
+    static int RunInstaller(string registry, string config, params string[] args)
+    {
+      string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CalreTixInstallerApp.exe");
+      var psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", args)) { UseShellExecute = false };
+      psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+      psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = registry;
+      psi.EnvironmentVariables["XDG_CONFIG_HOME"] = config;
+      using (var p = Process.Start(psi))
+      {
+        bool finished = p.WaitForExit(120000);
+        if (!finished)
+          p.Kill();
+        Assert.True(finished, "the installer did not finish");
+        return p.ExitCode;
+      }
+    }
+
+    [Fact]
+    public void FreshInstallRunsTheInstallScreenWithoutTheOtherBrand()
+    {
+      bool calvara;
+      Assert.Equal(0, Check(NewPayload(), out calvara));
+      Assert.False(calvara);
+    }
+
+    [Fact]
+    public void BrandAnswerSetsCalvaraAndRoutesAsAFreshInstall()
+    {
+      bool calvara;
+      Assert.Equal(0, Check(NewPayload("brand"), out calvara));
+      Assert.True(calvara);
+    }
+
+    [Fact]
+    public void LockedFilesAnswerAsksForAReboot()
+    {
+      bool calvara;
+      Assert.Equal((int)InstallerReturnType.INSTALLER_REQUIRES_REBOOT, Check(NewPayload("reboot"), out calvara));
+      Assert.False(calvara);
+    }
+
+    [Fact]
+    public void MissingSetupIsTakenAsAFreshInstall()
+    {
+      bool calvara;
+      Assert.Equal(0, Check(NewFolder(), out calvara));
+    }
+
+    [Fact]
+    public void CommandLineAnalyticsChoiceIsStoredBeforeAnyPanel()
+    {
+      bool calvara;
+      Check(NewFolder(), out calvara, false);
+      using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Calbelia\CalreTixUI\Analytics"))
+        Assert.Equal("False", key.GetValue("Enabled"));
+    }
+
+    [Fact]
+    public void FewerThanTwoPositionalArgumentsExitWithoutInstalling()
+    {
+      string registry = NewFolder();
+      Assert.Equal(0, RunInstaller(registry, NewFolder(), "1.0"));
+      Assert.False(Directory.Exists(Path.Combine(registry, "LocalMachine")));
+    }
+
+    [Fact]
+    public void SilentRebootAnswerQuitsWithZeroInsteadOfPrompting()
+    {
+      Assert.Equal(0, RunInstaller(NewFolder(), NewFolder(), "1.0", NewPayload("reboot"), "silent=yes"));
+    }
+
+    [Fact]
+    public void SilentInstallRunsSetupToTheEndAndTheNextRunIsAnUpdate()
+    {
+      string registry = NewFolder();
+      string config = NewFolder();
+      string payload = NewPayload();
+
+      Assert.Equal(0, RunInstaller(registry, config, "1.0", payload, "silent=yes"));
+
+      Assert.True(File.Exists(Path.Combine(config, "GarlanixShrd", "CalreTix", "options.xml")));
+      Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+      bool calvara;
+      Assert.Equal(1, Check(payload, out calvara));
+    }
+  }
+}
