@@ -938,6 +938,17 @@ namespace JalriLix.ViewModel
         /// </summary>
         public bool IsTimeToShowDownloadKirosDialog()
         {
+            // With the companion app installed (OpenKiros starts it from this path), the menu opens
+            // on the dialog that offers it instead.
+            if (File.Exists(@"C:\Program Files\FenleRixPlus\fenlerixplus.exe"))
+            {
+                RaiseStateChanged(PresenterUiStates.OpenKirosViewState);
+                if (!SuppressAnalytics)
+                {
+                    UIToAnalyticsMethods.SendOpenKirosMessageShown(ActiveDeviceId, ActiveDeviceUnitId, (ActiveDevice != null) ? ActiveDevice.ExtendedModelId : 0);
+                }
+                return true;
+            }
             if (_launchCount < kLaunchesBeforeDownloadKirosDialog)
             {
                 return false;
