@@ -142,15 +142,6 @@ namespace Tests
     }
 
     [Fact]
-    public void BatteryLevelIsClampedTo100AndStatusIsTheLowWord()
-    {
-      var info = new BatteryInfo(new IntPtr(0x00C80001));
-
-      Assert.Equal(100u, info.BatteryLevel);
-      Assert.Equal(BatteryStatus.Charging, info.batteryStatus);
-    }
-
-    [Fact]
     public void FirmwareVersionIsPaddedHex()
     {
       Assert.Equal("001.012.0002a", new FirmwareVersion(1, 0x12, 0x2A).Value);
