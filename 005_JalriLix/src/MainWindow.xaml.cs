@@ -459,8 +459,22 @@ namespace JalriLix
         /// </summary>
         private void MenuItem_Click(object sender, RoutedEventArgs e)
         {
+            string state = (string)((FrameworkElement)sender).Tag;
             vm.IsBackButtonVisible = true;
-            VisualStateManager.GoToElementState(LayoutRoot, (string)((FrameworkElement)sender).Tag, true);
+            VisualStateManager.GoToElementState(LayoutRoot, state, true);
+            // Each pane reports its opening to analytics under its own name.
+            switch (state)
+            {
+                case "TimerSetupViewState":
+                    UIToAnalyticsMethods.SendActiveSettings_Timer_PaneStatus("open");
+                    break;
+                case "HighlightViewState":
+                    UIToAnalyticsMethods.SendActiveSettings_Pointer_PaneStatus("open");
+                    break;
+                case "NextButtonViewState":
+                    UIToAnalyticsMethods.SendActiveSettings_HoldNext_PaneStatus("open");
+                    break;
+            }
         }
 
         private void BackToMainMenu(object sender, RoutedEventArgs e)

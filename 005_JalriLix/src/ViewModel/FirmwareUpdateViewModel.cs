@@ -125,7 +125,7 @@ namespace JalriLix.ViewModel
             {
                 return;
             }
-            Logger.Instance.LogDebug(String.Format("ShowFirmwareUpdateView, InPresentationMode: {0} SoftwareUpdateClose {1}, FirmwareUpdateReceived {2}, ensure firmware is not already shown before {3}", 
+            Logger.Instance.LogDebug(String.Format("ShowFirmwareUpdateView, InPresentationMode: {0}, FirmwareUpdateReceived {1}, ensure firmware is not already shown before {2}", 
                 !PresentationDetector.Instance.IsInPresentationMode, 
                        this.FirmwareUpdateReceived,
                        !this.MainVm.FirmwareUpdateClose));

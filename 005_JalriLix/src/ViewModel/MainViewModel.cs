@@ -608,6 +608,54 @@ namespace JalriLix.ViewModel
             }
         }
 
+        /// <summary>
+        /// The time of day the timer window's clock shows.
+        /// </summary>
+        public DateTime ClockTime
+        {
+            get { return DateTime.Now; }
+        }
+
+        /// <summary>
+        /// The whole minutes and the seconds left of the countdown, as the timer window shows
+        /// them; both stay at zero once it has run out.
+        /// </summary>
+        public int MinutesLeft
+        {
+            get { return (_lastTimeLeft > TimeSpan.Zero) ? (int)_lastTimeLeft.TotalMinutes : 0; }
+        }
+
+        public int SecondsLeft
+        {
+            get { return (_lastTimeLeft > TimeSpan.Zero) ? _lastTimeLeft.Seconds : 0; }
+        }
+
+        /// <summary>
+        /// The minutes left as the timer alert names them, rounded up: 4:59 left is 5 minutes.
+        /// </summary>
+        public int AlertMinutesLeft
+        {
+            get { return (_lastTimeLeft > TimeSpan.Zero) ? (int)Math.Ceiling(_lastTimeLeft.TotalMinutes) : 0; }
+        }
+
+        /// <summary>
+        /// The length of the Custom timer in minutes, kept in settings.json.
+        /// </summary>
+        public int CustomTimerValue
+        {
+            get { return _config.CustomTimerValue; }
+            set
+            {
+                _config.CustomTimerValue = value;
+                RaisePropertyChanged(() => CustomTimerValue);
+                SaveSettings();
+                if (!SuppressAnalytics)
+                {
+                    UIToAnalyticsMethods.SendActiveSettings_CustomTimer_Value(value.ToString());
+                }
+            }
+        }
+
         #endregion
 
         #region Devices
@@ -992,7 +1040,8 @@ namespace JalriLix.ViewModel
             Software_UpToDate = !e.IsAvailable;
             if (!e.IsAvailable)
             {
-                ClosedSoftwareUpdate?.Invoke(this, EventArgs.Empty);
+                // The manager reports an up-to-date app this way; it has no message of its own.
+                IpcCommunicator_SoftwareUpToDate(sender, e);
             }
             else if ((AdvancedVm.SoftwareAutoUpdate || UserRequestedCheckNow) && IsTrayIconVisible)
             {
@@ -1417,6 +1466,7 @@ namespace JalriLix.ViewModel
                     _lastClockAlertMinute = minuteOfDay;
                     RaiseStateChanged(PresenterUiStates.ClockAlert);
                 }
+                RaisePropertyChanged(() => ClockTime);
                 return;
             }
 
@@ -1432,6 +1482,9 @@ namespace JalriLix.ViewModel
                 RaiseStateChanged(PresenterUiStates.TimerAlert);
             }
             _lastTimeLeft = timeLeft;
+            RaisePropertyChanged(() => MinutesLeft);
+            RaisePropertyChanged(() => SecondsLeft);
+            RaisePropertyChanged(() => AlertMinutesLeft);
         }
 
         public void TimerAlertComplete()
