@@ -492,6 +492,19 @@ namespace JalriLix
         }
 
         /// <summary>
+        /// The alert panes change one alert in place; its element's DataContext is that alert.
+        /// </summary>
+        private void ClockAlert_SourceUpdated(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            vm.ClockAlertChanged((Models.ClockAlert)((FrameworkElement)e.TargetObject).DataContext);
+        }
+
+        private void CountdownAlert_SourceUpdated(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            vm.CountdownAlertChanged((Models.CountdownAlert)((FrameworkElement)e.TargetObject).DataContext);
+        }
+
+        /// <summary>
         /// cmdAutoUpdateOption is returned for empty content or a missing key. The first matching
         /// name wins, and only an exact "1" counts as true. Malformed XML throws, and a useroption
         /// without name or value throws NullReferenceException.

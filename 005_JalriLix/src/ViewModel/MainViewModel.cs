@@ -467,6 +467,7 @@ namespace JalriLix.ViewModel
             {
                 _currentTimerSelection = value;
                 RaisePropertyChanged(() => CurrentTimerSelection);
+                RaisePropertyChanged(() => CurrentCountdownAlerts);
                 OnTimerSettingChanged();
             }
         }
@@ -490,6 +491,19 @@ namespace JalriLix.ViewModel
                 _countdownAlerts = value;
                 RaisePropertyChanged(() => CountdownAlerts);
                 SaveSettings();
+            }
+        }
+
+        /// <summary>
+        /// The countdown alerts of the selected timer, as its alert pane shows them; none for
+        /// the clock.
+        /// </summary>
+        public CountdownAlert[] CurrentCountdownAlerts
+        {
+            get
+            {
+                CountdownAlert[] alerts;
+                return (CountdownAlerts != null && CountdownAlerts.TryGetValue(CurrentTimerSelection, out alerts)) ? alerts : null;
             }
         }
 
@@ -1316,6 +1330,28 @@ namespace JalriLix.ViewModel
             if (!SuppressAnalytics)
             {
                 UIToAnalyticsMethods.SendActiveSettings_Spotlight_OnOff(SelectedHighlight.IsActive, ActiveDeviceId, ActiveDeviceUnitId);
+            }
+        }
+
+        /// <summary>
+        /// The alert panes change an alert in place; each change is saved and reported, the
+        /// times as SendPresentationTimerStatus writes them.
+        /// </summary>
+        public void CountdownAlertChanged(CountdownAlert alert)
+        {
+            SaveSettings();
+            if (!SuppressAnalytics)
+            {
+                UIToAnalyticsMethods.SendCustomCountDown_Alert_Values(alert.AlertTime.ToString(), alert.IsAlertEnabled, CurrentTimerSelection);
+            }
+        }
+
+        public void ClockAlertChanged(ClockAlert alert)
+        {
+            SaveSettings();
+            if (!SuppressAnalytics)
+            {
+                UIToAnalyticsMethods.SendClockAlertValues(alert.AlertTime.HasValue ? alert.AlertTime.Value.ToString("hh:mm tt") : null, alert.IsAlertEnabled);
             }
         }
 
