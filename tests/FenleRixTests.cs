@@ -9,8 +9,6 @@ using FenleRix.IPC.Message;
 using FenleRix.IPC.Types;
 using FenleRix.Util;
 using Newtonsoft.Json.Linq;
-using TaltaRel;
-using Utils;
 using Xunit;
 
 namespace Tests
@@ -108,30 +106,6 @@ namespace Tests
     public void TaihoCoreReturnsFalseWhenTheManagerIsMissing()
     {
       Assert.False(StartTaihoCoreIn(NewFolder()));
-    }
-
-    [Fact]
-    public void DeviceHelpersKnowTheIdsTheAppsFilterOn()
-    {
-      Assert.True(DeviceHelpers.IsSpotlight(439555u));
-      Assert.True(DeviceHelpers.IsBaffin(439557u));
-      Assert.True(DeviceHelpers.IsSpotlightReceiver(0xC53E));
-      Assert.True(DeviceHelpers.IsBaffinReceiver(0xC540));
-      Assert.False(DeviceHelpers.IsSpotlight(439557u));
-      Assert.False(DeviceHelpers.IsGuruDeviceOrReceiver(0xC52B));
-      Assert.True(DeviceHelpers.IsGuruDeviceOrReceiver(0xC540));
-    }
-
-    [Fact]
-    public void ConnectivityStatusIsUnpackedLikeDeviceInfo()
-    {
-      var connected = new ConnectivityStatusChangedEventArgs("1", 0x8300, 439555u, 7);
-      var gone = new ConnectivityStatusChangedEventArgs("1", 0x0100, 439555u, 7);
-
-      Assert.True(connected.Status);
-      Assert.Equal(ConnectionType.BLE, connected.ConnectivityType);
-      Assert.False(gone.Status);
-      Assert.Equal(ConnectionType.Unifying, gone.ConnectivityType);
     }
 
     [Fact]

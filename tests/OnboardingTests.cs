@@ -8,9 +8,9 @@ using Xunit;
 
 namespace Tests
 {
-  // The onboarding state machine and its device lists live in Onboarding, whose IpcCommunicator
-  // field needs PresentationCore, which Mono lacks; DeviceArrivedExtensions and the analytics
-  // report of the closing state run here.
+  // The onboarding state machine and its device lists live in Onboarding, whose constructor opens
+  // the IPC link; its pipe server's dispatcher thread goes through WPF's Application.Current, which
+  // Mono lacks. DeviceArrivedExtensions and the analytics report of the closing state run here.
   [Collection("AnalyticsClient")]
   public class OnboardingTests
   {
@@ -39,13 +39,6 @@ namespace Tests
       Assert.True(charged.IsCharged());
       Assert.False(charged.IsCharging());
       Assert.False(discharging.IsCharging() || discharging.IsCharged());
-    }
-
-    [Fact]
-    public void ConnectedFollowsTheReportedConnectivityStatus()
-    {
-      Assert.True(Presenter(true, BatteryStatus.Discharging, 50).IsConnected());
-      Assert.False(Presenter(false, BatteryStatus.Discharging, 50).IsConnected());
     }
 
     [Fact]

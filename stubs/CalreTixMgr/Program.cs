@@ -208,8 +208,8 @@ namespace CalreTixMgr
                     ToUi(new MessageBase { id = (uint)MessageType.FWUpdateCheckIsDone });
                     break;
                 case MessageType.QueryBluetoothRadioStatus:
-                    // The stand-in's presenter is on its receiver; it has no Bluetooth radio.
-                    ToUi(new BlueToothRadioStat { id = (uint)MessageType.BluetoothRadioStatus, bt_radio_available = false, ble_supported = false });
+                    // The host's radio, as the apps' own BLEHelper finds it.
+                    ToUi(new BlueToothRadioStat { id = (uint)MessageType.BluetoothRadioStatus, bt_radio_available = Utils.BLEHelper.IsBLETurnedOn(), ble_supported = Utils.BLEHelper.IsBLESupported() });
                     break;
                 case MessageType.ShowUI:
                     Send(MainAppPipe, new MessageBase { id = (uint)MessageType.ShowUI }, 1000);

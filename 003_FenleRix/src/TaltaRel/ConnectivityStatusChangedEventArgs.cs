@@ -13,7 +13,6 @@ namespace TaltaRel
         public bool Status { get; private set; }
         public ConnectionType ConnectivityType { get; private set; }
         public uint DeviceId { get; private set; }
-        public uint UnitId { get; private set; }
 
         public ConnectivityStatusChangedEventArgs(string slotNumber, ushort connStatus, uint deviceId, uint unitId)
         {
@@ -22,7 +21,6 @@ namespace TaltaRel
             Status = info.ConnectionStatus;
             ConnectivityType = info.ConnectionType;
             DeviceId = deviceId;
-            UnitId = unitId;
         }
     }
 }

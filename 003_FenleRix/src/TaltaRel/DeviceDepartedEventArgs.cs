@@ -9,7 +9,6 @@ namespace TaltaRel
         public DeviceType DeviceType { get; private set; }
         public bool ConnectionStatus { get; private set; }
         public ConnectionType ConnectivityType { get; private set; }
-        public PairingMethodType PairingType { get; private set; }
         public string ParentReceiverId { get; private set; }
         public string SlotNumber { get; private set; }
 
@@ -20,7 +19,6 @@ namespace TaltaRel
             DeviceType = deviceType;
             ConnectionStatus = connectionStatus;
             ConnectivityType = connectivityType;
-            PairingType = pairingType;
             ParentReceiverId = parentReceiverId;
             SlotNumber = slotNumber;
         }

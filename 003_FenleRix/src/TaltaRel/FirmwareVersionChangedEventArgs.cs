@@ -8,7 +8,6 @@ namespace TaltaRel
         public string Version { get; private set; }
         public string ParentReceiverId { get; private set; }
         public string SlotNumber { get; private set; }
-        public uint UnitId { get; private set; }
 
         public FirmwareVersionChangedEventArgs(uint deviceId, string version, string parentReceiverId, string slotNumber, uint unitId)
         {
@@ -16,7 +15,6 @@ namespace TaltaRel
             Version = version;
             ParentReceiverId = parentReceiverId;
             SlotNumber = slotNumber;
-            UnitId = unitId;
         }
     }
 }

@@ -57,23 +57,15 @@ namespace TaltaRel
 
     public class DpiShiftUpdatedEventArgs : EventArgs
     {
-        private readonly uint _deviceId;
-        private readonly string _profileId;
-
         public DpiShiftUpdatedEventArgs(uint deviceId, string profileId)
         {
-            _deviceId = deviceId;
-            _profileId = profileId;
         }
     }
 
     public class CrosslinkDevicesUpdatedEventArgs : EventArgs
     {
-        private readonly CrosslinkDevices _devices;
-
         public CrosslinkDevicesUpdatedEventArgs(CrosslinkDevices devices)
         {
-            _devices = devices;
         }
     }
 

@@ -32,15 +32,13 @@ namespace FenleRix.Util
         }
 
         /// <summary>
-        /// Looks in the culture's set, then in its language's ("fr" for "fr-FR"); string.Empty when
-        /// neither has the key.
+        /// string.Empty when the culture's set lacks the key.
         /// </summary>
         public static string GetString(string key, string cultureCode)
         {
             if (_strings == null || cultureCode == null)
                 return string.Empty;
-            JToken text = _strings.SelectToken(String.Format("['{0}']['{1}']", cultureCode, key))
-                ?? _strings.SelectToken(String.Format("['{0}']['{1}']", cultureCode.Split('-')[0], key));
+            JToken text = _strings.SelectToken(String.Format("['{0}']['{1}']", cultureCode, key));
             return (text != null) ? (string)text : string.Empty;
         }
     }
