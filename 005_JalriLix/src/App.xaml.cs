@@ -881,7 +881,7 @@ namespace JalriLix
         /// A missing or unreadable file gives "", which readers treat as "use the defaults". Unlike
         /// GetSoftwareSettingsText, this never creates the file.
         /// </summary>
-        private static string GetSoftwareSettings()
+        internal static string GetSoftwareSettings()
         {
             string softwareSettingsContent = "";
             try

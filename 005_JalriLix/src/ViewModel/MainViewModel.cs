@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Xml.Linq;
 using GalaSoft.MvvmLight;
-using Calbelia;
 using FenleRix;
 using FenleRix.IPC.Types;
 using FenleRix.Util;
@@ -1149,19 +1148,19 @@ namespace JalriLix.ViewModel
         }
 
         /// <summary>
-        /// The user options come from the options.xml that App reads too. Without that file the
+        /// The user options come from the options.xml, read the way App reads it. Without that file the
         /// ones settings.json already holds stay.
         /// </summary>
         private static Useroptions ReadUserOptions()
         {
             try
             {
-                string optionsPath = string.Format("{0}\\{1}.xml", SpecialFolder.GetFolderPath(SpecialFolder.SpecialFolderId.LocalApplicationData), SharedConstants.kUserOptionsFileBaseName);
-                if (File.Exists(optionsPath))
+                string options = App.GetSoftwareSettings();
+                if (options.Length > 0)
                 {
                     return new Useroptions
                     {
-                        Useroption = XDocument.Load(optionsPath).Descendants("useroption")
+                        Useroption = XDocument.Parse(options).Descendants("useroption")
                             .Select(x => new Useroption { Name = (string)x.Attribute("name"), Value = (string)x.Attribute("value") })
                             .ToArray()
                     };
@@ -1507,13 +1506,9 @@ namespace JalriLix.ViewModel
             }
 
             TimeSpan timeLeft = TimerDuration - (now - _timerStarted);
-            CountdownAlert[] alerts;
-            if (CountdownAlerts != null && CountdownAlerts.TryGetValue(CurrentTimerSelection, out alerts) &&
-                alerts.Any(a => a.IsAlertEnabled && _lastTimeLeft > a.AlertTime && timeLeft <= a.AlertTime))
-            {
-                RaiseStateChanged(PresenterUiStates.TimerAlert);
-            }
-            else if (_lastTimeLeft > TimeSpan.Zero && timeLeft <= TimeSpan.Zero)
+            CountdownAlert[] alerts = CurrentCountdownAlerts;
+            if ((alerts != null && alerts.Any(a => a.IsAlertEnabled && _lastTimeLeft > a.AlertTime && timeLeft <= a.AlertTime)) ||
+                (_lastTimeLeft > TimeSpan.Zero && timeLeft <= TimeSpan.Zero))
             {
                 RaiseStateChanged(PresenterUiStates.TimerAlert);
             }
