@@ -91,7 +91,7 @@ namespace CalreTixMgr
 
             try
             {
-                EventWaitHandle shutdown = new EventWaitHandle(false, EventResetMode.ManualReset, @"Global\LPresenterManagerGlobal-{823931F7-452F-4644-8F71-5E1234403424}");
+                EventWaitHandle shutdown = new EventWaitHandle(false, EventResetMode.ManualReset, TaltaRel.Interop.GlobalShutdownEventName);
                 ThreadPool.RegisterWaitForSingleObject(shutdown, (state, timedOut) => Environment.Exit(0), null, Timeout.Infinite, true);
             }
             catch (Exception e)
@@ -230,12 +230,12 @@ namespace CalreTixMgr
                 return;
             switch (words[0])
             {
-                case "next": Button(ControlIdOf("RightArrow")); break;
-                case "holdnext": Button(ControlIdOf("CustomHightlight")); break;
-                case "back": Button(ControlIdOf("LeftArrow")); break;
-                case "holdback": Button(ControlIdOf("FocusScreen")); break;
-                case "cursor": Button(ControlIdOf("LeftClick")); break;
-                case "holdcursor": Button(ControlIdOf("Cursor")); break;
+                case "next": Button(TaltaRel.ControlId.RightArrow, false); break;
+                case "holdnext": Button(TaltaRel.ControlId.CustomHightlight, true); break;
+                case "back": Button(TaltaRel.ControlId.LeftArrow, false); break;
+                case "holdback": Button(TaltaRel.ControlId.FocusScreen, true); break;
+                case "cursor": Button(TaltaRel.ControlId.LeftClick, false); break;
+                case "holdcursor": Button(TaltaRel.ControlId.Cursor, true); break;
                 case "plug":
                     _receiverPlugged = true;
                     ReceiverArrives();
@@ -265,24 +265,19 @@ namespace CalreTixMgr
             }
         }
 
-        static int ControlIdOf(string name)
-        {
-            return (int)Enum.Parse(typeof(TaltaRel.ControlId), name);
-        }
-
         /// <summary>
         /// A press is the button going down and, a moment later, up; a long press stays down longer.
         /// </summary>
-        static void Button(int controlId)
+        static void Button(TaltaRel.ControlId control, bool hold)
         {
             if (!PresenterHere())
             {
                 Console.WriteLine("No presenter is connected: plug the receiver in first.");
                 return;
             }
-            ToUi(new { id = MessageType.NotifyFeature, control_id = controlId, start = true, device_id = PresenterId, unit_id = PresenterUnitId });
-            Thread.Sleep(controlId == 216 || controlId == 218 || controlId == 220 ? 1000 : 150);
-            ToUi(new { id = MessageType.NotifyFeature, control_id = controlId, start = false, device_id = PresenterId, unit_id = PresenterUnitId });
+            ToUi(new { id = MessageType.NotifyFeature, control_id = (int)control, start = true, device_id = PresenterId, unit_id = PresenterUnitId });
+            Thread.Sleep(hold ? 1000 : 150);
+            ToUi(new { id = MessageType.NotifyFeature, control_id = (int)control, start = false, device_id = PresenterId, unit_id = PresenterUnitId });
         }
 
         static bool PresenterHere()

@@ -30,15 +30,13 @@ namespace Calbelia
             InstallLocation,
             DevicesLocation,
             UserDevicesLocation,
-            // The ones below name the folders above for the apps: AppData, Users and
-            // LocalApplicationData are the user's settings folder, Userpreferences the installed
-            // copy, Applications the apps' own folder and Progra the install folder.
-            AppData,
-            Users,
-            LocalApplicationData,
-            Userpreferences,
-            Applications,
-            Progra
+            // Names the apps use for the folders above.
+            AppData = AppUserSettings,
+            Users = AppUserSettings,
+            LocalApplicationData = AppUserSettings,
+            Userpreferences = MainAppLocation,
+            Applications = CurrentAppLocation,
+            Progra = InstallLocation
         }
 
         /// <summary>
@@ -51,20 +49,15 @@ namespace Calbelia
             switch (folder)
             {
                 case SpecialFolderId.AppUserSettings:
-                case SpecialFolderId.AppData:
-                case SpecialFolderId.Users:
-                case SpecialFolderId.LocalApplicationData:
                     // This is the roaming ApplicationData folder of the current user, not the
                     // common one, despite the variable name.
                     string commonApplicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
                     path = String.Format("{0}\\GarlanixShrd\\CalreTix", commonApplicationData);
                     break;
                 case SpecialFolderId.CurrentAppLocation:
-                case SpecialFolderId.Applications:
                     path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                     break;
                 case SpecialFolderId.MainAppLocation:
-                case SpecialFolderId.Userpreferences:
                     RegistryKey registryMainAppKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Calbelia\\CalreTix");
                     if (registryMainAppKey != null)
                     {
@@ -80,7 +73,6 @@ namespace Calbelia
                     }
                     break;
                 case SpecialFolderId.InstallLocation:
-                case SpecialFolderId.Progra:
                     RegistryKey registryInstallKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Calbelia\\CalreTix");
                     if (registryInstallKey != null)
                     {

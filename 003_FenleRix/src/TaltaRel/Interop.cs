@@ -45,7 +45,7 @@ namespace TaltaRel
         /// </summary>
         private const long UI_WINDOW_USERDATA = 0x54321;
         private const int GWL_USERDATA = -21;
-        private const string GlobalShutdownEventName = @"Global\LPresenterManagerGlobal-{823931F7-452F-4644-8F71-5E1234403424}";
+        public const string GlobalShutdownEventName = @"Global\LPresenterManagerGlobal-{823931F7-452F-4644-8F71-5E1234403424}";
 
         private delegate bool EnumWindowsProc(IntPtr hWnd, IntPtr lParam);
 
