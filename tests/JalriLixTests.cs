@@ -87,12 +87,7 @@ namespace Tests
     [Fact]
     public void SendsTheSilentRunFlagsToTheAnalyticsClientInTheEventPayload()
     {
-      // UIToAnalytics starts <Applications>\\laclient\\laclient.exe; the test runner shadow-copies
-      // the assemblies, so that folder is not the one the tests run from.
-      string applications = Calbelia.SpecialFolder.GetFolderPath(Calbelia.SpecialFolder.SpecialFolderId.Applications);
-      string folder = Directory.CreateDirectory(Path.Combine(applications, "laclient")).FullName;
-      File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "laclient.exe"), Path.Combine(folder, "laclient.exe"), true);
-      string log = Path.Combine(folder, "laclient.log");
+      string log = OnboardingTests.InstallAnalyticsClient();
 
       UIToAnalyticsMethods.SendCommandLineParameter_Silent(true, false, true);
 

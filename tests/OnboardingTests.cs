@@ -41,14 +41,23 @@ namespace Tests
       Assert.False(discharging.IsCharging() || discharging.IsCharged());
     }
 
-    [Fact]
-    public void ClosingStateReachesTheAnalyticsClient()
+    /// <summary>
+    /// UIToAnalytics starts &lt;Applications folder&gt;\laclient\laclient.exe; the test runner
+    /// shadow-copies the assemblies, so that folder is not the one the tests run from. Puts the
+    /// stand-in there and returns the path of its log.
+    /// </summary>
+    internal static string InstallAnalyticsClient()
     {
-      // UIToAnalytics starts <Applications folder>\laclient\laclient.exe.
       string applications = Calbelia.SpecialFolder.GetFolderPath(Calbelia.SpecialFolder.SpecialFolderId.Applications);
       string folder = Directory.CreateDirectory(Path.Combine(applications, "laclient")).FullName;
       File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "laclient.exe"), Path.Combine(folder, "laclient.exe"), true);
-      string log = Path.Combine(folder, "laclient.log");
+      return Path.Combine(folder, "laclient.log");
+    }
+
+    [Fact]
+    public void ClosingStateReachesTheAnalyticsClient()
+    {
+      string log = InstallAnalyticsClient();
       File.Delete(log);
 
       UIToAnalyticsMethods.SendOnboardingClosing("Charge_State");
