@@ -3,15 +3,22 @@
 // presenter (0x6B503) paired to one receiver (0xC53E), following the wire protocol written at
 // the top of 003_FenleRix/src/FenleRix/Util/PostToMgr.cs:
 //   - it serves the manager pipe (ManagerIPC{...}) and answers each PostToMgr command on the pipe
-//     of the UI it serves: the onboarding tour's (OnboardingIPC{...}) while that one is up and
-//     hasn't reported its closing, else the main app's (PresenterIPC{...}). ShowUI always goes to
-//     the main app.
+//     of the UI it serves: the onboarding tour's (OnboardingIPC{...}) while that one answers, else
+//     the main app's (PresenterIPC{...}). ShowUI always goes to the main app.
+//   - the update checks report the application as the file version of CalreTix.exe in the working
+//     folder (else of this manager), and the presenter's firmware as its build.
 //   - a second copy finds a manager answering on the manager pipe and exits.
 //   - the device's buttons and cable are words typed on its console, one a line:
 //       next, back, cursor          a press of that button (control ids 217, 219, 80)
 //       holdnext, holdback, holdcursor  a long press (control ids 218, 220, 216)
 //       plug, unplug                the receiver goes in or out of the USB port
-//       battery N                   the presenter's battery is now at N percent
+//       battery N [charging]        the presenter's battery is now at N percent, with the cable out
+//                                   or in (Charging, Charged at 100); falling to 5 also sends
+//                                   BatteryCriticalStatus
+//       sleep, wake                 the presenter's link drops or comes back (ConnectionStatus)
+//       link usb|unifying|bluetooth the presenter departs and arrives again linked so
+//       newfirmware, newapp         the next update checks offer the next firmware build (until
+//                                   StartDfuUpdate installs it) or the next application version
 //       quit                        the manager exits
 //   - it also exits when the apps signal the global shutdown event (Interop.SendGlobalShutdownEvent).
 using FenleRix.IPC.Message;
@@ -23,6 +30,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Pipes;
 using System.Text;
@@ -48,8 +56,12 @@ namespace CalreTixMgr
         static bool _presenterPaired = true;
         static uint _batteryLevel = 80;
         static ushort _fwBuild = 0x2A;
+        static bool _charging;
+        static bool _awake = true;
+        static ConnectionType _link = ConnectionType.Unifying;
+        static bool _newFirmware;
+        static bool _newApp;
         static readonly Dictionary<string, ushort> _settings = new Dictionary<string, ushort>();
-        static bool _onboardingClosed;
         // Commands wait here, so the manager pipe is free again at once for the next one.
         static readonly BlockingCollection<JObject> _commands = new BlockingCollection<JObject>();
 
@@ -79,7 +91,7 @@ namespace CalreTixMgr
                 Console.WriteLine("Another manager serves " + NamedPipeUiToMgr.PipeName + "; exiting.");
                 return 0;
             }
-            Console.WriteLine("CalreTixMgr stand-in: one presenter on one receiver. Words: next back cursor holdnext holdback holdcursor plug unplug battery N quit");
+            Console.WriteLine("CalreTixMgr stand-in: one presenter on one receiver. Words: next back cursor holdnext holdback holdcursor plug unplug battery N [charging] sleep wake link usb|unifying|bluetooth newfirmware newapp quit");
             Thread listener = new Thread(() => Listen(server)) { IsBackground = true };
             listener.Start();
             new Thread(() =>
@@ -154,7 +166,7 @@ namespace CalreTixMgr
                     break;
                 case MessageType.BatteryStatusQuery:
                     if (PresenterHere())
-                        ToUi(Battery());
+                        ToUi(Battery(MessageType.BatteryStatus));
                     break;
                 case MessageType.DeviceFirmwareVersionQuery:
                     if (PresenterHere())
@@ -175,7 +187,7 @@ namespace CalreTixMgr
                     }
                     ToUi(LockStatus(OpenLockState.Open, OpenLockError.NoError));
                     Thread.Sleep(1000);
-                    _presenterPaired = true;
+                    _presenterPaired = _awake = true;
                     ToUi(Arrival(MessageType.DeviceArrival, true));
                     ToUi(LockStatus(OpenLockState.Closed, OpenLockError.NoError));
                     break;
@@ -197,14 +209,16 @@ namespace CalreTixMgr
                         ToUi(new { id = MessageType.NotifyDFUProgressChanged, progressLevel = progress });
                     }
                     _fwBuild++;
+                    _newFirmware = false;
                     ToUi(new { id = MessageType.NotifyDFUStatus, statusCode = 1 });
                     break;
                 case MessageType.LDeviceManagerUpdateCheck:
                 case MessageType.FullSoftwareUpdateCheck:
-                    // There is no update server: everything is reported up to date.
-                    ToUi(new SwUpdate { id = (uint)MessageType.SoftwareUpdate, software_id = (uint)SwUpdateType.Application, is_available = false, current_version = typeof(Program).Assembly.GetName().Version.ToString(), update_version = "" });
+                    // There is no update server: only what newfirmware and newapp published is offered.
+                    FileVersionInfo app = FileVersionInfo.GetVersionInfo(File.Exists("CalreTix.exe") ? Path.GetFullPath("CalreTix.exe") : typeof(Program).Assembly.Location);
+                    ToUi(new SwUpdate { id = (uint)MessageType.SoftwareUpdate, software_id = (uint)SwUpdateType.Application, is_available = _newApp, current_version = new Version(app.FileMajorPart, app.FileMinorPart, app.FileBuildPart, app.FilePrivatePart).ToString(), update_version = _newApp ? new Version(app.FileMajorPart, app.FileMinorPart, app.FileBuildPart + 1, 0).ToString() : "" });
                     if (PresenterHere())
-                        ToUi(new SwUpdate { id = (uint)MessageType.SoftwareUpdate, software_id = (uint)SwUpdateType.Firmware, is_available = false, current_version = new FirmwareVersion(1, 0x12, _fwBuild).Value, update_version = "", unit_id = PresenterUnitId });
+                        ToUi(new SwUpdate { id = (uint)MessageType.SoftwareUpdate, software_id = (uint)SwUpdateType.Firmware, is_available = _newFirmware, current_version = new FirmwareVersion(1, 0x12, _fwBuild).Value, update_version = _newFirmware ? new FirmwareVersion(1, 0x12, (ushort)(_fwBuild + 1)).Value : "", unit_id = PresenterUnitId });
                     ToUi(new MessageBase { id = (uint)MessageType.FWUpdateCheckIsDone });
                     break;
                 case MessageType.QueryBluetoothRadioStatus:
@@ -215,8 +229,7 @@ namespace CalreTixMgr
                     Send(MainAppPipe, new MessageBase { id = (uint)MessageType.ShowUI }, 1000);
                     break;
                 case MessageType.OnBoardingClosingState:
-                    _onboardingClosed = true;
-                    Console.WriteLine("   onboarding closed in state " + msg.Value<string>("state") + "; serving the main app");
+                    Console.WriteLine("   onboarding closed in state " + msg.Value<string>("state"));
                     break;
                 default:
                     // KeepAlive, presentation reports, PrimaryEnumerationStatus: nothing to answer.
@@ -250,15 +263,40 @@ namespace CalreTixMgr
                     break;
                 case "battery":
                     uint level;
-                    if (words.Length < 2 || !uint.TryParse(words[1], out level))
+                    if (words.Length < 2 || !uint.TryParse(words[1], out level) || (words.Length > 2 && words[2] != "charging"))
                     {
-                        Console.WriteLine("battery needs a number, e.g. battery 5");
+                        Console.WriteLine("battery needs a number, and charging while the cable is in, e.g. battery 5 or battery 40 charging");
                         break;
                     }
+                    bool critical = _batteryLevel > 5 && level <= 5 && words.Length == 2;
                     _batteryLevel = Math.Min(level, 100);
+                    _charging = words.Length > 2;
                     if (PresenterHere())
-                        ToUi(Battery());
+                        ToUi(Battery(MessageType.BatteryStatus));
+                    if (PresenterHere() && critical)
+                        ToUi(Battery(MessageType.BatteryCriticalStatus));
                     break;
+                case "sleep":
+                case "wake":
+                    _awake = words[0] == "wake";
+                    if (PresenterHere())
+                        ToUi(new ConnectivityStat { id = (uint)MessageType.ConnectionStatus, device_id = PresenterId, parent_receiver_id = ReceiverSlot, slot_number = PresenterSlot, unit_id = PresenterUnitId, conn_status = (ushort)((_awake ? 0x8000 : 0) | (int)_link << 8 | (int)DeviceType.Presenter) });
+                    break;
+                case "link":
+                    int link = words.Length < 2 ? -1 : Array.IndexOf(new[] { "usb", "unifying", "bluetooth" }, words[1]);
+                    if (link < 0)
+                    {
+                        Console.WriteLine("link needs usb, unifying or bluetooth, e.g. link usb");
+                        break;
+                    }
+                    if (PresenterHere())
+                        ToUi(Removal(PresenterId, DeviceType.Presenter, PresenterSlot));
+                    _link = (ConnectionType)link;
+                    if (PresenterHere())
+                        ToUi(Arrival(MessageType.DeviceArrival, true));
+                    break;
+                case "newfirmware": _newFirmware = true; break;
+                case "newapp": _newApp = true; break;
                 default:
                     Console.WriteLine("Unknown word: " + words[0]);
                     break;
@@ -301,18 +339,23 @@ namespace CalreTixMgr
         static DeviceArrival Arrival(MessageType type, bool presenter)
         {
             if (presenter)
-                return new DeviceArrival { id = (uint)type, device_id = PresenterId, device_type = (byte)DeviceType.Presenter, connection_status = true, connection_type = (byte)ConnectionType.Unifying, battery_status = (ushort)BatteryStatus.Discharging, battery_level = _batteryLevel, device_name = "Spotlight", device_support_type = 1, parent_receiver_id = ReceiverSlot, slot_number = PresenterSlot, unit_id = PresenterUnitId };
+                return new DeviceArrival { id = (uint)type, device_id = PresenterId, device_type = (byte)DeviceType.Presenter, connection_status = _awake, connection_type = (byte)_link, battery_status = BatteryState(), battery_level = _batteryLevel, device_name = "Spotlight", device_support_type = 1, parent_receiver_id = ReceiverSlot, slot_number = PresenterSlot, unit_id = PresenterUnitId };
             return new DeviceArrival { id = (uint)type, device_id = ReceiverId, device_type = (byte)DeviceType.Receiver, connection_status = true, connection_type = (byte)ConnectionType.USB, battery_status = (ushort)BatteryStatus.UsbUnit, device_name = "USB Receiver", device_support_type = 1, parent_receiver_id = "", slot_number = ReceiverSlot, pairingDevicesCount = _presenterPaired ? 1u : 0u };
         }
 
         static DeviceRemoval Removal(uint deviceId, DeviceType type, string slot)
         {
-            return new DeviceRemoval { id = (uint)MessageType.DeviceRemoval, device_id = deviceId, device_type = (byte)type, connection_status = false, connection_type = (byte)(type == DeviceType.Receiver ? ConnectionType.USB : ConnectionType.Unifying), parent_receiver_id = type == DeviceType.Receiver ? "" : ReceiverSlot, slot_number = slot };
+            return new DeviceRemoval { id = (uint)MessageType.DeviceRemoval, device_id = deviceId, device_type = (byte)type, connection_status = false, connection_type = (byte)(type == DeviceType.Receiver ? ConnectionType.USB : _link), parent_receiver_id = type == DeviceType.Receiver ? "" : ReceiverSlot, slot_number = slot };
         }
 
-        static BatteryStat Battery()
+        static BatteryStat Battery(MessageType type)
         {
-            return new BatteryStat { id = (uint)MessageType.BatteryStatus, device_id = PresenterId, parent_receiver_id = ReceiverSlot, slot_number = PresenterSlot, unit_id = PresenterUnitId, battery_status = (ushort)BatteryStatus.Discharging, battery_level = _batteryLevel };
+            return new BatteryStat { id = (uint)type, device_id = PresenterId, parent_receiver_id = ReceiverSlot, slot_number = PresenterSlot, unit_id = PresenterUnitId, battery_status = BatteryState(), battery_level = _batteryLevel };
+        }
+
+        static ushort BatteryState()
+        {
+            return (ushort)(!_charging ? BatteryStatus.Discharging : _batteryLevel >= 100 ? BatteryStatus.Charged : BatteryStatus.Charging);
         }
 
         static OpenLockStatus LockStatus(OpenLockState state, OpenLockError error)
@@ -321,12 +364,11 @@ namespace CalreTixMgr
         }
 
         /// <summary>
-        /// To the UI served now: the onboarding tour while its pipe is up and it hasn't closed,
-        /// else the main app.
+        /// To the UI served now: the onboarding tour while its pipe answers, else the main app.
         /// </summary>
         static void ToUi(object message)
         {
-            if (!_onboardingClosed && Send(OnboardingPipe, message, 100))
+            if (Send(OnboardingPipe, message, 100))
                 return;
             if (!Send(MainAppPipe, message, 1000))
                 Console.WriteLine("   (no UI is listening)");
