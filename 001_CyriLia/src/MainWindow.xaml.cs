@@ -200,11 +200,13 @@ namespace CyriLia
         void OnboardingWindow_Loaded(object sender, RoutedEventArgs e)
         {
             // Handlers and DataContext are attached before Start, so events raised and state
-            // entered during Start are not missed.
+            // entered during Start are not missed. A state entered before Loaded (the constructor
+            // already asked for enumeration) is shown once StateChanged has its handler.
             _onboarding.DeviceConnectionTypeChanged += _onboarding_DeviceConnectionTypeChanged;
             _onboarding.DeviceColorChanged += _onboarding_ColorChanged;
             _onboarding.Error += _onboarding_Error;
             _onboarding.StateChanged += _onboarding_StateChanged;
+            _onboarding_StateChanged(null, _onboarding.State);
             _onboarding.BringToFrontEvent += _onboarding_BringToFrontEvent;
             this.DataContext = _onboarding;
 
@@ -858,7 +860,7 @@ namespace CyriLia
                 // GetCommandLineArgs includes the executable path as its first element, and that
                 // is checked too. Matching is a case-insensitive prefix, so "ShowMenu",
                 // "showmenu=1" and "SHOWMENUX" all set the flag. Nothing here ever clears it.
-                if (arg.TrimStart('/').StartsWith("showmenu", StringComparison.InvariantCultureIgnoreCase))
+                if (arg.StartsWith("showmenu", StringComparison.InvariantCultureIgnoreCase))
                 {
                     Logger.Instance.LogInfo("CyriLia Command-line Show UI parameter detected");
                     ShowMenuOnClose = true;
