@@ -116,6 +116,15 @@ namespace Tests
     }
 
     [Fact]
+    public void EachReceiverCountsAsItsOwnPresenterOnly()
+    {
+      Assert.True(Utils.DeviceHelpers.IsSpotlight(0xC53E));
+      Assert.False(Utils.DeviceHelpers.IsBaffin(0xC53E));
+      Assert.True(Utils.DeviceHelpers.IsBaffin(0xC540));
+      Assert.False(Utils.DeviceHelpers.IsSpotlight(0xC540));
+    }
+
+    [Fact]
     public void FirmwareVersionIsPaddedHex()
     {
       Assert.Equal("001.012.0002a", new FirmwareVersion(1, 0x12, 0x2A).Value);

@@ -48,7 +48,7 @@ namespace JalriLix
         [DllImport("kernel32.dll")]
         private static extern ErrorModes SetErrorMode(ErrorModes uMode);
         private IKernel container;
-        private const string kAutomaticCheckForUpdatesKey = "automaticCheckForUpdates";
+        internal const string kAutomaticCheckForUpdatesKey = "automaticCheckForUpdates";
         private const string kAutoStartKey = "spotlightOnStartUp";
         private const string kCollectAnonymousDataKey = "collectAnonymousData";
         private const string kHiddenModeKey = "hiddenMode";
@@ -935,7 +935,7 @@ namespace JalriLix
         /// without regard to case, and the first match wins. Only "1" means true, so "true" or
         /// "yes" give false.
         /// </summary>
-        private bool GetUserSettings(string softwareSettingsContent, bool cmdAutoUpdateOption, string key)
+        internal static bool GetUserSettings(string softwareSettingsContent, bool cmdAutoUpdateOption, string key)
         {
             bool userSettingOption = cmdAutoUpdateOption;
 

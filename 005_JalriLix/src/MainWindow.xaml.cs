@@ -354,15 +354,22 @@ namespace JalriLix
         }
 
         /// <summary>
-        /// Outside presentation mode nothing is subscribed. Each handler removes itself after its
-        /// first call, but the other one stays attached. Calling this again before they fire adds
-        /// another subscription of each.
+        /// The keyboard hook that EndKeyTracking removed is installed again, and the presenter's
+        /// buttons are subscribed. Like the hook, each button handler acts only in presentation
+        /// mode; it removes itself after its first call there, but the other one stays attached.
+        /// Calling this again before they fire adds another subscription of each.
         /// </summary>
         public void BeginKeyTracking()
         {
             FenleRix.Util.Logger.Instance.LogDebug("BeginKeyTracking");
-            if (!PresentationDetector.Instance.IsInPresentationMode)
-                return;
+            try
+            {
+                _hookManager = new HookManager();
+            }
+            catch (Exception exc)
+            {
+                FenleRix.Util.Logger.Instance.LogException(exc);
+            }
             vm.IsStartTimerPending = true;
             vm.IpcCommunicator.Feature += IpcCommunicator_Feature;
             vm.IpcCommunicator.AnalyticsFeature += IpcCommunicator_AnalyticsFeature;
@@ -371,12 +378,16 @@ namespace JalriLix
 
         void IpcCommunicator_AnalyticsFeature(object sender, TaltaRel.NotifyAnalyticEventArgs e)
         {
+            if (!PresentationDetector.Instance.IsInPresentationMode)
+                return;
             vm.IpcCommunicator.AnalyticsFeature -= IpcCommunicator_AnalyticsFeature;
             vm.KeyDownWhileStartTimerPending(sender, " ");
         }
 
         void IpcCommunicator_Feature(object sender, TaltaRel.NotifyFeatureEventArgs e)
         {
+            if (!PresentationDetector.Instance.IsInPresentationMode)
+                return;
             vm.IpcCommunicator.Feature -= IpcCommunicator_Feature;
             vm.KeyDownWhileStartTimerPending(sender, " ");
 
@@ -394,8 +405,8 @@ namespace JalriLix
         }
 
         /// <summary>
-        /// Only HookManager is deactivated; the IPC subscriptions and the KeyDown handler stay
-        /// attached.
+        /// Only HookManager is deactivated, until BeginKeyTracking installs it again; the IPC
+        /// subscriptions and the KeyDown handler stay attached.
         /// </summary>
         public void EndKeyTracking()
         {

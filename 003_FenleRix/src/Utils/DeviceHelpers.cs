@@ -13,12 +13,12 @@ namespace Utils
 
         public static bool IsSpotlight(uint deviceId)
         {
-            return deviceId == SpotlightId;
+            return deviceId == SpotlightId || deviceId == SpotlightReceiverId;
         }
 
         public static bool IsBaffin(uint deviceId)
         {
-            return deviceId == BaffinId;
+            return deviceId == BaffinId || deviceId == BaffinReceiverId;
         }
 
         public static bool IsSpotlightReceiver(uint deviceId)
@@ -33,7 +33,7 @@ namespace Utils
 
         public static bool IsGuruDeviceOrReceiver(uint deviceId)
         {
-            return IsSpotlight(deviceId) || IsBaffin(deviceId) || IsSpotlightReceiver(deviceId) || IsBaffinReceiver(deviceId);
+            return IsSpotlight(deviceId) || IsBaffin(deviceId);
         }
     }
 }

@@ -127,7 +127,7 @@ namespace JalriLix.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Visit the Baffin Software Manual page.
+        ///   Looks up a localized string similar to https://www.brand.example/{0}/support/baffin.
         /// </summary>
         public static string BaffinSupportPage {
             get {
@@ -1374,7 +1374,7 @@ namespace JalriLix.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Visit the Presentation Support page.
+        ///   Looks up a localized string similar to https://www.brand.example/{0}/support/presentation.
         /// </summary>
         public static string CalbeliaSupportPage {
             get {
@@ -1869,7 +1869,7 @@ namespace JalriLix.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Visit the SPOTLIGHT Software Manual page.
+        ///   Looks up a localized string similar to https://www.brand.example/{0}/support/spotlight.
         /// </summary>
         public static string SpotlightSupportPage {
             get {

@@ -43,6 +43,10 @@ namespace JalriLix.ViewModel
         /// </summary>
         private const int kLaunchesBeforeDownloadKirosDialog = 5;
         private const uint kHapticFeedbackIntensity = 128;
+        /// <summary>
+        /// The first request for the devices is sent at most this many times, a second apart.
+        /// </summary>
+        private const int kEnumerationRequests = 30;
 
         /// <summary>
         /// Class variables
@@ -82,6 +86,7 @@ namespace JalriLix.ViewModel
         bool _isSettingsMenuOpen;
         bool _isBackButtonVisible;
         bool _isStartTimerPending;
+        bool _isEnumerationStarted;
         bool _isDeviceInDFUMode;
         bool _softwareUpToDate;
         string _activeUIHighlight = "none";
@@ -147,7 +152,7 @@ namespace JalriLix.ViewModel
             Application.Current.Exit += Application_Exit;
 
             // The device list is filled from the manager's answers.
-            _ipcCommunicator.EnumerateDevices();
+            EnumerateDevicesUntilAnswered();
         }
 
         #region Properties
@@ -713,8 +718,23 @@ namespace JalriLix.ViewModel
             _ipcCommunicator.BackToPresentationInvoked -= IpcCommunicator_PresentationInvoked;
         }
 
+        /// <summary>
+        /// A manager that TaihoCore has just started may not serve its pipe yet, and a request it
+        /// misses is dropped; so the request is sent again until the manager starts enumerating.
+        /// Each send waits for the pipe off the UI thread, which handles the manager's answers.
+        /// </summary>
+        private async void EnumerateDevicesUntilAnswered()
+        {
+            for (int i = 0; i < kEnumerationRequests && !_isEnumerationStarted; i++)
+            {
+                await System.Threading.Tasks.Task.Run(() => _ipcCommunicator.EnumerateDevices());
+                await System.Threading.Tasks.Task.Delay(1000);
+            }
+        }
+
         void IpcCommunicator_EnumerationStarted(object sender, EventArgs e)
         {
+            _isEnumerationStarted = true;
             EnumerationStarted?.Invoke(this, e);
         }
 
@@ -1138,6 +1158,12 @@ namespace JalriLix.ViewModel
             {
                 AdvancedVm.SoftwareAutoUpdate = _config.AdvancedSettings.SoftwareAutoUpdate;
             }
+            else
+            {
+                // Until settings.json holds it, the choice made at install is read from the options
+                // file.
+                AdvancedVm.SoftwareAutoUpdate = App.GetUserSettings(App.GetSoftwareSettings(), AdvancedVm.SoftwareAutoUpdate, App.kAutomaticCheckForUpdatesKey);
+            }
             _launchCount = _config.LaunchCount;
             LoadDeviceSelections();
         }
@@ -1481,7 +1507,8 @@ namespace JalriLix.ViewModel
 
         /// <summary>
         /// The clock switches AM and PM and fires its alerts at their minute; a countdown fires an
-        /// alert as its time left passes the alert time, and once more when it runs out.
+        /// alert as its time left passes the alert time, and once more when it runs out. Each
+        /// alert also vibrates the active device.
         /// </summary>
         private void Timer_Tick(object sender, EventArgs e)
         {
@@ -1500,6 +1527,7 @@ namespace JalriLix.ViewModel
                 {
                     _lastClockAlertMinute = minuteOfDay;
                     RaiseStateChanged(PresenterUiStates.ClockAlert);
+                    VibrateDevice();
                 }
                 RaisePropertyChanged(() => ClockTime);
                 return;
@@ -1511,6 +1539,7 @@ namespace JalriLix.ViewModel
                 (_lastTimeLeft > TimeSpan.Zero && timeLeft <= TimeSpan.Zero))
             {
                 RaiseStateChanged(PresenterUiStates.TimerAlert);
+                VibrateDevice();
             }
             _lastTimeLeft = timeLeft;
             RaisePropertyChanged(() => MinutesLeft);

@@ -48,6 +48,17 @@ namespace JalriLix.Views
             Hide();
         }
 
+        /// <summary>
+        /// Closing by the user (Alt+F4) only hides the prompt, so the view model can show it
+        /// again; at application shutdown the close goes ahead anyway.
+        /// </summary>
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            e.Cancel = true;
+            Hide();
+        }
+
         public void ShowWindow()
         {
             // Queued at idle priority on the window's own dispatcher, so callers on other threads
