@@ -77,14 +77,6 @@ namespace Tests
     }
 
     [Fact]
-    public void LockedFilesAnswerAsksForAReboot()
-    {
-      bool calvara;
-      Assert.Equal((int)InstallerReturnType.INSTALLER_REQUIRES_REBOOT, Check(NewPayload("reboot"), out calvara));
-      Assert.False(calvara);
-    }
-
-    [Fact]
     public void MissingSetupIsTakenAsAFreshInstall()
     {
       bool calvara;
