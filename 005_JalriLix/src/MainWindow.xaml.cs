@@ -67,16 +67,7 @@ namespace JalriLix
             // The download dialog's cancel asks for a refresh, which returns to the main menu.
             FenleRix.Util.UIRefresh.Refresh += reason => BackToMainMenu(this, null);
             _currentMonitor = System.Windows.Forms.Screen.PrimaryScreen;
-            // A HookManager that fails to construct is logged and left null; the window still
-            // loads.
-            try
-            {
-                _hookManager = new HookManager();
-            }
-            catch (Exception exc)
-            {
-                FenleRix.Util.Logger.Instance.LogException(exc);
-            }
+            InstallHook();
             var commandLineArguments = System.Environment.GetCommandLineArgs();
             HandleCommandLineArguments(commandLineArguments);
         }
@@ -354,14 +345,10 @@ namespace JalriLix
         }
 
         /// <summary>
-        /// The keyboard hook that EndKeyTracking removed is installed again, and the presenter's
-        /// buttons are subscribed. Like the hook, each button handler acts only in presentation
-        /// mode; it removes itself after its first call there, but the other one stays attached.
-        /// Calling this again before they fire adds another subscription of each.
+        /// A HookManager that fails to construct is logged and left null; the window still loads.
         /// </summary>
-        public void BeginKeyTracking()
+        private void InstallHook()
         {
-            FenleRix.Util.Logger.Instance.LogDebug("BeginKeyTracking");
             try
             {
                 _hookManager = new HookManager();
@@ -370,6 +357,18 @@ namespace JalriLix
             {
                 FenleRix.Util.Logger.Instance.LogException(exc);
             }
+        }
+
+        /// <summary>
+        /// The keyboard hook that EndKeyTracking removed is installed again, and the presenter's
+        /// buttons are subscribed. Like the hook, each button handler acts only in presentation
+        /// mode; it removes itself after its first call there, but the other one stays attached.
+        /// Calling this again before they fire adds another subscription of each.
+        /// </summary>
+        public void BeginKeyTracking()
+        {
+            FenleRix.Util.Logger.Instance.LogDebug("BeginKeyTracking");
+            InstallHook();
             vm.IsStartTimerPending = true;
             vm.IpcCommunicator.Feature += IpcCommunicator_Feature;
             vm.IpcCommunicator.AnalyticsFeature += IpcCommunicator_AnalyticsFeature;

@@ -401,7 +401,7 @@ namespace JalriLix.ViewModel
                 {
                     return DeviceTypeSelected.DeviceNone;
                 }
-                if (DeviceHelpers.IsBaffin(device.DeviceId) || DeviceHelpers.IsBaffinReceiver(device.DeviceId))
+                if (DeviceHelpers.IsBaffin(device.DeviceId))
                 {
                     return DeviceTypeSelected.Baffin;
                 }
