@@ -416,7 +416,7 @@ namespace JalriLix
         /// <summary>
         /// GetCommandLineArgs includes the program path as the first element. Matching is a
         /// case-insensitive prefix test, so "ShowMenuX" also matches, and each match calls
-        /// ShowMainPopup again.
+        /// ShowMainPopup again. The installer's "@/StartOnBoarding" starts the onboarding tour.
         /// </summary>
         private void HandleCommandLineArguments(string[] commandLineArguments)
         {
@@ -434,6 +434,19 @@ namespace JalriLix
                     }
                    
                     ShowMainPopup();
+                }
+                else if (arg.TrimStart('@', '/').StartsWith("StartOnBoarding", StringComparison.InvariantCultureIgnoreCase))
+                {
+                    FenleRix.Util.Logger.Instance.LogInfo("Command-line StartOnBoarding parameter detected");
+                    try
+                    {
+                        // Resolved against the working directory, the install folder, as the tour finds CalreTix.exe.
+                        Process.Start(System.IO.Path.Combine(Directory.GetCurrentDirectory(), "CalreTixOnboarding.exe"));
+                    }
+                    catch (Exception ex)
+                    {
+                        FenleRix.Util.Logger.Instance.LogException(ex);
+                    }
                 }
 
             }
