@@ -90,7 +90,8 @@ namespace Tests
     [Fact]
     public void TaihoCoreStartsTheManagerFromTheWorkingDirectory()
     {
-      string folder = NewFolder();
+      // A brace in the folder's name is plain text in the path, not a format item.
+      string folder = Directory.CreateDirectory(Path.Combine(NewFolder(), "Calre {Tix}")).FullName;
       string marker = Path.Combine(folder, "started.txt");
       string manager = Path.Combine(folder, "CalreTixMgr.exe");
       File.WriteAllText(manager, "#!/bin/sh\npwd > '" + marker + "'\n");

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using CyriLia;
 using FenleRix.IPC.Types;
 using TaltaRel;
@@ -52,6 +54,51 @@ namespace Tests
       string folder = Directory.CreateDirectory(Path.Combine(applications, "laclient")).FullName;
       File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "laclient.exe"), Path.Combine(folder, "laclient.exe"), true);
       return Path.Combine(folder, "laclient.log");
+    }
+
+    /// <summary>
+    /// The tour's first start: the user's device folder doesn't exist yet and the shared device
+    /// XML does. The user's XML is seeded and backed up, and the shared one is kept. The tour's
+    /// constructor opens the IPC link, so the method runs on an instance built without it.
+    /// </summary>
+    [Fact]
+    public void PreservingSettingsOnAFirstStartSeedsAndBacksUpTheUserXml()
+    {
+      string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+      string app = Directory.CreateDirectory(Path.Combine(root, "a", "b")).FullName;
+      File.WriteAllText(Path.Combine(app, "userSettings.json"), "{}");
+      File.WriteAllText(Path.Combine(app, "6b503.xml"), "<default/>");
+      string shared = Path.Combine(Directory.CreateDirectory(Path.Combine(root, "Devices", "6b503")).FullName, "6b503.xml");
+      File.WriteAllText(shared, "<shared/>");
+      typeof(Onboarding).GetField("installedAppFolder", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, app);
+      typeof(Onboarding).GetField("userPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, app);
+
+      ((Onboarding)FormatterServices.GetUninitializedObject(typeof(Onboarding))).PreservePresenterSettings();
+
+      string user = Path.Combine(app, "devices", "6b503", "6b503.xml");
+      Assert.Equal("<default/>", File.ReadAllText(user + "_"));
+      Assert.Equal("<default/>", File.ReadAllText(user));
+      Assert.Equal("<shared/>", File.ReadAllText(shared));
+    }
+
+    /// <summary>
+    /// The tour's version comes from CalreTixOnboarding.exe beside FenleRix.dll; a file there
+    /// without a version resource reads as 0.0.0.
+    /// </summary>
+    [Fact]
+    public void AnOnboardingExeWithoutAVersionLeavesAnalyticsWorking()
+    {
+      string exe = Path.Combine(Calbelia.SpecialFolder.GetFolderPath(Calbelia.SpecialFolder.SpecialFolderId.Applications), "CalreTixOnboarding.exe");
+      Assert.False(File.Exists(exe));
+      File.WriteAllText(exe, "no version");
+      try
+      {
+        Assert.NotNull(Activator.CreateInstance(typeof(Onboarding).Assembly.GetType("CyriLia.UIToAnalytics"), true));
+      }
+      finally
+      {
+        File.Delete(exe);
+      }
     }
 
     [Fact]

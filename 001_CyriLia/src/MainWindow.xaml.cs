@@ -115,7 +115,6 @@ namespace CyriLia
             PostToMgr.SendOnBoardingClosingState(_onboarding.State.ToString());
             // Dispose comes after both reports because they read _onboarding.State.
             _onboarding.Dispose();
-            base.OnClosed(e);
         }
 
         /// <summary>

@@ -231,7 +231,7 @@ namespace CyriLia
                 if (!File.Exists(presenterSettingsXMLFile))
                 {
 
-                    Directory.CreateDirectory(Path.GetDirectoryName(presenterSettingsFilePath));
+                    Directory.CreateDirectory(Path.GetDirectoryName(presenterSettingsXMLFile));
                     Directory.CreateDirectory(Path.GetDirectoryName(presenterSettingsXMLFileProgramData));
                     if (!File.Exists(presenterSettingsFilePath))
                     {
@@ -243,7 +243,10 @@ namespace CyriLia
                     }
 
                     File.Copy(localFileXML, presenterSettingsXMLFile);
-                    File.Copy(localFileXML, presenterSettingsXMLFileProgramData);
+                    if (!File.Exists(presenterSettingsXMLFileProgramData))
+                    {
+                        File.Copy(localFileXML, presenterSettingsXMLFileProgramData);
+                    }
                 }
 
                 // The backup with the "_" suffix is made only when none exists. This keeps the
@@ -598,9 +601,9 @@ namespace CyriLia
                 // If the named mutex already exists, the UI is taken to be running and nothing is
                 // started. Otherwise it is released at once so the UI can create it itself.
                 var pr = new System.Threading.Mutex(true, "LogPresenterUI", out isCreatedNew);
+                pr.Close();
                 if (!isCreatedNew)//exe already running
                     return;
-                pr.Close();
 
                 Logger.Instance.LogInfo($"Trying to start PresenterUI from the onboarding");
                 string programName = "CalreTix.exe";

@@ -113,7 +113,7 @@ namespace CyriLia
                     if (System.IO.File.Exists(_debugFileLocation))
                     {
                         Logger.Instance.LogDebug($"[Analytics] Debug mode set -- printing data to {_debugFileLocation}");
-                        startInfo.Arguments = "--debugout " + _debugFileLocation;
+                        startInfo.Arguments = "--debugout \"" + _debugFileLocation + "\"";
                     }
                     else
                     {
@@ -158,9 +158,10 @@ namespace CyriLia
                         SpecialFolder.GetFolderPath(SpecialFolder.SpecialFolderId.Applications) + relativeLocation);
             }
 
-            // A file version equal to the literal placeholder pattern is treated as unknown and
-            // reported as 0.0.0.
-            if (versionLPInfo == null || versionLPInfo.FileVersion == "@@VERMAJ.@@VERMIN.@@VERBUILD")
+            // A missing file version, one of fewer than three parts, or one equal to the literal
+            // placeholder pattern is treated as unknown and reported as 0.0.0.
+            if (versionLPInfo == null || versionLPInfo.FileVersion == "@@VERMAJ.@@VERMIN.@@VERBUILD"
+                || (versionLPInfo.FileVersion?.Split('.').Length ?? 0) < 3)
             {
                 major = "0";
                 minor = "0";

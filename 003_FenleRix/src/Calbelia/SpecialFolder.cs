@@ -58,7 +58,7 @@ namespace Calbelia
                     path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                     break;
                 case SpecialFolderId.MainAppLocation:
-                    RegistryKey registryMainAppKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Calbelia\\CalreTix");
+                    using (RegistryKey registryMainAppKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Calbelia\\CalreTix"))
                     if (registryMainAppKey != null)
                     {
                         try
@@ -73,7 +73,7 @@ namespace Calbelia
                     }
                     break;
                 case SpecialFolderId.InstallLocation:
-                    RegistryKey registryInstallKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Calbelia\\CalreTix");
+                    using (RegistryKey registryInstallKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Calbelia\\CalreTix"))
                     if (registryInstallKey != null)
                     {
                         try
@@ -88,7 +88,7 @@ namespace Calbelia
                     }
                     break;
                 case SpecialFolderId.DevicesLocation:
-                    RegistryKey registryDevicesKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Calbelia\\CalreTix");
+                    using (RegistryKey registryDevicesKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Calbelia\\CalreTix"))
                     if (registryDevicesKey != null)
                     {
                         try

@@ -51,7 +51,7 @@ namespace FenleRix.IPC
 
             try
             {
-                Util.Logger.Instance.LogInfo(String.Format("[IPC] Starting " + taihoCoreProcess.StartInfo.FileName, new object[0]));
+                Util.Logger.Instance.LogInfo(String.Format("[IPC] Starting {0}", taihoCoreProcess.StartInfo.FileName));
                 result = taihoCoreProcess.Start();
             }
             catch

@@ -107,14 +107,13 @@ namespace FenleRix.Util
                         {
                             try
                             {
-                                // Only NullReferenceException is caught here, for example when the
-                                // payload deserializes to null. Any other exception travels back
-                                // through Invoke to the outer catch and ends this loop for good.
+                                // A message that fails, for example when the payload deserializes
+                                // to null or lacks a field, is logged and the loop goes on.
                                 ProcessMessage(msg);
                             }
-                            catch (NullReferenceException)
+                            catch (Exception e)
                             {
-                                Logger.Instance.LogError("[PIPEIPC] [WARN]: PipeServer ProcessMessage caught NullReferenceException");
+                                Logger.Instance.LogError("[PIPEIPC] [WARN]: PipeServer ProcessMessage caught " + e.GetType().Name + ": " + e.Message);
                             }
                         }));
                     }
@@ -197,6 +196,10 @@ namespace FenleRix.Util
             catch (Exception e)
             {
                 Logger.Instance.LogInfo("[PIPEIPC] [ERROR] Caught exception in MgrToUi pipe server: " + e.Message);
+            }
+            finally
+            {
+                _pipeServer?.Close();
             }
         }
 
