@@ -209,11 +209,10 @@ namespace JalriLix
 
         private bool GetFirstRunValue()
         {
-            // This path is the LocalApplicationData copy of the options file. Unlike
-            // GetSoftwareSettings, this read is not guarded, so a missing file throws out of
-            // OnStartup.
-            string firstRunOptionLocalFilePath = string.Format("{0}\\{1}.xml", SpecialFolder.GetFolderPath(SpecialFolder.SpecialFolderId.LocalApplicationData), SharedConstants.kUserOptionsFileBaseName);
-            string softwareSettingsContent = File.ReadAllText(firstRunOptionLocalFilePath);
+            // This reads the LocalApplicationData copy of the options file, seeding it from the
+            // installed copy when it was never seeded. With neither copy, the text is "" and the
+            // first-run fallback is returned.
+            string softwareSettingsContent = GetSoftwareSettingsText();
             bool firstRunOptionLocal = GetUserSettings(softwareSettingsContent, firstRunOption, kFirstRunKey);
             return firstRunOptionLocal;
         }
@@ -232,9 +231,15 @@ namespace JalriLix
 
                 if (xmlDoc != null)
                 {
-                    // The firstRun entry must exist, or the assignment throws and is only logged.
+                    // A missing firstRun entry is added under the root, as the tracker entry is.
                     // The "0" written here is read as false by GetUserSettings.
                     XmlAttribute analyticsValue = xmlDoc.SelectSingleNode("//useroptions/useroption[@name='firstRun']/@value") as XmlAttribute;
+                    if (analyticsValue == null)
+                    {
+                        XmlElement firstRunNode = (XmlElement)xmlDoc.DocumentElement.AppendChild(xmlDoc.CreateElement("useroption"));
+                        firstRunNode.SetAttribute("name", kFirstRunKey);
+                        analyticsValue = firstRunNode.SetAttributeNode("value", "");
+                    }
                     analyticsValue.Value = "0";
                     xmlDoc.Save(fileName);
                 }
@@ -248,8 +253,7 @@ namespace JalriLix
         }
         private void HandleSilentRunAutoStart()
         {
-            string firstRunOptionLocalFilePath = string.Format("{0}\\{1}.xml", SpecialFolder.GetFolderPath(SpecialFolder.SpecialFolderId.LocalApplicationData), SharedConstants.kUserOptionsFileBaseName);
-            string softwareSettingsContent = File.ReadAllText(firstRunOptionLocalFilePath);
+            string softwareSettingsContent = GetSoftwareSettingsText();
             bool firstRunOptionLocal = GetUserSettings(softwareSettingsContent, firstRunOption, kFirstRunKey);
             bool hiddenModeOptionLocal = GetUserSettings(softwareSettingsContent, hiddenModeOption, kHiddenModeKey);
             bool autoStartOptionLocal = GetUserSettings(softwareSettingsContent, autoStartOption, kAutoStartKey);

@@ -563,13 +563,13 @@ namespace JalriLix
         }
 
         /// <summary>
-        /// settings.json is resolved against the current working directory. A missing file or
-        /// missing Useroptions throws. This returns true if any "firstRun" entry's value prints as
-        /// "1", whether stored as a number or a string.
+        /// settings.json is resolved against the app's own folder, as MainViewModel writes it. A
+        /// missing file or missing Useroptions throws. This returns true if any "firstRun" entry's
+        /// value prints as "1", whether stored as a number or a string.
         /// </summary>
         private bool GetFirstRunValue()
         {
-            string jsonContent = System.IO.File.ReadAllText("settings.json");
+            string jsonContent = System.IO.File.ReadAllText(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json"));
             var jsonConfigData = JsonConvert.DeserializeObject<ConfigMain>(jsonContent);
             var getFirstRun = jsonConfigData.Useroptions.Useroption.Any(x => { return x.Name == "firstRun" && x.Value.ToString() == "1"; });
 

@@ -1016,9 +1016,9 @@ namespace JalriLix
             string[] parts = version.Split('.');
             for (int i = 0; i < parts.Length; ++i)
             {
-                // Each part loses its leading zeros, with "000" kept as "0". For example,
-                // "001.002.010" becomes "1.2.10".
-                parts[i] = parts[i].Equals("000") ? "0" : parts[i].TrimStart('0');
+                // Each part loses its leading zeros, with a part of zeros only kept as "0". For
+                // example, "001.00.010" becomes "1.0.10".
+                parts[i] = parts[i].TrimStart('0').Length == 0 ? "0" : parts[i].TrimStart('0');
             }
             // Only the first three parts are used. Fewer than three throws, and the caller's catch
             // means no dfu_start event is sent.
@@ -1560,9 +1560,9 @@ namespace JalriLix
                         {
                             case 0:
                                 Logger.Instance.LogDebug("[Error][Analytics]Error in the cursor setting. The current highlight is 0 (null)");
-                                // Without a highlight no duration is sent, and the return skips
-                                // the rest of this case.
-                                return;
+                                // Without a highlight no duration is sent; the stored id is still
+                                // cleared below.
+                                break;
                             case CursorEnumFromManager.Circle:
                                 Logger.Instance.LogDebug(string.Format("Circle KeyDown end time: {0}", DateTime.Now));
                                 // Durations are in seconds from local DateTime.Now. For example, a
@@ -1601,11 +1601,10 @@ namespace JalriLix
                         Logger.Instance.LogDebug(string.Format("Laser KeyDown end time: {0}", DateTime.Now));
                         double duration = (DateTime.Now - _laserButton_keyDownTime).TotalSeconds;
                         Logger.Instance.LogDebug(String.Format("Laser KeyDown time: {0}", duration));
-                        Laser_Duration += duration;
+                        Laser_Duration = duration;
                         Logger.Instance.LogDebug(String.Format("Laser Duration: {0}", Laser_Duration));
 
-                        // The value sent is Laser_Duration after this press's seconds are added to
-                        // it.
+                        // The value sent is this press's seconds, as for the other highlights.
                         UIToAnalytics.Instance.InstanceAddEvent("action", "highlight_key_usage", Laser_Duration.ToString(), udid, "laser_pointer", Current_GroupId, null);
                         break;
 

@@ -72,7 +72,7 @@ namespace JalriLix.Client
             {
                 if (ex is WebException)
                 {
-                    if (response != null)
+                    if (((WebException)ex).Response is HttpWebResponse)
                     {
                         var webEx = (WebException)ex;
                         response = webEx.Response as HttpWebResponse;

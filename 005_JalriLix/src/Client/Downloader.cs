@@ -52,6 +52,7 @@ namespace JalriLix.Client
             var registryKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion");
 
             string osVersion = "Unknown";
+            using (registryKey)
             if (registryKey != null)
             {
                 string productName = (string)registryKey.GetValue("ProductName");

@@ -76,6 +76,9 @@ namespace JalriLix.Controls
         {
             _timerVm.PM -= vm_PM;
             _timerVm.AM -= vm_AM;
+            _timerVm.ShowAM -= vm_ShowAM;
+            _timerVm.HideAM -= vm_HideAM;
+            _timerVm.StateChanged -= Vm_TimerStateChanged;
         }
 
         #region Event Handlers

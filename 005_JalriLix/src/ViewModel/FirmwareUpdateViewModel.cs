@@ -745,6 +745,7 @@ namespace JalriLix.ViewModel
             {
                 Logger.Instance.LogError(String.Format("Exception while executing DfuCommandToIpc, message is {0} ", exception.Message));
                 Logger.Instance.LogException(exception);
+                return false;
             }
             Logger.Instance.LogDebug(String.Format("FirmwareViewModel: Exit DfuCommandToIpc({0})", previousState));
             return true;

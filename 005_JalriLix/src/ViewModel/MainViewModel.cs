@@ -27,9 +27,10 @@ namespace JalriLix.ViewModel
     public class MainViewModel : ViewModelBase, IMainViewModel, ITimerViewModel
     {
         /// <summary>
-        /// settings.json is resolved against the working directory, as MainWindow reads it.
+        /// settings.json is resolved against the app's own folder, as MainWindow reads it, whatever
+        /// the working directory.
         /// </summary>
-        private const string kSettingsFileName = "settings.json";
+        private static readonly string kSettingsFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json");
         private const string kHiddenModeKey = "hiddenMode";
         /// <summary>
         /// Custom actions and the highlight are kept per device in settings.json, as the control

@@ -156,7 +156,7 @@ namespace JalriLix.Views
             try
             {
                 //Launch browser
-                System.Diagnostics.Process.Start("https://www.vendor.example/software/options-plus.html");
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("https://www.vendor.example/software/options-plus.html") { UseShellExecute = true });
             }
             catch (Exception)
             {
@@ -199,9 +199,8 @@ namespace JalriLix.Views
         /// </summary>
         private void ExitButton_Click(object sender, RoutedEventArgs e)
         {
-            // vm is dereferenced here before the null check below, so a cancel click before Loaded
-            // has assigned the DataContext throws rather than reaching that check.
-            vm.ResetLaunchCounter();
+            // vm stays null until Loaded runs; without it there is no counter to reset.
+            vm?.ResetLaunchCounter();
             // The refresh event is raised after the counter reset, so listeners see the reset
             // value.
             UIRefresh.RaiseEvent("");

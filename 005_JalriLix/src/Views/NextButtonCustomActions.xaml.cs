@@ -171,8 +171,9 @@ namespace JalriLix.Views
             if (nCode >= 0)
             {
                 // Keys pressed with Alt held do not arrive as WM_KEYDOWN, so they are matched by
-                // their flags instead.
-                if (wParam == WM_KEYDOWN || lParam.flags == HookManager.KBDLLHOOKSTRUCTFlags.LLKHF_ALTDOWN)
+                // their flags instead: Alt down and not a release, whatever other bits (such as
+                // the extended-key bit of an arrow key or right Alt) are set.
+                if (wParam == WM_KEYDOWN || (lParam.flags & (HookManager.KBDLLHOOKSTRUCTFlags.LLKHF_ALTDOWN | HookManager.KBDLLHOOKSTRUCTFlags.LLKHF_UP)) == HookManager.KBDLLHOOKSTRUCTFlags.LLKHF_ALTDOWN)
                 {
                     // Auto-repeat sends the same key-down again; it is swallowed without adding a
                     // duplicate.
@@ -183,7 +184,7 @@ namespace JalriLix.Views
 
                     Keys.Add(lParam.vkCode);
 
-                    if (lParam.flags == HookManager.KBDLLHOOKSTRUCTFlags.LLKHF_ALTDOWN)
+                    if ((lParam.flags & HookManager.KBDLLHOOKSTRUCTFlags.LLKHF_ALTDOWN) == HookManager.KBDLLHOOKSTRUCTFlags.LLKHF_ALTDOWN)
                     {
                         Keys.Add(lParam.vkCode);
                     }

@@ -124,7 +124,8 @@ namespace JalriLix.Views
         public void Dispose()
         {
             DataContextChanged -= SoftwareUpdateView_DataContextChanged;
-            _mainViewModel.ClosedSoftwareUpdate -= VmClosedSoftwareUpdate;
+            if (_mainViewModel != null)
+                _mainViewModel.ClosedSoftwareUpdate -= VmClosedSoftwareUpdate;
             Deactivated -= SoftwareUpdateView_OnDeactivated;
         }
 
@@ -137,7 +138,7 @@ namespace JalriLix.Views
 
             update.Inlines.Clear();
             // Bold, clickable pieces are marked with "<highlight>" and "<highlight/>"; text
-            // without "<highlight>" adds no inlines, so the block stays empty.
+            // without "<highlight>" is shown plain.
             if (updateIsAvailablePara.Contains("<highlight>"))
             {
                 string[] values = updateIsAvailablePara.Split(new string[] { "<highlight>" }, StringSplitOptions.None);
@@ -175,14 +176,14 @@ namespace JalriLix.Views
                     return;
                 }
                 // Here each piece from the "<highlight>" split that contains "<highlight/>" is
-                // made bold with the tag removed.
+                // made bold up to that tag; the words after it stay plain.
                 foreach (var e1 in values)
                 {
                     if (e1.Contains("<highlight/>"))
                     {
 
                         var rtf = new TextBlock();
-                        rtf.Inlines.Add(new Run(e1.Replace("<highlight/>", ""))
+                        rtf.Inlines.Add(new Run(e1.Substring(0, e1.IndexOf("<highlight/>")))
                         {
                             FontWeight = FontWeights.Bold,
                             Cursor = Cursors.Hand
@@ -191,12 +192,17 @@ namespace JalriLix.Views
                         rtf.MouseDown += tb_MouseDown;
                         rtf.TextWrapping = TextWrapping.Wrap;
                         update.Inlines.Add(rtf);
+                        update.Inlines.Add(new Run(e1.Substring(e1.IndexOf("<highlight/>") + "<highlight/>".Length)));
                     }
                     else
                     {
                         update.Inlines.Add(new Run(e1));
                     }
                 }
+            }
+            else
+            {
+                update.Inlines.Add(new Run(updateIsAvailablePara));
             }
         }
 
