@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
+using System.Threading;
 using Calbelia.CalreTix.InstallerApp;
 using Microsoft.Win32;
 using Xunit;
@@ -104,6 +106,38 @@ namespace Tests
     public void SilentRebootAnswerQuitsWithZeroInsteadOfPrompting()
     {
       Assert.Equal(0, RunInstaller(NewFolder(), NewFolder(), "1.0", NewPayload("reboot"), "silent=yes"));
+    }
+
+    [Fact]
+    public void LockedFilesAfterANonSilentInstallShowTheRebootPrompt()
+    {
+      // A Setup.exe that answers "update" to the check and "locked files" (7) to the install.
+      string payload = NewFolder();
+      string setup = Path.Combine(payload, "Setup.exe");
+      File.WriteAllText(setup, "#!/bin/sh\ncase \"$*\" in */check=yes*) exit 1;; esac\nexit 7\n");
+      Process.Start("chmod", "+x \"" + setup + "\"").WaitForExit();
+      string temp = NewFolder();
+      string log = Path.Combine(temp, "GarlanixPresenter.log");
+      string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CalreTixInstallerApp.exe");
+      var psi = new ProcessStartInfo("mono", "\"" + exe + "\" 1.0 \"" + payload + "\"") { UseShellExecute = false };
+      psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+      psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = NewFolder();
+      psi.EnvironmentVariables["XDG_CONFIG_HOME"] = NewFolder();
+      psi.EnvironmentVariables["TMPDIR"] = temp;
+      bool shown = false;
+      using (var p = Process.Start(psi))
+      {
+        for (int i = 0; i < 600 && !shown && !p.HasExited; i++)
+        {
+          Thread.Sleep(100);
+          if (File.Exists(log))
+            using (var reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), Encoding.Unicode))
+              shown = reader.ReadToEnd().Contains("frmReboot_Load end");
+        }
+        if (!p.HasExited)
+          p.Kill();
+      }
+      Assert.True(shown, "the reboot prompt was not shown");
     }
 
     [Fact]

@@ -10,6 +10,8 @@ namespace Calbelia.CalreTix.InstallerApp
 {
     static class Program
     {
+        static Mutex installer_mutex;
+
         #region Methods
 
         [STAThread]
@@ -31,7 +33,7 @@ namespace Calbelia.CalreTix.InstallerApp
             bool mutex_already_exsits;
             // The out value is true only when this call created the mutex; false means another
             // running instance already holds "SelsaRelInstaller", so this one exits.
-            Mutex installer_mutex = new Mutex(true, "SelsaRelInstaller", out mutex_already_exsits);
+            installer_mutex = new Mutex(true, "SelsaRelInstaller", out mutex_already_exsits);
             if (!mutex_already_exsits)
             {
                 try
@@ -177,7 +179,13 @@ namespace Calbelia.CalreTix.InstallerApp
                     // only the log records it.
                     if (silent_install)
                     {
-                        File.AppendAllText(log_file_path, "!!!!!!!!!!!!!!!  QUITTING AS THE INSTALLATION FAILED DUE TO LOCKED FILES. RESTART YOUR COMPUTER & RE-INITITATE THE INSTALLATION      !!!!!!!!!!!!!!!\r\n");
+                        try
+                        {
+                            File.AppendAllText(log_file_path, "!!!!!!!!!!!!!!!  QUITTING AS THE INSTALLATION FAILED DUE TO LOCKED FILES. RESTART YOUR COMPUTER & RE-INITITATE THE INSTALLATION      !!!!!!!!!!!!!!!\r\n", System.Text.Encoding.Unicode);
+                        }
+                        catch (Exception ex_additional)
+                        {
+                        }
                         Application.Exit();
                         return 0;
                     }
@@ -198,7 +206,13 @@ namespace Calbelia.CalreTix.InstallerApp
                         }
                         catch (Exception reboot_ex)
                         {
-                            File.AppendAllText(log_file_path, "- - - - -     TorviRix: Exception occured while displaying Reboot prompt.\r\n");
+                            try
+                            {
+                                File.AppendAllText(log_file_path, "- - - - -     TorviRix: Exception occured while displaying Reboot prompt.\r\n", System.Text.Encoding.Unicode);
+                            }
+                            catch (Exception ex_additional)
+                            {
+                            }
                             // If the prompt fails, 0 is returned, so no follow-up after restart is
                             // arranged.
                             return 0;

@@ -38,7 +38,7 @@ namespace Calbelia.CalreTix.InstallerApp
                     break;
                 case SpecialFolderId.MainAppLocation: 
                    {
-                     RegistryKey fenleRixReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Calbelia\CalreTix");
+                     using (RegistryKey fenleRixReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Calbelia\CalreTix"))
                     if (fenleRixReg != null)
                     {
                         try
@@ -60,7 +60,7 @@ namespace Calbelia.CalreTix.InstallerApp
                     {
                         // This case and DevicesLocation read the FenleRix key, not the CalreTix
                         // key used above.
-                        RegistryKey fenleRixReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Calbelia\FenleRix");
+                        using (RegistryKey fenleRixReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Calbelia\FenleRix"))
                         if (fenleRixReg != null)
                             try
                             {
@@ -75,7 +75,7 @@ namespace Calbelia.CalreTix.InstallerApp
                     break;
                 case SpecialFolderId.DevicesLocation:
                     {
-                        RegistryKey fenleRixReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Calbelia\FenleRix");
+                        using (RegistryKey fenleRixReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Calbelia\FenleRix"))
                         if (fenleRixReg != null)
                             try
                             {

@@ -404,6 +404,7 @@ namespace Calbelia.CalreTix.InstallerApp
                         {
                             result = false;
                         }
+                        onBoardingProcess.Dispose();
                     }
                 }
             }
@@ -572,9 +573,9 @@ namespace Calbelia.CalreTix.InstallerApp
 
                          
                            // Exit code 7 from Setup.exe is handled as failure caused by locked
-                           // files. In silent mode the app quits. Otherwise all timers stop, the
-                           // splash is hidden, and the reboot form runs its own message loop on
-                           // this background thread until it closes.
+                           // files. In silent mode the app quits. Otherwise, on the UI thread, all
+                           // timers stop, the splash is hidden, and the reboot form is shown as a
+                           // dialog; this background thread waits until it closes.
                            if (nResult == 7) 
                            {
                                 if(bSilentMode)    
@@ -585,6 +586,8 @@ namespace Calbelia.CalreTix.InstallerApp
                                else
                                {
                                     LogEvent("- - - - -     TorviRix: Showing Reboot prompt to user\r\n");
+                                    Invoke((MethodInvoker)delegate
+                                    {
                                     this.timer1.Enabled = false;
                                     this.timer2.Enabled = false;
                                     this.timer3.Enabled = false;
@@ -593,9 +596,11 @@ namespace Calbelia.CalreTix.InstallerApp
 
                                     frmReboot rebootPrompt = new frmReboot();
                                     rebootPrompt.SetParent(true, ParentForm, bCalvaRa);
-                                    // Application.Run blocks this thread until the reboot form is
-                                    // closed. After that the method still returns true.
-                                    Application.Run(rebootPrompt);
+                                    // ShowDialog blocks until the reboot form is closed, and Invoke
+                                    // blocks this thread as long. After that the method still
+                                    // returns true.
+                                    rebootPrompt.ShowDialog();
+                                    });
                                     LogEvent("- - - - -     TorviRix: Returning 7 to the PFSetup.nsi so that it can setup RunOnce command for installation to complete");
                                } 
 
@@ -606,6 +611,7 @@ namespace Calbelia.CalreTix.InstallerApp
                     {
                         return false;
                     }
+                    mainInstallProcess.Dispose();
                 }//if file Exists
             }//if not string empty
 
@@ -766,6 +772,7 @@ namespace Calbelia.CalreTix.InstallerApp
                 catch
                 {
                 }
+                proc.Dispose();
             }
             else{
                 strLogEntry = "could not find UI path";

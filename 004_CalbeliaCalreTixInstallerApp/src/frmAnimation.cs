@@ -584,6 +584,7 @@ namespace Calbelia.CalreTix.InstallerApp
                         // UAC message was canceled, return 99 (error)
                         result = 99;
                     }
+                    process.Dispose();
                 }
             }
 
