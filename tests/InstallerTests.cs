@@ -45,14 +45,19 @@ namespace Tests
         return installer.ShouldProceedWithInstall("1.0", payload, ref calvara, false, false, analytics, true, true);
     }
 
-    static int RunInstaller(string registry, string config, params string[] args)
+    static ProcessStartInfo InstallerStart(string registry, string config, params string[] args)
     {
       string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CalreTixInstallerApp.exe");
       var psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", args)) { UseShellExecute = false };
       psi.EnvironmentVariables["MONO_IOMAP"] = "all";
       psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = registry;
       psi.EnvironmentVariables["XDG_CONFIG_HOME"] = config;
-      using (var p = Process.Start(psi))
+      return psi;
+    }
+
+    static int RunInstaller(string registry, string config, params string[] args)
+    {
+      using (var p = Process.Start(InstallerStart(registry, config, args)))
       {
         bool finished = p.WaitForExit(120000);
         if (!finished)
@@ -118,11 +123,7 @@ namespace Tests
       Process.Start("chmod", "+x \"" + setup + "\"").WaitForExit();
       string temp = NewFolder();
       string log = Path.Combine(temp, "GarlanixPresenter.log");
-      string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CalreTixInstallerApp.exe");
-      var psi = new ProcessStartInfo("mono", "\"" + exe + "\" 1.0 \"" + payload + "\"") { UseShellExecute = false };
-      psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-      psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = NewFolder();
-      psi.EnvironmentVariables["XDG_CONFIG_HOME"] = NewFolder();
+      var psi = InstallerStart(NewFolder(), NewFolder(), "1.0", payload);
       psi.EnvironmentVariables["TMPDIR"] = temp;
       bool shown = false;
       using (var p = Process.Start(psi))

@@ -569,7 +569,7 @@ namespace JalriLix
         /// </summary>
         private bool GetFirstRunValue()
         {
-            string jsonContent = System.IO.File.ReadAllText(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json"));
+            string jsonContent = System.IO.File.ReadAllText(MainViewModel.kSettingsFileName);
             var jsonConfigData = JsonConvert.DeserializeObject<ConfigMain>(jsonContent);
             var getFirstRun = jsonConfigData.Useroptions.Useroption.Any(x => { return x.Name == "firstRun" && x.Value.ToString() == "1"; });
 

@@ -27,10 +27,10 @@ namespace JalriLix.ViewModel
     public class MainViewModel : ViewModelBase, IMainViewModel, ITimerViewModel
     {
         /// <summary>
-        /// settings.json is resolved against the app's own folder, as MainWindow reads it, whatever
-        /// the working directory.
+        /// settings.json is resolved against the app's own folder, whatever the working directory;
+        /// MainWindow reads the same path.
         /// </summary>
-        private static readonly string kSettingsFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json");
+        internal static readonly string kSettingsFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json");
         private const string kHiddenModeKey = "hiddenMode";
         /// <summary>
         /// Custom actions and the highlight are kept per device in settings.json, as the control
