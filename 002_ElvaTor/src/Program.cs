@@ -11,11 +11,11 @@ namespace ElvaTor
     {
       try
       {
-        string executablePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-        string toStart = Path.Combine(executablePath, @"Software\Windows\CalreTix.exe");
+        string executableFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+        string toStart = Path.Combine(executableFolder, @"Software\Windows\CalreTix.exe");
         // Only the folder is checked; a missing target file is not tested here and instead makes
         // Start throw, which the catch below reports.
-        if (!String.IsNullOrEmpty(executablePath))
+        if (!String.IsNullOrEmpty(executableFolder))
         {
           using (Process p = new System.Diagnostics.Process())
           {
