@@ -49,7 +49,7 @@ namespace FenleRix
 
         public event EventHandler<TaltaRel.BluetoothRadioStatusEventArgs> BluetoothRadioStatus;
 
-        public event EventHandler<TaltaRel.ReceiverLockErrorEventArgs> OpenLockErrror;
+        public event EventHandler<TaltaRel.ReceiverLockErrorEventArgs> OpenLockError;
 
         public event EventHandler<TaltaRel.FirmwareVersionChangedEventArgs> FirmwareInfoReceived;
         public event EventHandler<TaltaRel.SoftwareUpdateResultsEventArgs> SoftwareUpdateReceived;
@@ -376,11 +376,11 @@ namespace FenleRix
 
         /// <summary>
         /// Only a success result raises Open or Closed. Any other error code goes to
-        /// OpenLockErrror, whatever the state, and unknown states are ignored.
+        /// OpenLockError, whatever the state, and unknown states are ignored.
         /// </summary>
         public void NotifyOpenLockChanged(TaltaRel.ReceiverLockErrorEventArgs lockArgs)
         {
-            if (lockArgs.Error == OpenLockError.NoError)
+            if (lockArgs.Error == IPC.Types.OpenLockError.NoError)
             {
                 switch (lockArgs.State)
                 {
@@ -402,9 +402,9 @@ namespace FenleRix
 
         private void RaiseOpenLockError(TaltaRel.ReceiverLockErrorEventArgs error)
         {
-            if (OpenLockErrror != null)
+            if (OpenLockError != null)
             {
-                OpenLockErrror(this, error);
+                OpenLockError(this, error);
             }
         }
 

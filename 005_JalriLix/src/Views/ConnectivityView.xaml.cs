@@ -121,7 +121,7 @@ namespace JalriLix.Views
                         _mainVm.ReceiverDeparted += new EventHandler<DeviceDepartedEventArgs>(IpcCommunicator_ReceiverDeparted);
                         _mainVm.PresenterArrived += new EventHandler<DeviceArrivedEventArgs>(IpcCommunicator_OnPresenterArrived);
                         _mainVm.PresenterDeparted += new EventHandler<DeviceDepartedEventArgs>(IpcCommunicator_OnPresenterDeparted);
-                        _mainVm.IpcCommunicator.OpenLockErrror += new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockErrror);
+                        _mainVm.IpcCommunicator.OpenLockError += new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockErrror);
                         _mainVm.IpcCommunicator.OpenLockClosed += new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockClosed);
                         _mainVm.IpcCommunicator.OpenLockOpen += new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockOpen);
                         _mainVm.IpcCommunicator.BluetoothRadioStatus += IpcCommunicator_BluetoothRadioStatus;
@@ -153,7 +153,7 @@ namespace JalriLix.Views
                 _mainVm.ReceiverDeparted -= new EventHandler<DeviceDepartedEventArgs>(IpcCommunicator_ReceiverDeparted);
                 _mainVm.PresenterArrived -= new EventHandler<DeviceArrivedEventArgs>(IpcCommunicator_OnPresenterArrived);
                 _mainVm.PresenterDeparted -= new EventHandler<DeviceDepartedEventArgs>(IpcCommunicator_OnPresenterDeparted);
-                _mainVm.IpcCommunicator.OpenLockErrror -= new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockErrror);
+                _mainVm.IpcCommunicator.OpenLockError -= new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockErrror);
                 _mainVm.IpcCommunicator.OpenLockClosed -= new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockClosed);
                 _mainVm.IpcCommunicator.OpenLockOpen -= new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockOpen);
                 _mainVm.IpcCommunicator.BluetoothRadioStatus -= IpcCommunicator_BluetoothRadioStatus;
