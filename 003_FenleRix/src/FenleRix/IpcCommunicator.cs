@@ -155,9 +155,9 @@ namespace FenleRix
             PostToMgr.SendPing(ping);
         }
 
-        public void SendstartDfuUpdate(bool bootloader, uint unitId)
+        public void SendStartDfuUpdate(bool bootloader, uint unitId)
         {
-            PostToMgr.SendstartDfuUpdate(bootloader, unitId);
+            PostToMgr.SendStartDfuUpdate(bootloader, unitId);
         }
 
         public void SendPresentationStarted(string monitor, int left, int right, int top, int bottom)

@@ -419,7 +419,7 @@ namespace JalriLix.ViewModel
             }
             if (unitId != 0)
             {
-                _ipcCommunicator.SendstartDfuUpdate(true, unitId);
+                _ipcCommunicator.SendStartDfuUpdate(true, unitId);
             }
             else
             {
@@ -545,7 +545,7 @@ namespace JalriLix.ViewModel
                 }
                 else
                 {
-                    _ipcCommunicator.SendstartDfuUpdate(true, e.UnitId);
+                    _ipcCommunicator.SendStartDfuUpdate(true, e.UnitId);
                     return;
                 }
             }
@@ -734,7 +734,7 @@ namespace JalriLix.ViewModel
                     Logger.Instance.LogDebug("DFUCommandToIpc: Updating visual state is set");
                     UpdateFirmwareInstructionsText(MainVm.IpcBatteryStatus);
                     UIToAnalyticsMethods.SendDFUStart_Event(CurrentFWVersion, UpdateFWVersion, MainVm.ActiveDeviceId, MainVm.ActiveDeviceUnitId);
-                    IpcCommunicator.SendstartDfuUpdate(false, unitId);
+                    IpcCommunicator.SendStartDfuUpdate(false, unitId);
                 }
                 else
                 {

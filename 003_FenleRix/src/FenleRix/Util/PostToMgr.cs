@@ -59,7 +59,7 @@ namespace FenleRix.Util
             NamedPipeUiToMgr.Instance.Send(new SendPing(ping));
         }
 
-        public static void SendstartDfuUpdate(bool bootloader, uint unitId)
+        public static void SendStartDfuUpdate(bool bootloader, uint unitId)
         {
             NamedPipeUiToMgr.Instance.Send(new SendStartDfuUpdate(bootloader, unitId));
         }
