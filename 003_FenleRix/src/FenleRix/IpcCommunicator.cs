@@ -244,20 +244,20 @@ namespace FenleRix
             }
         }
 
-        public void NotifyDeviceDeparted(TaltaRel.DeviceDepartedEventArgs arrArgs)
+        public void NotifyDeviceDeparted(TaltaRel.DeviceDepartedEventArgs depArgs)
         {
-            if ((arrArgs != null) && (arrArgs.DeviceType == DeviceType.Receiver))
+            if ((depArgs != null) && (depArgs.DeviceType == DeviceType.Receiver))
             {
-                if (arrArgs.DeviceId == 0xC53E || arrArgs.DeviceId == 0xC540)
+                if (depArgs.DeviceId == 0xC53E || depArgs.DeviceId == 0xC540)
                 {
                     if (ReceiverDeparted != null)
-                        ReceiverDeparted(null, arrArgs);
+                        ReceiverDeparted(null, depArgs);
                 }
             }
 
             // Presenters depart with no device id filter, unlike receivers.
-            if ((arrArgs != null) && (arrArgs.DeviceType == DeviceType.Presenter) && (PresenterDeparted != null))
-                PresenterDeparted(null, arrArgs);
+            if ((depArgs != null) && (depArgs.DeviceType == DeviceType.Presenter) && (PresenterDeparted != null))
+                PresenterDeparted(null, depArgs);
         }
 
         public void NotifyEnumerationStarted()
