@@ -5,6 +5,7 @@ using FenleRix.IPC;
 using FenleRix.IPC.Types;
 using FenleRix.Util;
 using Calbelia;
+using Utils;
 
 namespace FenleRix
 {
@@ -214,7 +215,7 @@ namespace FenleRix
             {
                 // Only receivers with these two device ids raise ReceiverArrived; other receivers
                 // are dropped silently.
-                if (arrArgs.DeviceId == 0xC53E || arrArgs.DeviceId == 0xC540)
+                if (arrArgs.DeviceId == DeviceHelpers.SpotlightReceiverId || arrArgs.DeviceId == DeviceHelpers.BaffinReceiverId)
                 {
                     if (ReceiverArrived != null)
                         ReceiverArrived(null, arrArgs);
@@ -236,7 +237,7 @@ namespace FenleRix
                 arrArgs.ConnectivityType, arrArgs.ConnectivityStatus, arrArgs.BatteryStatus, arrArgs.ChargeLevel, arrArgs.SlotNumber));
             if ((arrArgs != null) && (arrArgs.DeviceType == DeviceType.Receiver))
             {
-                if (arrArgs.DeviceId == 0xC53E || arrArgs.DeviceId == 0xC540)
+                if (arrArgs.DeviceId == DeviceHelpers.SpotlightReceiverId || arrArgs.DeviceId == DeviceHelpers.BaffinReceiverId)
                 {
                     if (EmptyReceiverArrived != null)
                         EmptyReceiverArrived(null, arrArgs);
@@ -248,7 +249,7 @@ namespace FenleRix
         {
             if ((depArgs != null) && (depArgs.DeviceType == DeviceType.Receiver))
             {
-                if (depArgs.DeviceId == 0xC53E || depArgs.DeviceId == 0xC540)
+                if (depArgs.DeviceId == DeviceHelpers.SpotlightReceiverId || depArgs.DeviceId == DeviceHelpers.BaffinReceiverId)
                 {
                     if (ReceiverDeparted != null)
                         ReceiverDeparted(null, depArgs);

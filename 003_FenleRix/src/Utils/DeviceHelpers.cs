@@ -8,8 +8,8 @@ namespace Utils
     {
         private const uint SpotlightId = 0x6B503;
         private const uint BaffinId = 0x6B505;
-        private const uint SpotlightReceiverId = 0xC53E;
-        private const uint BaffinReceiverId = 0xC540;
+        internal const uint SpotlightReceiverId = 0xC53E;
+        internal const uint BaffinReceiverId = 0xC540;
 
         public static bool IsSpotlight(uint deviceId)
         {
