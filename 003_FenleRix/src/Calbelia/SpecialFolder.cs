@@ -50,9 +50,9 @@ namespace Calbelia
             {
                 case SpecialFolderId.AppUserSettings:
                     // This is the roaming ApplicationData folder of the current user, not the
-                    // common one, despite the variable name.
-                    string commonApplicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-                    path = String.Format("{0}\\GarlanixShrd\\CalreTix", commonApplicationData);
+                    // common one.
+                    string applicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+                    path = String.Format("{0}\\GarlanixShrd\\CalreTix", applicationData);
                     break;
                 case SpecialFolderId.CurrentAppLocation:
                     path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
