@@ -182,9 +182,9 @@ namespace FenleRix
         }
 
         /// <summary>
-        /// The id argument is not used; an empty string is always sent.
+        /// The slotNumber argument is not used; an empty string is always sent.
         /// </summary>
-        public void StartPairing(String id)
+        public void StartPairing(String slotNumber)
         {
             PostToMgr.SendReceiverOpenLock("");
         }
@@ -195,9 +195,9 @@ namespace FenleRix
             PostToMgr.SendReceiverUnpair(activeReceiverSlotNumber);
         }
 
-        public void CloseLock(String id)
+        public void CloseLock(String slotNumber)
         {
-            PostToMgr.SendReceiverCloseLock(id);
+            PostToMgr.SendReceiverCloseLock(slotNumber);
         }
 
         public void EnumerateDevices()
