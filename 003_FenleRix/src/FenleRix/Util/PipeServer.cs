@@ -360,23 +360,23 @@ namespace FenleRix.Util
                     break;
 
                 case (UInt32)MessageType.SoftwareUpdate:
-                    var criteria = JsonConvert.DeserializeObject<MgrToUiMessages.SwUpdate>(msg);
+                    var swUpdate = JsonConvert.DeserializeObject<MgrToUiMessages.SwUpdate>(msg);
 
                     // Software ids other than Application and Firmware are dropped without being
                     // logged.
-                    switch (criteria.software_id)
+                    switch (swUpdate.software_id)
                     {
                         case (UInt32)SwUpdateType.Application:
-                            Logger.Instance.LogInfo(String.Format("[PIPEIPC] Received Software Update message. UpdateId {0}", criteria.software_id));
+                            Logger.Instance.LogInfo(String.Format("[PIPEIPC] Received Software Update message. UpdateId {0}", swUpdate.software_id));
                             _ipcCommunicator.NotifySoftwareUpdate(new SoftwareUpdateResultsEventArgs() {
-                                IsAvailable = criteria.is_available,
-                                Current_Version = criteria.current_version,
-                                Update_Version = criteria.update_version});
+                                IsAvailable = swUpdate.is_available,
+                                Current_Version = swUpdate.current_version,
+                                Update_Version = swUpdate.update_version});
                             break;
 
                         case (UInt32)SwUpdateType.Firmware:
-                            Logger.Instance.LogInfo(String.Format("..... [PIPEIPC] Received Firmware Update message. UnitId {0} curr ver {1} upd ver {2}", criteria.unit_id, criteria.current_version, criteria.update_version));
-                            _ipcCommunicator.NotifyDFUArrived(new DFUArrivedArgs() { IsForceUpdate = criteria.force, IsAvailable = criteria.is_available, Current_Version = criteria.current_version, Update_Version = criteria.update_version, UnitId = criteria.unit_id });
+                            Logger.Instance.LogInfo(String.Format("..... [PIPEIPC] Received Firmware Update message. UnitId {0} curr ver {1} upd ver {2}", swUpdate.unit_id, swUpdate.current_version, swUpdate.update_version));
+                            _ipcCommunicator.NotifyDFUArrived(new DFUArrivedArgs() { IsForceUpdate = swUpdate.force, IsAvailable = swUpdate.is_available, Current_Version = swUpdate.current_version, Update_Version = swUpdate.update_version, UnitId = swUpdate.unit_id });
                             break;
 
                     }        
