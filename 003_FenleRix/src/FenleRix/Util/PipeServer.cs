@@ -489,8 +489,8 @@ namespace FenleRix.Util
 	  case (UInt32)MessageType.NotifyPing:
 		  {
 			  // The ping value is passed on unchanged.
-			  var num = JObject.Parse(msg).GetValue("ping").Value<Int32>();
-			  _ipcCommunicator.NotifyPing(num);
+			  var ping = JObject.Parse(msg).GetValue("ping").Value<Int32>();
+			  _ipcCommunicator.NotifyPing(ping);
 		  }
 		  break;
 
