@@ -284,7 +284,7 @@ namespace FenleRix
         public void NotifyPing(int ping)
         {
             if (Ping != null)
-                Ping(null, new TaltaRel.PingEventArgs() { Ping = @ping });
+                Ping(null, new TaltaRel.PingEventArgs() { Ping = ping });
         }
 
         public void NotifyDFUArrived(TaltaRel.DFUArrivedArgs dfuArgs)
