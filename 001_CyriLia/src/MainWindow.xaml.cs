@@ -439,8 +439,8 @@ namespace CyriLia
             // FindResource throws when a key is missing, so any state passed here needs both a
             // "<TypeName>Entry" and a "<TypeName>Exit" storyboard resource. Both are paused below
             // while the error panel shows, and resumed when the error is cleared with None.
-            var exit = (Storyboard) FindResource($"{state.GetType().Name}Entry");
-            var enter = (Storyboard) FindResource($"{state.GetType().Name}Exit");
+            var stateEntry = (Storyboard) FindResource($"{state.GetType().Name}Entry");
+            var stateExit = (Storyboard) FindResource($"{state.GetType().Name}Exit");
             
             // Clearing plays ErrorExit and resumes the paused storyboards. It returns before the
             // button cleanup, so any handlers still on the buttons stay until the next error
@@ -450,8 +450,8 @@ namespace CyriLia
                 var errorExit = (Storyboard) FindResource("ErrorExit");
 
                 errorExit.Begin();
-                exit.Resume();
-                enter.Resume();
+                stateEntry.Resume();
+                stateExit.Resume();
                 return;
             }
             
@@ -719,8 +719,8 @@ namespace CyriLia
             }
 
             // Freezes the state's own storyboards behind the panel; the None branch resumes them.
-            exit.Pause();
-            enter.Pause();
+            stateEntry.Pause();
+            stateExit.Pause();
             var enterError = (Storyboard) FindResource("ErrorEntry");
             enterError.Begin();
         }
