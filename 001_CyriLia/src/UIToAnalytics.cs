@@ -44,10 +44,10 @@ namespace CyriLia
         private readonly string _debugFileLocation;
 
         /// <summary>
-        /// Despite the name, this holds the helper's standard input. Null means there is nothing to
+        /// Holds the helper's standard input. Null means there is nothing to
         /// write to. The Exited handler resets it.
         /// </summary>
-        private System.IO.StreamWriter stdOut;
+        private System.IO.StreamWriter stdIn;
 
         /// <summary>
         /// Instance is a singleton with run-time safety.
@@ -136,7 +136,7 @@ namespace CyriLia
 
             _analyticsProcess = new System.Diagnostics.Process();
             _analyticsProcess.StartInfo = startInfo;
-            // Without this the Exited event never fires, and stdOut and _processRunning would
+            // Without this the Exited event never fires, and stdIn and _processRunning would
             // never be reset.
             _analyticsProcess.EnableRaisingEvents = true;
             // No process is started here. The first event or exit call starts it through OpenPipe.
@@ -191,7 +191,7 @@ namespace CyriLia
                 _processRunning = _analyticsProcess.Start();
 
                 // Available only because RedirectStandardInput is set in the constructor.
-                stdOut = _analyticsProcess.StandardInput;
+                stdIn = _analyticsProcess.StandardInput;
 
                 //In the event the process exits the event AnalyticsProcessExited() will be fired to reset some flags
                 _analyticsProcess.Exited += AnalyticsProcessExited;
@@ -202,7 +202,7 @@ namespace CyriLia
                 return false;
             }
 
-            if (!_processRunning || stdOut == null)
+            if (!_processRunning || stdIn == null)
                 return false;
             return IsProcessRunningAndCallable();
         }
@@ -212,10 +212,10 @@ namespace CyriLia
         /// </summary>
         private void AnalyticsProcessExited(object sender, EventArgs e)
         {
-            // This can run on another thread. Clearing stdOut makes the next send go through
+            // This can run on another thread. Clearing stdIn makes the next send go through
             // OpenPipe again.
             _analyticsProcess.Exited -= AnalyticsProcessExited;
-            stdOut = null;
+            stdIn = null;
             _processRunning = false;
         }
 
@@ -224,8 +224,8 @@ namespace CyriLia
             try
             {
                 // StandardInput throws if the process was never started, and that is caught below.
-                // The reference check confirms stdOut belongs to the current process.
-                if (stdOut != null && ReferenceEquals(stdOut, _analyticsProcess.StandardInput))
+                // The reference check confirms stdIn belongs to the current process.
+                if (stdIn != null && ReferenceEquals(stdIn, _analyticsProcess.StandardInput))
                     return true;
             }
             catch (Exception ex)
@@ -296,13 +296,13 @@ namespace CyriLia
                 Logger.Instance.LogInfo($"[ANALYTICS] [OUTPIPE] Queueing message: {content}");
                 // A null stream means the helper exited after the check in InstanceAddEvent. The
                 // message is then only logged.
-                if (stdOut != null)
+                if (stdIn != null)
                 {
                     Logger.Instance.LogDebug($"[Analytics] TimeStamp Before sending writeToStream: {DateTime.Now}");
-                    stdOut.WriteLine(content);
+                    stdIn.WriteLine(content);
                     // This adds a blank separator: the literal "\n" plus the WriteLine terminator,
                     // so each event is followed by two line breaks.
-                    stdOut.WriteLine("\n");
+                    stdIn.WriteLine("\n");
                     Logger.Instance.LogDebug($"[Analytics] TimeStamp Return from writeToStream: {DateTime.Now}");
                 }
                 else
@@ -343,7 +343,7 @@ namespace CyriLia
 
                 // The call returns right after writing and does not wait for the helper to exit.
                 // It may start the helper only to send this line.
-                stdOut?.WriteLine(".EOF\n");
+                stdIn?.WriteLine(".EOF\n");
             }
             catch (Exception ex)
             {
@@ -364,7 +364,7 @@ namespace CyriLia
                 var sw = new System.Diagnostics.Stopwatch();
 
                 sw.Start();
-                stdOut.WriteLine(".OFF\n");
+                stdIn.WriteLine(".OFF\n");
                 sw.Stop();
 
                 //Warn when sending the shutdown message reached the threshold time.
