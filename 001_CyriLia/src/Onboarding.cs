@@ -338,11 +338,11 @@ namespace CyriLia
         }
 
         // Check if DevdiceType is Baffin != Spotlight based on Device IDs
-        public int BaffinPresenters => (Presenters.Count() <= 0) ? 0 : Presenters.Where(p => (uint)p.DeviceId == 439557u).Count();
-        public int BaffinReceivers => (Receivers.Count() <= 0) ? 0 : Receivers.Where(r => (uint)r.DeviceId == 50496u).Count();
+        public int BaffinPresenters => (Presenters.Count() <= 0) ? 0 : Presenters.Where(p => p.DeviceId == 439557u).Count();
+        public int BaffinReceivers => (Receivers.Count() <= 0) ? 0 : Receivers.Where(r => r.DeviceId == 50496u).Count();
 
-        public int SpotlightPresenters => (Presenters.Count() <= 0) ? 0 : Presenters.Where(p => (uint)p.DeviceId == 439555u).Count();
-        public int SpotlightReceivers => (Receivers.Count() <= 0) ? 0 : Receivers.Where(r => (uint)r.DeviceId == 50494u).Count();
+        public int SpotlightPresenters => (Presenters.Count() <= 0) ? 0 : Presenters.Where(p => p.DeviceId == 439555u).Count();
+        public int SpotlightReceivers => (Receivers.Count() <= 0) ? 0 : Receivers.Where(r => r.DeviceId == 50494u).Count();
         public TaltaRel.Interop.DeviceTypeSelected DevicePickedByUser;
 
         public bool BaffinDeviceAvailable => this.BaffinPresenters > 0 || this.BaffinReceivers > 0;
