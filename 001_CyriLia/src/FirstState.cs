@@ -39,7 +39,7 @@ namespace CyriLia
                     Logger.Instance.LogInfo(string.Format("Device Type Selected in Onboarding :{0}", (IntPtr)Interop.DeviceTypeSelected.BaffinOnly));
                     // The chosen device type is posted to the main UI window before it is shown.
                     // Shutdown comes last because it ends this application.
-                    Interop.PostMessage(Interop.GetUIWindowHandle(), 16385u, (IntPtr)Interop.DeviceTypeSelected.BaffinOnly, IntPtr.Zero);
+                    Interop.PostMessage(Interop.GetUIWindowHandle(), (int)ApplicationMessage.SelectDefaultDeviceType, (IntPtr)Interop.DeviceTypeSelected.BaffinOnly, IntPtr.Zero);
                     Onboarding.ShowUIMainMenu();
                     Onboarding.RestoreSettings();
                     Application.Current.Shutdown();
@@ -65,7 +65,7 @@ namespace CyriLia
                 Logger.Instance.LogDebug("In First State -> EmptyReceiver");
                 Onboarding.DevicePickedByUser = Interop.DeviceTypeSelected.Presenter;
                 Logger.Instance.LogInfo(string.Format("Device Type Selected in Onboarding :{0}", (IntPtr)Interop.DeviceTypeSelected.Presenter));
-                Interop.PostMessage(Interop.GetUIWindowHandle(), 16385u, (IntPtr)Interop.DeviceTypeSelected.Presenter, IntPtr.Zero);
+                Interop.PostMessage(Interop.GetUIWindowHandle(), (int)ApplicationMessage.SelectDefaultDeviceType, (IntPtr)Interop.DeviceTypeSelected.Presenter, IntPtr.Zero);
                 Onboarding.ShowUIMainMenu();
                 Onboarding.RestoreSettings();
                 Application.Current.Shutdown();
@@ -75,7 +75,7 @@ namespace CyriLia
                 Logger.Instance.LogDebug("In First State -> Baffin");
                 Onboarding.DevicePickedByUser = Interop.DeviceTypeSelected.BaffinOnly;
                 Logger.Instance.LogInfo(string.Format("Device Type Selected in Onboarding :{0}", (IntPtr)Interop.DeviceTypeSelected.BaffinOnly));
-                Interop.PostMessage(Interop.GetUIWindowHandle(), 16385u, (IntPtr)Interop.DeviceTypeSelected.BaffinOnly, IntPtr.Zero);
+                Interop.PostMessage(Interop.GetUIWindowHandle(), (int)ApplicationMessage.SelectDefaultDeviceType, (IntPtr)Interop.DeviceTypeSelected.BaffinOnly, IntPtr.Zero);
                 Onboarding.ShowUIMainMenu();
                 Onboarding.RestoreSettings();
                 Application.Current.Shutdown();

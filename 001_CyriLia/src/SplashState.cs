@@ -55,7 +55,7 @@ namespace CyriLia
 					// restore settings, then shut down.
 					Onboarding.DevicePickedByUser = Interop.DeviceTypeSelected.BaffinOnly;
 					Logger.Instance.LogInfo(string.Format("Device Type Selected in Onboarding :{0}", (System.IntPtr)Interop.DeviceTypeSelected.BaffinOnly));
-					Interop.PostMessage(Interop.GetUIWindowHandle(), 16385u, (System.IntPtr)Interop.DeviceTypeSelected.BaffinOnly, System.IntPtr.Zero);
+					Interop.PostMessage(Interop.GetUIWindowHandle(), (int)ApplicationMessage.SelectDefaultDeviceType, (System.IntPtr)Interop.DeviceTypeSelected.BaffinOnly, System.IntPtr.Zero);
 					Onboarding.ShowUIMainMenu();
 					Onboarding.RestoreSettings();
 					Logger.Instance.LogDebug("In SplashState-> Baffin Device just before sending Application current shutdown command");
