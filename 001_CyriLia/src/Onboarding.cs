@@ -222,7 +222,7 @@ namespace CyriLia
                 string localFileJson = Path.Combine(installedAppFolder, "userSettings.json");
                 string localFileXML = Path.Combine(installedAppFolder, string.Format("{0}.xml", "6b503"));
 
-                string presenterSettingsFileProganData = Path.Combine(installedAppFolder, string.Format("..\\..\\Devices\\userSettings.json"));
+                string presenterSettingsFileProgramData = Path.Combine(installedAppFolder, string.Format("..\\..\\Devices\\userSettings.json"));
                 string presenterSettingsXMLFileProgramData = Path.Combine(installedAppFolder, string.Format("..\\..\\Devices\\{0}\\{0}.xml", "6b503"));
 
                 // This seeds the user and ProgramData device folders only when the user XML is
@@ -237,9 +237,9 @@ namespace CyriLia
                     {
                         File.Copy(localFileJson, presenterSettingsFilePath);
                     }
-                    if (!File.Exists(presenterSettingsFileProganData))
+                    if (!File.Exists(presenterSettingsFileProgramData))
                     {
-                        File.Copy(localFileJson, presenterSettingsFileProganData);
+                        File.Copy(localFileJson, presenterSettingsFileProgramData);
                     }
 
                     File.Copy(localFileXML, presenterSettingsXMLFile);
