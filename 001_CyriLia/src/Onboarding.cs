@@ -600,8 +600,8 @@ namespace CyriLia
                 bool isCreatedNew = false;
                 // If the named mutex already exists, the UI is taken to be running and nothing is
                 // started. Otherwise it is released at once so the UI can create it itself.
-                var pr = new System.Threading.Mutex(true, "LogPresenterUI", out isCreatedNew);
-                pr.Close();
+                var uiMutex = new System.Threading.Mutex(true, "LogPresenterUI", out isCreatedNew);
+                uiMutex.Close();
                 if (!isCreatedNew)//exe already running
                     return;
 
