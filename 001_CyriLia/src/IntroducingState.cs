@@ -33,11 +33,11 @@ namespace CyriLia
                 if (b615presenters.Count() > 0)
                 {
                     // pick the 1st presenter
-                    var firstPresenter = b615presenters.Where(presenter => presenter.ConnectivityType == FenleRix.IPC.Types.ConnectionType.USB);
+                    var usbPresenters = b615presenters.Where(presenter => presenter.ConnectivityType == FenleRix.IPC.Types.ConnectionType.USB);
                     // Only the first USB match is used; any others are ignored.
-                    if (firstPresenter.Count() > 0)
+                    if (usbPresenters.Count() > 0)
                     {
-                        var presenter = firstPresenter.First();
+                        var presenter = usbPresenters.First();
                         if (presenter.IsConnected())
                         {
                             // With a critical battery, go to Charging if it is already charging,
@@ -69,10 +69,10 @@ namespace CyriLia
                     {
                         // Bluetooth is tried only when no USB match exists. The branches below
                         // mirror the USB ones.
-                        var bluetoothPresenter = b615presenters.Where(presenter => presenter.ConnectivityType == FenleRix.IPC.Types.ConnectionType.Bluetooth);
-                        if (bluetoothPresenter.Count() > 0)
+                        var bluetoothPresenters = b615presenters.Where(presenter => presenter.ConnectivityType == FenleRix.IPC.Types.ConnectionType.Bluetooth);
+                        if (bluetoothPresenters.Count() > 0)
                         {
-                            var presenter = bluetoothPresenter.First();
+                            var presenter = bluetoothPresenters.First();
                             if (presenter.IsConnected())
                             {
                                 if (presenter.HasBatteryCritical())
