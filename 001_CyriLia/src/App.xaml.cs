@@ -102,7 +102,7 @@ namespace CyriLia
             }
 
             //Setup culture so we use what is deterimed at startup; before we allow any classes to load
-            CongfigureLocalization(culture);
+            ConfigureLocalization(culture);
 
             //Check for analytics opt-in setting
             try
@@ -246,9 +246,9 @@ namespace CyriLia
         /// the thread culture, and OverrideMetadata on FrameworkElement throws if called a second
         /// time.
         /// </summary>
-        private void CongfigureLocalization(string culture)
+        private void ConfigureLocalization(string culture)
         {
-            Logger.Instance.LogInfo("CongfigureLocalization entered");
+            Logger.Instance.LogInfo("ConfigureLocalization entered");
 
             InitializeCultures(culture);
             FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(System.Windows.Markup.XmlLanguage.GetLanguage(System.Globalization.CultureInfo.CurrentCulture.IetfLanguageTag)));
