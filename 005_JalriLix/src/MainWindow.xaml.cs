@@ -183,7 +183,7 @@ namespace JalriLix
             int whParamValue = (int)wParam;
 
             //Events for Onboarding dialog communication
-            if (msg == 0x4001)
+            if (msg == (int)TaltaRel.ApplicationMessage.SelectDefaultDeviceType)
             {
                 FenleRix.Util.Logger.Instance.LogInfo($"Inside WndProc setting the device type selected by Onboarding with wParam:{ whParamValue }");
                 // wParam 0 to 2 set the selection directly, and 3 and 4 report an install. Any
@@ -201,11 +201,11 @@ namespace JalriLix
                         ((MainViewModel)DataContext).DeviceTypeSelected = DeviceTypeSelected.Spotlight;
                         ((MainViewModel)DataContext).EmptyReceiverView.ShowWindow();
                         break;
-                    case 3: //DeviceTypeInstalled.Baffin
+                    case (int)DeviceTypeSelected.BaffinInstalled:
                         ((MainViewModel)DataContext).ReevaluateDeviceSelected_OnInstall(DeviceTypeSelected.BaffinInstalled);
                         ((MainViewModel)DataContext).SetDeviceStatus();
                         break;
-                    case 4: //DeviceTypeInstalled.Spotlight
+                    case (int)DeviceTypeSelected.SpotlightInstalled:
                         ((MainViewModel)DataContext).ReevaluateDeviceSelected_OnInstall(DeviceTypeSelected.SpotlightInstalled);
                         ((MainViewModel)DataContext).SetDeviceStatus();
                         break;
