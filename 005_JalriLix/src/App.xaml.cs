@@ -187,7 +187,7 @@ namespace JalriLix
             base.OnStartup(e);
 
             //Configure the localization in the application with the language passed in the commandline or with the System Localization is both commandline and sys localization are not applicable
-            CongfigureLocalization(culture);
+            ConfigureLocalization(culture);
 
             // Configure the Ninject DI container
             ConfigureContainer();
@@ -435,7 +435,7 @@ namespace JalriLix
         }
 
         //Setup the Culture for the Application based on the clarion folder value passed in the commandline
-        private void CongfigureLocalization(string culture)
+        private void ConfigureLocalization(string culture)
         {
             InitializeCultures(culture);
             var objectCulture = CultureHelper.Instance.CultureObject;

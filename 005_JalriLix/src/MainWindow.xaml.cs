@@ -180,15 +180,15 @@ namespace JalriLix
         {
 
             IntPtr result = IntPtr.Zero;
-            int whParamValue = (int)wParam;
+            int wParamValue = (int)wParam;
 
             //Events for Onboarding dialog communication
             if (msg == (int)TaltaRel.ApplicationMessage.SelectDefaultDeviceType)
             {
-                FenleRix.Util.Logger.Instance.LogInfo($"Inside WndProc setting the device type selected by Onboarding with wParam:{ whParamValue }");
+                FenleRix.Util.Logger.Instance.LogInfo($"Inside WndProc setting the device type selected by Onboarding with wParam:{ wParamValue }");
                 // wParam 0 to 2 set the selection directly, and 3 and 4 report an install. Any
                 // other value leaves the selection unchanged.
-                switch (whParamValue)
+                switch (wParamValue)
                 {
                     case (int)DeviceTypeSelected.None:
                         ((MainViewModel)DataContext).DeviceTypeSelected = DeviceTypeSelected.None;

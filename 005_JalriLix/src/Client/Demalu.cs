@@ -8,7 +8,7 @@ namespace JalriLix.Client
     public class Demalu
     {
         public DemaluRequest DemaluRequest { get; private set; }
-        public string QueryStringParametr { get; private set; }
+        public string QueryStringParameter { get; private set; }
         private readonly string DownloadLocation;
 
         public Demalu(DemaluRequest demaluRequest)
@@ -17,8 +17,8 @@ namespace JalriLix.Client
             Directory.CreateDirectory(pathcombine);
             DownloadLocation = (pathcombine + "\\elvator.exe");
             DemaluRequest = demaluRequest;
-            QueryStringParametr = demaluRequest.CreateDownloadLocation();
-            QueryStringParametr += demaluRequest.CreateQueryStringParameters();
+            QueryStringParameter = demaluRequest.CreateDownloadLocation();
+            QueryStringParameter += demaluRequest.CreateQueryStringParameters();
         }
 
         public async Task<bool> DownloadAsync(string server, string param, string fileName)
@@ -30,7 +30,7 @@ namespace JalriLix.Client
 
         public async Task<bool> DownloadWinPackageAsync()
         {
-            var dataTransferred = await DownloadAsync(DemaluRequest.RequestInfo.ServerHost, QueryStringParametr, DownloadLocation);
+            var dataTransferred = await DownloadAsync(DemaluRequest.RequestInfo.ServerHost, QueryStringParameter, DownloadLocation);
             return dataTransferred;
         }
 
