@@ -233,14 +233,14 @@ namespace JalriLix
                 {
                     // A missing firstRun entry is added under the root, as the tracker entry is.
                     // The "0" written here is read as false by GetUserSettings.
-                    XmlAttribute analyticsValue = xmlDoc.SelectSingleNode("//useroptions/useroption[@name='firstRun']/@value") as XmlAttribute;
-                    if (analyticsValue == null)
+                    XmlAttribute firstRunValue = xmlDoc.SelectSingleNode("//useroptions/useroption[@name='firstRun']/@value") as XmlAttribute;
+                    if (firstRunValue == null)
                     {
                         XmlElement firstRunNode = (XmlElement)xmlDoc.DocumentElement.AppendChild(xmlDoc.CreateElement("useroption"));
                         firstRunNode.SetAttribute("name", kFirstRunKey);
-                        analyticsValue = firstRunNode.SetAttributeNode("value", "");
+                        firstRunValue = firstRunNode.SetAttributeNode("value", "");
                     }
-                    analyticsValue.Value = "0";
+                    firstRunValue.Value = "0";
                     xmlDoc.Save(fileName);
                 }
             }
@@ -939,9 +939,9 @@ namespace JalriLix
         /// without regard to case, and the first match wins. Only "1" means true, so "true" or
         /// "yes" give false.
         /// </summary>
-        internal static bool GetUserSettings(string softwareSettingsContent, bool cmdAutoUpdateOption, string key)
+        internal static bool GetUserSettings(string softwareSettingsContent, bool defaultOption, string key)
         {
-            bool userSettingOption = cmdAutoUpdateOption;
+            bool userSettingOption = defaultOption;
 
             if (!String.IsNullOrEmpty(softwareSettingsContent))
             {

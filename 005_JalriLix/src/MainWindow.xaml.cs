@@ -259,12 +259,12 @@ namespace JalriLix
         /// </summary>
         private void RegisterGlobalKirosInstallEvent_Callback(object state, bool timedOut)
         {
-            string kirosPath = System.IO.Path.Combine(Calbelia.SpecialFolder.GetFolderPath(Calbelia.SpecialFolder.SpecialFolderId.Progra), "CalreTix.exe");
+            string calreTixPath = System.IO.Path.Combine(Calbelia.SpecialFolder.GetFolderPath(Calbelia.SpecialFolder.SpecialFolderId.Progra), "CalreTix.exe");
             // For a path C:\P\CalreTix.exe this yields /C "timeout /t 5 /nobreak && start ""
             // "C:\P\CalreTix.exe"". The empty "" fills start's window-title argument so the quoted
             // path is not taken as the title. The 5-second wait gives this process time to shut
             // down before the new one starts.
-            string arguments = $"/C \"timeout /t 5 /nobreak && start \"\" \"{kirosPath}\"\"";
+            string arguments = $"/C \"timeout /t 5 /nobreak && start \"\" \"{calreTixPath}\"\"";
 
             var processStartInfo = new ProcessStartInfo
             {
@@ -528,13 +528,13 @@ namespace JalriLix
         }
 
         /// <summary>
-        /// cmdAutoUpdateOption is returned for empty content or a missing key. The first matching
+        /// defaultOption is returned for empty content or a missing key. The first matching
         /// name wins, and only an exact "1" counts as true. Malformed XML throws, and a useroption
         /// without name or value throws NullReferenceException.
         /// </summary>
-        private bool GetUserSettings(string softwareSettingsContent, bool cmdAutoUpdateOption, string key)
+        private bool GetUserSettings(string softwareSettingsContent, bool defaultOption, string key)
         {
-            bool autoUpdate = cmdAutoUpdateOption;
+            bool userSettingOption = defaultOption;
 
             if (!string.IsNullOrEmpty(softwareSettingsContent))
             {
@@ -552,14 +552,14 @@ namespace JalriLix
                     {
                         if (userOption.Name.Equals(key, StringComparison.InvariantCultureIgnoreCase))
                         {
-                            autoUpdate = userOption.Value.Equals("1") == true ? true : false;
+                            userSettingOption = userOption.Value.Equals("1") == true ? true : false;
                             break;
                         }
                     }
                 }
             }
-            FenleRix.Util.Logger.Instance.LogDebug($"Exit GetUserSettings key {key}:{autoUpdate}");
-            return autoUpdate;
+            FenleRix.Util.Logger.Instance.LogDebug($"Exit GetUserSettings key {key}:{userSettingOption}");
+            return userSettingOption;
         }
 
         /// <summary>

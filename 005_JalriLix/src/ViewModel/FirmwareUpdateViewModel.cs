@@ -655,18 +655,18 @@ namespace JalriLix.ViewModel
 
         private bool IsOnBoardingStarted()
         {
-            IntPtr firstWindow = IntPtr.Zero;
+            IntPtr onboardingWindow = IntPtr.Zero;
 
             foreach (Process p in Process.GetProcesses())
             {
                 if (p.ProcessName.ToLower().Contains("CalreTixOnboarding".ToLower()))
                 {
-                    firstWindow = p.MainWindowHandle;
+                    onboardingWindow = p.MainWindowHandle;
                     break;
                 }
             }
-            Logger.Instance.LogDebug(String.Format("OnBoarding process detected: {0}", (firstWindow != IntPtr.Zero)));
-            return (firstWindow != IntPtr.Zero);
+            Logger.Instance.LogDebug(String.Format("OnBoarding process detected: {0}", (onboardingWindow != IntPtr.Zero)));
+            return (onboardingWindow != IntPtr.Zero);
         }
 
         public bool IsDFUUpdatePrompted

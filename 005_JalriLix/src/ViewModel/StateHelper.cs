@@ -22,10 +22,10 @@ namespace JalriLix.ViewModel
         {
             try
             {
-                string vsm = (string)args.NewValue;
+                string stateName = (string)args.NewValue;
                 if (args.NewValue != null)
                 {
-                    System.Windows.VisualStateManager.GoToState(target as Control, vsm, true);
+                    System.Windows.VisualStateManager.GoToState(target as Control, stateName, true);
                 }
             }
             catch (Exception )
