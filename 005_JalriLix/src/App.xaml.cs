@@ -626,24 +626,24 @@ namespace JalriLix
             if (!String.IsNullOrEmpty(softwareSettingsContent))
             {
                 XDocument xdoc = XDocument.Parse(softwareSettingsContent);
-                var lv1s = from lv1 in xdoc.Descendants("useroption")
+                var userOptions = from userOption in xdoc.Descendants("useroption")
                            select new
                            {
                                // Every useroption element must have both name and value
                                // attributes. A missing one throws a NullReferenceException while
                                // the query is enumerated.
-                               Name = lv1.Attribute("name").Value,
-                               Value = lv1.Attribute("value").Value
+                               Name = userOption.Attribute("name").Value,
+                               Value = userOption.Attribute("value").Value
                            };
-                if (lv1s.Count() > 0)
+                if (userOptions.Count() > 0)
                 {
-                    foreach (var lv1 in lv1s)
+                    foreach (var userOption in userOptions)
                     {
-                        switch (lv1.Name)
+                        switch (userOption.Name)
                         {
 
                             case kCollectAnonymousDataKey:
-                                localOptIn = lv1.Value.Equals("1") ? true : false;
+                                localOptIn = userOption.Value.Equals("1") ? true : false;
                                 break;
                         }
                     }
@@ -724,23 +724,23 @@ namespace JalriLix
             if (!String.IsNullOrEmpty(softwareSettingsContent))
             {
                 XDocument xdoc = XDocument.Parse(softwareSettingsContent);
-                var lv1s = from lv1 in xdoc.Descendants("useroption")
+                var userOptions = from userOption in xdoc.Descendants("useroption")
                            select new
                            {
-                               Name = lv1.Attribute("name").Value,
-                               Value = lv1.Attribute("value").Value
+                               Name = userOption.Attribute("name").Value,
+                               Value = userOption.Attribute("value").Value
                            };
-                if (lv1s.Count() > 0)
+                if (userOptions.Count() > 0)
                 {
-                    foreach (var lv1 in lv1s)
+                    foreach (var userOption in userOptions)
                     {
-                        switch (lv1.Name)
+                        switch (userOption.Name)
                         {
                             case "analyticsTracker":
                                 // A non-numeric value throws here. The exception reaches the catch
                                 // in TakeAnalyticsRegistryValue, so the registry value is taken
                                 // and the local tracker is not rewritten.
-                                analyticsTracker = Convert.ToInt32(lv1.Value);
+                                analyticsTracker = Convert.ToInt32(userOption.Value);
                                 break;
                         }
                     }
@@ -947,19 +947,19 @@ namespace JalriLix
             {
                 XDocument xdoc = XDocument.Parse(softwareSettingsContent);
 
-                var lv2s = from lv2 in xdoc.Descendants("useroption")
+                var userOptions = from userOption in xdoc.Descendants("useroption")
                            select new
                            {
-                               Name = lv2.Attribute("name").Value,
-                               Value = lv2.Attribute("value").Value
+                               Name = userOption.Attribute("name").Value,
+                               Value = userOption.Attribute("value").Value
                            };
-                if (lv2s.Count() > 0)
+                if (userOptions.Count() > 0)
                 {
-                    foreach (var lv2 in lv2s)
+                    foreach (var userOption in userOptions)
                     {
-                        if (lv2.Name.Equals(key, StringComparison.InvariantCultureIgnoreCase))
+                        if (userOption.Name.Equals(key, StringComparison.InvariantCultureIgnoreCase))
                         {
-                            userSettingOption = lv2.Value.Equals("1") ? true : false;
+                            userSettingOption = userOption.Value.Equals("1") ? true : false;
                             break;
                         }
                     }
