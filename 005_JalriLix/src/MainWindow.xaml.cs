@@ -127,7 +127,7 @@ namespace JalriLix
             try
             {
                 FenleRix.Util.Logger.Instance.LogDebug("MainWindow_Loaded: Before GetWindowLong");
-                int exStyle = (int)HookManager.GetWindowLong(wndHelper.Handle, (int)HookManager.GetWindowLongFields.GWL_EXSTYLE);
+                int exStyle = HookManager.GetWindowLong(wndHelper.Handle, (int)HookManager.GetWindowLongFields.GWL_EXSTYLE);
                 FenleRix.Util.Logger.Instance.LogDebug("MainWindow_Loaded: After GetWindowLong");
 
                 FenleRix.Util.Logger.Instance.LogDebug("MainWindow_Loaded: Before setting ExtendedWindowStyles.WS_EX_TOOLWINDOW to exStyle");

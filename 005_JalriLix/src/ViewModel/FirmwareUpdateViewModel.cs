@@ -505,7 +505,7 @@ namespace JalriLix.ViewModel
             else
             {
                 Logger.Instance.LogDebug(String.Format("DFUProgressChanged: Progress updated to {0}", e.progressLevel));
-                this.FwUpdateProgress = (int)e.progressLevel;
+                this.FwUpdateProgress = e.progressLevel;
                 this.ShowFWView(VisualStatesEnum.Updating,
                         FirmwareUpdateStatesEnum.Updating);
             }
