@@ -213,8 +213,7 @@ namespace JalriLix
             // installed copy when it was never seeded. With neither copy, the text is "" and the
             // first-run fallback is returned.
             string softwareSettingsContent = GetSoftwareSettingsText();
-            bool firstRunOptionLocal = GetUserSettings(softwareSettingsContent, firstRunOption, kFirstRunKey);
-            return firstRunOptionLocal;
+            return GetUserSettings(softwareSettingsContent, firstRunOption, kFirstRunKey);
         }
         /// <summary>
         /// Turning Off the first run value once the analytics GUEST  event is fired from the application

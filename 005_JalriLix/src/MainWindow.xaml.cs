@@ -571,9 +571,7 @@ namespace JalriLix
         {
             string jsonContent = System.IO.File.ReadAllText(MainViewModel.kSettingsFileName);
             var jsonConfigData = JsonConvert.DeserializeObject<ConfigMain>(jsonContent);
-            var getFirstRun = jsonConfigData.Useroptions.Useroption.Any(x => { return x.Name == "firstRun" && x.Value.ToString() == "1"; });
-
-            return getFirstRun;
+            return jsonConfigData.Useroptions.Useroption.Any(x => { return x.Name == "firstRun" && x.Value.ToString() == "1"; });
         }
     }
 }

@@ -30,8 +30,7 @@ namespace JalriLix.Client
 
         public async Task<bool> DownloadWinPackageAsync()
         {
-            var dataTransferred = await DownloadAsync(DemaluRequest.RequestInfo.ServerHost, QueryStringParameter, DownloadLocation);
-            return dataTransferred;
+            return await DownloadAsync(DemaluRequest.RequestInfo.ServerHost, QueryStringParameter, DownloadLocation);
         }
 
 
