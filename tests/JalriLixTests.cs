@@ -13,7 +13,7 @@ namespace Tests
 {
   /// <summary>
   /// The analytics events of 005 with their payloads, through UIToAnalyticsMethods and the
-  /// laclient stand-in, and settings.json through the classes of 005's Configuration/Respond.cs.
+  /// laclient stand-in, and settings.json through the classes of 005's Configuration/ConfigMain.cs.
   /// Under Mono ConfigMain reads a settings.json without "AdvancedSettings" but can't be written
   /// (its AdvancedSettings view model holds a WPF view), so writing goes through its sections.
   /// </summary>
