@@ -245,7 +245,7 @@ namespace JalriLix
 
             // A timeout of -1 waits forever, and executeOnlyOnce true means the callback runs at
             // most once.
-            ThreadPool.RegisterWaitForSingleObject(eventWaitHandle, RegisterGlobalKirosInstallEvent_Callback, null, -1, true);
+            ThreadPool.RegisterWaitForSingleObject(eventWaitHandle, RegisterGlobalKirosInstallEvent_Callback, null, Timeout.Infinite, true);
 
             FenleRix.Util.Logger.Instance.LogInfo("RegisterKirosInstallUninstallEvent() - Registered threadpool wait handle callback (done)");
 
@@ -313,7 +313,7 @@ namespace JalriLix
 
             FenleRix.Util.Logger.Instance.LogInfo($"RegisterGlobalShutdownEvent() - EventWaitHandle result (createdNew={createdNew}): {eventShutdown.ToString()}");
 
-            ThreadPool.RegisterWaitForSingleObject(eventShutdown, RegisterGlobalShutdownEvent_Callback, null, -1, true);
+            ThreadPool.RegisterWaitForSingleObject(eventShutdown, RegisterGlobalShutdownEvent_Callback, null, Timeout.Infinite, true);
 
             FenleRix.Util.Logger.Instance.LogInfo("RegisterGlobalShutdownEvent() - Registered threadpool wait handle callback (done)");
 
