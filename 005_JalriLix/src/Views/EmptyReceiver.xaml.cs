@@ -78,13 +78,13 @@ namespace JalriLix.Views
                     // The working area excludes the taskbar and is in device pixels; this converts
                     // it to WPF units. At 150% scaling, device (1920, 1040) becomes (1280, about
                     // 693).
-                    Matrix transformToDevice = source.CompositionTarget.TransformFromDevice;
-                    Point bottomRightDevice = transformToDevice.Transform(
+                    Matrix transformFromDevice = source.CompositionTarget.TransformFromDevice;
+                    Point bottomRight = transformFromDevice.Transform(
                         new Point(workingArea.Right, workingArea.Bottom));
                     // Keeps a 20-unit gap from the right edge; the bottom sits flush with the
                     // working area.
-                    Left = bottomRightDevice.X - this.ActualWidth - 20;
-                    Top = bottomRightDevice.Y - this.ActualHeight;
+                    Left = bottomRight.X - this.ActualWidth - 20;
+                    Top = bottomRight.Y - this.ActualHeight;
                     this.Visibility = System.Windows.Visibility.Visible;
                     
                     ActivateWindow();
