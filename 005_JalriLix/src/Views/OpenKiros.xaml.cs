@@ -59,11 +59,11 @@ namespace JalriLix.Views
         {
             if (ConfigDialogHelper.LoadLocalization())
             {
-                CultureObject cultureName = CultureHelper.Instance.CultureObject;
-                string title = ConfigDialogHelper.GetString("OpenDialogHeaderText", cultureName.FullNameCode);
-                string body = ConfigDialogHelper.GetString("OpenDialogBodyText", cultureName.FullNameCode);
-                string actionButton = ConfigDialogHelper.GetString("OpenDialogActionButtonText", cultureName.FullNameCode);
-                string exitButton = ConfigDialogHelper.GetString("OpenDialogCancelButtonText", cultureName.FullNameCode);
+                CultureObject culture = CultureHelper.Instance.CultureObject;
+                string title = ConfigDialogHelper.GetString("OpenDialogHeaderText", culture.FullNameCode);
+                string body = ConfigDialogHelper.GetString("OpenDialogBodyText", culture.FullNameCode);
+                string actionButton = ConfigDialogHelper.GetString("OpenDialogActionButtonText", culture.FullNameCode);
+                string exitButton = ConfigDialogHelper.GetString("OpenDialogCancelButtonText", culture.FullNameCode);
                 // One empty entry discards all four, keeping the title, body and buttons from the
                 // same source.
                 if (title == string.Empty || body == string.Empty || actionButton == string.Empty || exitButton == string.Empty)
