@@ -23,7 +23,7 @@ namespace JalriLix.Views
         /// Held in a static field so the delegate passed to SetWindowsHookEx is not
         /// garbage-collected while Windows still calls it.
         /// </summary>
-        private static readonly HookManager.LowLevelKeyboardProcDelegate LowLevelKeyboardProcreference = LowLevelKeyboardProc;
+        private static readonly HookManager.LowLevelKeyboardProcDelegate LowLevelKeyboardProcReference = LowLevelKeyboardProc;
 
         public static List<int> Keys = new List<int>();
 
@@ -152,7 +152,7 @@ namespace JalriLix.Views
                 // one.
                 if (HookManager.intLLKey == 0)
                 {
-                    HookManager.intLLKey = HookManager.SetWindowsHookEx(HookManager.WH_KEYBOARD_LL, LowLevelKeyboardProcreference, HookManager.GetModuleHandle(curModule.ModuleName).ToInt64(), 0);
+                    HookManager.intLLKey = HookManager.SetWindowsHookEx(HookManager.WH_KEYBOARD_LL, LowLevelKeyboardProcReference, HookManager.GetModuleHandle(curModule.ModuleName).ToInt64(), 0);
                 }
             }
         }
