@@ -83,7 +83,7 @@ namespace JalriLix.Views
             }
         }
 
-        private void KeyStrokeTextBox_OnKeyUp(object sender, KeyEventArgs n)
+        private void KeyStrokeTextBox_OnKeyUp(object sender, KeyEventArgs e)
         {
            SaveKeystrokeToCustomAction();
         }
