@@ -156,16 +156,16 @@ namespace JalriLix.Views
 
                             // A nested TextBlock is used because a Run cannot take mouse handlers
                             // of its own here.
-                            var rtf = new TextBlock();
-                            rtf.Inlines.Add(new Run(e1.Replace("<highlight>", ""))
+                            var highlightBlock = new TextBlock();
+                            highlightBlock.Inlines.Add(new Run(e1.Replace("<highlight>", ""))
                             {
                                 FontWeight = FontWeights.Bold,
                                 Cursor = Cursors.Hand
                             });
-                            rtf.MouseUp += tb_MouseUp;
-                            rtf.MouseDown += tb_MouseDown;
-                            rtf.TextWrapping = TextWrapping.Wrap;
-                            update.Inlines.Add(rtf);
+                            highlightBlock.MouseUp += tb_MouseUp;
+                            highlightBlock.MouseDown += tb_MouseDown;
+                            highlightBlock.TextWrapping = TextWrapping.Wrap;
+                            update.Inlines.Add(highlightBlock);
                         }
                         else
                         {
@@ -182,16 +182,16 @@ namespace JalriLix.Views
                     if (e1.Contains("<highlight/>"))
                     {
 
-                        var rtf = new TextBlock();
-                        rtf.Inlines.Add(new Run(e1.Substring(0, e1.IndexOf("<highlight/>")))
+                        var highlightBlock = new TextBlock();
+                        highlightBlock.Inlines.Add(new Run(e1.Substring(0, e1.IndexOf("<highlight/>")))
                         {
                             FontWeight = FontWeights.Bold,
                             Cursor = Cursors.Hand
                         });
-                        rtf.MouseUp += tb_MouseUp;
-                        rtf.MouseDown += tb_MouseDown;
-                        rtf.TextWrapping = TextWrapping.Wrap;
-                        update.Inlines.Add(rtf);
+                        highlightBlock.MouseUp += tb_MouseUp;
+                        highlightBlock.MouseDown += tb_MouseDown;
+                        highlightBlock.TextWrapping = TextWrapping.Wrap;
+                        update.Inlines.Add(highlightBlock);
                         update.Inlines.Add(new Run(e1.Substring(e1.IndexOf("<highlight/>") + "<highlight/>".Length)));
                     }
                     else
