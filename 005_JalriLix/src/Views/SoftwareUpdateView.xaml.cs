@@ -149,15 +149,15 @@ namespace JalriLix.Views
                 if (values[0] == "")
                 {
                     string[] newvalues = updateIsAvailablePara.Split(new string[] { "<highlight/>" }, StringSplitOptions.None);
-                    foreach (var e1 in newvalues)
+                    foreach (var piece in newvalues)
                     {
-                        if (e1.Contains("<highlight>"))
+                        if (piece.Contains("<highlight>"))
                         {
 
                             // A nested TextBlock is used because a Run cannot take mouse handlers
                             // of its own here.
                             var highlightBlock = new TextBlock();
-                            highlightBlock.Inlines.Add(new Run(e1.Replace("<highlight>", ""))
+                            highlightBlock.Inlines.Add(new Run(piece.Replace("<highlight>", ""))
                             {
                                 FontWeight = FontWeights.Bold,
                                 Cursor = Cursors.Hand
@@ -169,7 +169,7 @@ namespace JalriLix.Views
                         }
                         else
                         {
-                            update.Inlines.Add(new Run(e1));
+                            update.Inlines.Add(new Run(piece));
                         }
 
                     }
@@ -177,13 +177,13 @@ namespace JalriLix.Views
                 }
                 // Here each piece from the "<highlight>" split that contains "<highlight/>" is
                 // made bold up to that tag; the words after it stay plain.
-                foreach (var e1 in values)
+                foreach (var piece in values)
                 {
-                    if (e1.Contains("<highlight/>"))
+                    if (piece.Contains("<highlight/>"))
                     {
 
                         var highlightBlock = new TextBlock();
-                        highlightBlock.Inlines.Add(new Run(e1.Substring(0, e1.IndexOf("<highlight/>")))
+                        highlightBlock.Inlines.Add(new Run(piece.Substring(0, piece.IndexOf("<highlight/>")))
                         {
                             FontWeight = FontWeights.Bold,
                             Cursor = Cursors.Hand
@@ -192,11 +192,11 @@ namespace JalriLix.Views
                         highlightBlock.MouseDown += tb_MouseDown;
                         highlightBlock.TextWrapping = TextWrapping.Wrap;
                         update.Inlines.Add(highlightBlock);
-                        update.Inlines.Add(new Run(e1.Substring(e1.IndexOf("<highlight/>") + "<highlight/>".Length)));
+                        update.Inlines.Add(new Run(piece.Substring(piece.IndexOf("<highlight/>") + "<highlight/>".Length)));
                     }
                     else
                     {
-                        update.Inlines.Add(new Run(e1));
+                        update.Inlines.Add(new Run(piece));
                     }
                 }
             }
