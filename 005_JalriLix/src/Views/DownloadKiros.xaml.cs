@@ -176,7 +176,7 @@ namespace JalriLix.Views
                     // With no connected devices one event is still sent, with zero device, unit
                     // and model ids, so the click is counted anyway.
                     UIToAnalyticsMethods.SendKirosMessage_Click_Event("download_dialog", "download_dialog_click",
-                        EOLDialogElementId.DownloadKirosActionButton, (uint)0, (uint)0, (int)0);
+                        EOLDialogElementId.DownloadKirosActionButton, (uint)0, (uint)0, 0);
                     return;
                 }
                 // Presenter devices are skipped, so when every connected device is a presenter no
@@ -215,7 +215,7 @@ namespace JalriLix.Views
                 if (valueColl.Count == 0)
                 {
                     UIToAnalyticsMethods.SendKirosMessage_Click_Event("download_dialog", "download_dialog_cancel_click",
-                        EOLDialogElementId.DownloadKirosCancel, (uint)0, (uint)0, (int)0);
+                        EOLDialogElementId.DownloadKirosCancel, (uint)0, (uint)0, 0);
                     return;
                 }
                 foreach (DeviceArrivedEventArgs d in valueColl)
