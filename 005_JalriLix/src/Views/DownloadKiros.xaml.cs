@@ -50,7 +50,7 @@ namespace JalriLix.Views
         {
             // Text is appended to the existing inlines, so this must run once per instance; a
             // second call would duplicate the body and link.
-            Run run1 = new Run(regularText);
+            Run regularRun = new Run(regularText);
 
             // Define a hyperlink
             Hyperlink hyperlink = new Hyperlink(new Run(linkText))
@@ -63,7 +63,7 @@ namespace JalriLix.Views
             hyperlink.RequestNavigate += Hyperlink_RequestNavigate;
 
             // Add the run and hyperlink to the TextBlock
-            DownloadKirosTextBlock.Inlines.Add(run1);
+            DownloadKirosTextBlock.Inlines.Add(regularRun);
             DownloadKirosTextBlock.Inlines.Add(hyperlink);
         }
 
