@@ -602,7 +602,6 @@ namespace JalriLix.Views
             _bIgnoreNextTimeout = false;
             PairingState = PairingState.UserRequestsUnifiedPairing;
 
-            DeviceArrivedEventArgs firstReceiver = _mainVm.ActiveDevice;
             uint receiverCount = _mainVm.CountReceivers;
             // More than one receiver shows the multiple-receivers screen. None shows the
             // pair-new-receiver screen. With exactly one, pairing starts only if that receiver has
