@@ -146,8 +146,8 @@ namespace JalriLix
                 FenleRix.Util.Logger.Instance.LogDebug("MainWindow_Loaded: Before analytics SendApp_Status for GWL_USERDATA");
                 FenleRix.Util.Logger.Instance.LogDebug($"MainWindow_Loaded: Before analytics SendApp_Status for GWL_USERDATA with wndHelper.Handle:{wndHelper.Handle}");
                 FenleRix.Util.Logger.Instance.LogDebug($"MainWindow_Loaded: Before analytics SendApp_Status for GWL_USERDATA with HookManager.GetWindowLongFields.GWL_USERDATA:{((int)HookManager.GetWindowLongFields.GWL_USERDATA)}");
-                FenleRix.Util.Logger.Instance.LogDebug($"MainWindow_Loaded: Before analytics SendApp_Status for GWL_USERDATA with (IntPtr)HookManager.UI_WINDOW_USERDATA:{((IntPtr)0x54321)}");
-                HookManager.SetWindowLong(wndHelper.Handle, (int)HookManager.GetWindowLongFields.GWL_USERDATA, (IntPtr)0x54321);
+                FenleRix.Util.Logger.Instance.LogDebug($"MainWindow_Loaded: Before analytics SendApp_Status for GWL_USERDATA with (IntPtr)HookManager.UI_WINDOW_USERDATA:{((IntPtr)UI_WINDOW_USERDATA)}");
+                HookManager.SetWindowLong(wndHelper.Handle, (int)HookManager.GetWindowLongFields.GWL_USERDATA, (IntPtr)UI_WINDOW_USERDATA);
                 FenleRix.Util.Logger.Instance.LogDebug("MainWindow_Loaded: After analytics SendApp_Status for GWL_USERDATA");
 
                 FenleRix.Util.Logger.Instance.LogDebug("MainWindow_Loaded: Before HwndSource.FromHwnd");

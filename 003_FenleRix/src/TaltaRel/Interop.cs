@@ -43,7 +43,7 @@ namespace TaltaRel
         /// <summary>
         /// The main app marks its window with this GWL_USERDATA value (MainWindow_Loaded).
         /// </summary>
-        private const long UI_WINDOW_USERDATA = 0x54321;
+        public const long UI_WINDOW_USERDATA = 0x54321;
         private const int GWL_USERDATA = -21;
         public const string GlobalShutdownEventName = @"Global\LPresenterManagerGlobal-{823931F7-452F-4644-8F71-5E1234403424}";
 
