@@ -121,7 +121,7 @@ namespace JalriLix.Views
                         _mainVm.ReceiverDeparted += new EventHandler<DeviceDepartedEventArgs>(IpcCommunicator_ReceiverDeparted);
                         _mainVm.PresenterArrived += new EventHandler<DeviceArrivedEventArgs>(IpcCommunicator_OnPresenterArrived);
                         _mainVm.PresenterDeparted += new EventHandler<DeviceDepartedEventArgs>(IpcCommunicator_OnPresenterDeparted);
-                        _mainVm.IpcCommunicator.OpenLockError += new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockErrror);
+                        _mainVm.IpcCommunicator.OpenLockError += new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockError);
                         _mainVm.IpcCommunicator.OpenLockClosed += new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockClosed);
                         _mainVm.IpcCommunicator.OpenLockOpen += new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockOpen);
                         _mainVm.IpcCommunicator.BluetoothRadioStatus += IpcCommunicator_BluetoothRadioStatus;
@@ -153,7 +153,7 @@ namespace JalriLix.Views
                 _mainVm.ReceiverDeparted -= new EventHandler<DeviceDepartedEventArgs>(IpcCommunicator_ReceiverDeparted);
                 _mainVm.PresenterArrived -= new EventHandler<DeviceArrivedEventArgs>(IpcCommunicator_OnPresenterArrived);
                 _mainVm.PresenterDeparted -= new EventHandler<DeviceDepartedEventArgs>(IpcCommunicator_OnPresenterDeparted);
-                _mainVm.IpcCommunicator.OpenLockError -= new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockErrror);
+                _mainVm.IpcCommunicator.OpenLockError -= new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockError);
                 _mainVm.IpcCommunicator.OpenLockClosed -= new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockClosed);
                 _mainVm.IpcCommunicator.OpenLockOpen -= new EventHandler<ReceiverLockErrorEventArgs>(IpcCommunicator_OpenLockOpen);
                 _mainVm.IpcCommunicator.BluetoothRadioStatus -= IpcCommunicator_BluetoothRadioStatus;
@@ -513,7 +513,7 @@ namespace JalriLix.Views
             Logger.Instance.LogDebug(string.Format("Receieved the OpenLockClosed event for device with slot# {0}", e.SlotNumber));
         }
 
-        private void IpcCommunicator_OpenLockErrror(object sender, ReceiverLockErrorEventArgs e)
+        private void IpcCommunicator_OpenLockError(object sender, ReceiverLockErrorEventArgs e)
         {
 
             // The slot is cleared and the lock marked closed before ShowError, so no later arrival
