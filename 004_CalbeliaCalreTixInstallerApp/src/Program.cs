@@ -30,11 +30,11 @@ namespace Calbelia.CalreTix.InstallerApp
             // new mutex check to see if another instance of the application is running
             // if yes, then display message and quit the installation
 
-            bool mutex_already_exsits;
+            bool mutex_created_new;
             // The out value is true only when this call created the mutex; false means another
             // running instance already holds "SelsaRelInstaller", so this one exits.
-            installer_mutex = new Mutex(true, "SelsaRelInstaller", out mutex_already_exsits);
-            if (!mutex_already_exsits)
+            installer_mutex = new Mutex(true, "SelsaRelInstaller", out mutex_created_new);
+            if (!mutex_created_new)
             {
                 try
                 {
