@@ -54,8 +54,8 @@ namespace Calbelia.CalreTix.InstallerApp
                 return 0;
             }
 
-            string build_type = "empty";
-            string analytics = "empty";
+            string version = "empty";
+            string payload_dir = "empty";
             bool download_update = false;
             bool silent_install = false;
             bool anlytcs_installer = true;
@@ -72,7 +72,7 @@ namespace Calbelia.CalreTix.InstallerApp
             {
             }
             // args[0] is the executable path, so at least 3 entries means two non-empty positional
-            // values; args[1] and args[2] become build_type and analytics. With fewer, nothing is
+            // values; args[1] and args[2] become version and payload_dir. With fewer, nothing is
             // logged beyond the count and 0 is returned.
             if (args.Count() >= 3 && (!String.IsNullOrEmpty(args[1]) && !String.IsNullOrEmpty(args[2])))
             {
@@ -144,8 +144,8 @@ namespace Calbelia.CalreTix.InstallerApp
                 {
                 }
 
-                build_type = args[1];
-                analytics = args[2];
+                version = args[1];
+                payload_dir = args[2];
 
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
@@ -154,11 +154,11 @@ namespace Calbelia.CalreTix.InstallerApp
                 // is already translated.
                 mainInstaller.CongfigureLocalization();
 
-                bool deleteTempsOnExit = false;
+                bool isCalvara = false;
 
-                // deleteTempsOnExit is filled in by ShouldProceedWithInstall and only used when
+                // isCalvara is filled in by ShouldProceedWithInstall and only used when
                 // the reboot prompt is shown.
-                int installerReturn = mainInstaller.ShouldProceedWithInstall(build_type, analytics, ref deleteTempsOnExit, download_update, silent_install, anlytcs_installer, autoStart_installer, autoupdate_installer);
+                int installerReturn = mainInstaller.ShouldProceedWithInstall(version, payload_dir, ref isCalvara, download_update, silent_install, anlytcs_installer, autoStart_installer, autoupdate_installer);
                 // This relies on the numeric order of InstallerReturnType: every value up to and
                 // including INSTALLER_SILENT_SUCCESS means the install screen should run.
                 if (installerReturn <= (int)InstallerReturnType.INSTALLER_SILENT_SUCCESS)
@@ -196,7 +196,7 @@ namespace Calbelia.CalreTix.InstallerApp
                             File.AppendAllText(log_file_path, "- - - - -     TorviRix: Showing Reboot prompt to user with no parameters for frmReboot\r\n", System.Text.Encoding.Unicode);
 
                             frmReboot rebootDlg = new frmReboot();
-                            rebootDlg.SetParent(silent_install, null, deleteTempsOnExit);
+                            rebootDlg.SetParent(silent_install, null, isCalvara);
                             Application.Run(rebootDlg);
 
                             File.AppendAllText(log_file_path, "- - - - -     TorviRix: Returning 7 to the Websetup.nsi so that it can setup RunOnce command for installation to complete", System.Text.Encoding.Unicode);
