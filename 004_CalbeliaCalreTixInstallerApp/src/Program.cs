@@ -96,29 +96,25 @@ namespace Calbelia.CalreTix.InstallerApp
                         // recognised as the key yet sets the flag to false.
                         if (currentParam.StartsWith("downloadupdate", StringComparison.InvariantCultureIgnoreCase))
                         {
-                            string downloadupdate = currentParam;
-                            download_update = (downloadupdate == "downloadupdate=yes") ? true : false;
+                            download_update = (currentParam == "downloadupdate=yes") ? true : false;
                         }
 
                         if (currentParam.StartsWith("silent", StringComparison.InvariantCultureIgnoreCase))
                         {
-                            string silentvar = currentParam;
-                            silent_install = (silentvar == "silent=yes") ? true : false;
+                            silent_install = (currentParam == "silent=yes") ? true : false;
                         }
 
                         if (currentParam.StartsWith("analytics", StringComparison.InvariantCultureIgnoreCase))
                         {
-                            string analytics_param = currentParam;
                             // Analytics, autostart and autoupdate default to true. Any present
                             // argument with that prefix other than exactly "key=yes" turns them
                             // off; for instance "autostart=no" or "autostart" both give false.
-                            anlytcs_installer = (analytics_param == "analytics=yes") ? true : false;
+                            anlytcs_installer = (currentParam == "analytics=yes") ? true : false;
                         }
 
                         if (currentParam.StartsWith("autostart", StringComparison.InvariantCultureIgnoreCase))
                         {
-                            string autostart_param = currentParam;
-                            autoStart_installer = (autostart_param == "autostart=yes") ? true : false;
+                            autoStart_installer = (currentParam == "autostart=yes") ? true : false;
                         }
 
                         // The keys are not mutually exclusive prefixes of one another, so a single
@@ -126,8 +122,7 @@ namespace Calbelia.CalreTix.InstallerApp
                         // keys; the current set has no such overlap.
                         if (currentParam.StartsWith("autoupdate", StringComparison.InvariantCultureIgnoreCase))
                         {
-                            string autoupdate_param = currentParam;
-                            autoupdate_installer = (autoupdate_param == "autoupdate=yes") ? true : false;
+                            autoupdate_installer = (currentParam == "autoupdate=yes") ? true : false;
                         }
                     }
                     catch (Exception currentParamsEx)
