@@ -147,7 +147,7 @@ namespace Calbelia.CalreTix.InstallerApp
                 frmAnimation mainInstaller = new frmAnimation();
                 // Localization is configured before ShouldProceedWithInstall so any text it shows
                 // is already translated.
-                mainInstaller.CongfigureLocalization();
+                mainInstaller.ConfigureLocalization();
 
                 bool isCalvara = false;
 

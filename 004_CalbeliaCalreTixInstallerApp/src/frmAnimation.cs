@@ -449,7 +449,7 @@ namespace Calbelia.CalreTix.InstallerApp
             }
         }
 
-        public void CongfigureLocalization()
+        public void ConfigureLocalization()
         {
             // initialize thread culture information
             this.InitializeCultures();
