@@ -228,7 +228,7 @@ namespace Calbelia.CalreTix.InstallerApp
             this.MinimizeBox = false;
             this.Name = "frmAnimation";
             this.TopMost = true;
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.frmAnimation_Load);
             this.Shown += new System.EventHandler(this.frmAnimation_Shown);
             this.pnlAnalyticOptOut.ResumeLayout(false);
             this.pnlAnalyticOptOut.PerformLayout();

@@ -142,7 +142,7 @@ namespace Calbelia.CalreTix.InstallerApp
         }
 
         #region [WINFORM EVENTS]
-        private void Form1_Load(object sender, EventArgs e)
+        private void frmAnimation_Load(object sender, EventArgs e)
         {
             try
             {
@@ -457,7 +457,7 @@ namespace Calbelia.CalreTix.InstallerApp
         #endregion [CULTURE and LANGUAGE SETTINGS]
 
         /// <summary>
-        /// Must run before the form loads, because Form1_Load reads m_Update, m_SwUpdate,
+        /// Must run before the form loads, because frmAnimation_Load reads m_Update, m_SwUpdate,
         /// m_bCalvara and m_silent to choose between the panels and installing directly. Returns 0
         /// for a fresh install, 1 for an update, 99 when Setup.exe could not be started, or any
         /// other exit code unchanged.
@@ -506,7 +506,7 @@ namespace Calbelia.CalreTix.InstallerApp
                 m_Update = true;
             }
 
-            // Silent runs are forced down the update path. Form1_Load then skips both panels and
+            // Silent runs are forced down the update path. frmAnimation_Load then skips both panels and
             // installs straight from Shown.
             if (m_silent)
             {
@@ -639,7 +639,7 @@ namespace Calbelia.CalreTix.InstallerApp
         {
             if (this.bStartInstall)
             {
-                // Install starts here only when Form1_Load set bStartInstall, that is, for update,
+                // Install starts here only when frmAnimation_Load set bStartInstall, that is, for update,
                 // software-update or silent runs.
                 pnlAnalyticOptOut.SendToBack();
                 pnlAnalyticOptOut.Hide();
