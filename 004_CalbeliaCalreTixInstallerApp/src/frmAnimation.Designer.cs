@@ -14,7 +14,7 @@ namespace Calbelia.CalreTix.InstallerApp
         private System.Windows.Forms.LinkLabel llblEula;
         private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Button btnInstall;
-        private System.Windows.Forms.Label lblWelcomeTitile;
+        private System.Windows.Forms.Label lblWelcomeTitle;
         private System.Windows.Forms.Label lblInstall;
         private System.Windows.Forms.Label lblCancel;
         private System.Windows.Forms.Label lblAnalytics;
@@ -49,7 +49,7 @@ namespace Calbelia.CalreTix.InstallerApp
             this.llblEula = new System.Windows.Forms.LinkLabel();
             this.btnCancel = new System.Windows.Forms.Button();
             this.btnInstall = new System.Windows.Forms.Button();
-            this.lblWelcomeTitile = new System.Windows.Forms.Label();
+            this.lblWelcomeTitle = new System.Windows.Forms.Label();
             this.ctrlAnimation = new UserControl1();
             this.pnlAnalyticOptOut.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbxAnalytic)).BeginInit();
@@ -147,7 +147,7 @@ namespace Calbelia.CalreTix.InstallerApp
             this.pnlEula.Controls.Add(this.llblEula);
             this.pnlEula.Controls.Add(this.btnCancel);
             this.pnlEula.Controls.Add(this.btnInstall);
-            this.pnlEula.Controls.Add(this.lblWelcomeTitile);
+            this.pnlEula.Controls.Add(this.lblWelcomeTitle);
             resources.ApplyResources(this.pnlEula, "pnlEula");
             this.pnlEula.Name = "pnlEula";
             // 
@@ -202,12 +202,12 @@ namespace Calbelia.CalreTix.InstallerApp
             this.btnInstall.UseVisualStyleBackColor = false;
             this.btnInstall.Click += new System.EventHandler(this.btnInstall_Click);
             // 
-            // lblWelcomeTitile
+            // lblWelcomeTitle
             // 
-            resources.ApplyResources(this.lblWelcomeTitile, "lblWelcomeTitile");
-            this.lblWelcomeTitile.Name = "lblWelcomeTitile";
-            this.lblWelcomeTitile.UseCompatibleTextRendering = true;
-            this.lblWelcomeTitile.UseMnemonic = false;
+            resources.ApplyResources(this.lblWelcomeTitle, "lblWelcomeTitle");
+            this.lblWelcomeTitle.Name = "lblWelcomeTitle";
+            this.lblWelcomeTitle.UseCompatibleTextRendering = true;
+            this.lblWelcomeTitle.UseMnemonic = false;
             // 
             // ctrlAnimation
             // 

@@ -215,8 +215,8 @@ namespace Calbelia.CalreTix.InstallerApp
                     lblCancelAna.Font = GetFontFromResource(11, true);
 
                     // Labels
-                    lblWelcomeTitile.Font = GetFontFromResource(25, true);
-                    lblWelcomeTitile.Text = FormatStringForDisplay(Calbelia.CalreTix.InstallerApp.Properties.Resources.strWelcome);
+                    lblWelcomeTitle.Font = GetFontFromResource(25, true);
+                    lblWelcomeTitle.Text = FormatStringForDisplay(Calbelia.CalreTix.InstallerApp.Properties.Resources.strWelcome);
                     lblAnalytics.Font = GetFontFromResource(25, true);
                     lblAnalytics.TextAlign = ContentAlignment.MiddleCenter;
                     lblAnalytics.Text = FormatStringForDisplay(Calbelia.CalreTix.InstallerApp.Properties.Resources.strAnalytics);
