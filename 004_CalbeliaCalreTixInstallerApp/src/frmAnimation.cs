@@ -534,7 +534,7 @@ namespace Calbelia.CalreTix.InstallerApp
         {
             int result = 0;
 
-            bool hasExited = false;
+            bool hasStarted = false;
 
             const string cCheckPrereq = "/check=yes";
             string cmds = cCheckPrereq;
@@ -566,8 +566,8 @@ namespace Calbelia.CalreTix.InstallerApp
                         LogEvent("[IPC] Starting " + process.StartInfo.FileName);
                         // Start returns false when no new process was started. That case is
                         // reported as 99, the same as a thrown exception.
-                        hasExited = process.Start();
-                        if (hasExited)
+                        hasStarted = process.Start();
+                        if (hasStarted)
                         {
                             process.WaitForExit();
                             result = process.ExitCode; // PF setup should return 20 of 21 for Calvara
@@ -597,7 +597,7 @@ namespace Calbelia.CalreTix.InstallerApp
         {
             LogEvent("Cleaning up the Program Files directory");
             int result = 0;
-            bool hasExited = false;
+            bool hasStarted = false;
 
             const string cCleanupCancelPrereq = "/cancelcleanup=yes";
             // Follows the same result convention as CheckPreRequisites: 0 when Setup.exe is
@@ -613,8 +613,8 @@ namespace Calbelia.CalreTix.InstallerApp
                     try
                     {
                         Trace.TraceInformation("[IPC] Starting " + process.StartInfo.FileName);
-                        hasExited = process.Start();
-                        if (hasExited)
+                        hasStarted = process.Start();
+                        if (hasStarted)
                         {
                             process.WaitForExit();
                             result = process.ExitCode;
