@@ -113,9 +113,9 @@ namespace Calbelia.CalreTix.InstallerApp
             {
                 // This writes under LocalMachine, so it needs elevated rights. Any failure is only
                 // logged, and the install carries on without the stored choice.
-                using (RegistryKey hkcu = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
+                using (RegistryKey hklm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
                 {
-                    using (var regKey = hkcu.CreateSubKey(@"SOFTWARE\Calbelia\CalreTixUI\", RegistryKeyPermissionCheck.ReadWriteSubTree))
+                    using (var regKey = hklm.CreateSubKey(@"SOFTWARE\Calbelia\CalreTixUI\", RegistryKeyPermissionCheck.ReadWriteSubTree))
                     {
                         if (regKey != null)
                         {
