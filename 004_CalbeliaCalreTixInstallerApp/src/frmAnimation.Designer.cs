@@ -9,7 +9,7 @@ namespace Calbelia.CalreTix.InstallerApp
         private System.Windows.Forms.Button btnCancelAna;
         private System.Windows.Forms.Button btnInstallAna;
         private System.Windows.Forms.LinkLabel llblAnalytic;
-        private UserControl1 ctrlAnimation;
+        private AnimationControl ctrlAnimation;
         private System.Windows.Forms.Panel pnlEula;
         private System.Windows.Forms.LinkLabel llblEula;
         private System.Windows.Forms.Button btnCancel;
@@ -50,7 +50,7 @@ namespace Calbelia.CalreTix.InstallerApp
             this.btnCancel = new System.Windows.Forms.Button();
             this.btnInstall = new System.Windows.Forms.Button();
             this.lblWelcomeTitle = new System.Windows.Forms.Label();
-            this.ctrlAnimation = new UserControl1();
+            this.ctrlAnimation = new AnimationControl();
             this.pnlAnalyticOptOut.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbxAnalytic)).BeginInit();
             this.pnlEula.SuspendLayout();

@@ -1,6 +1,6 @@
 namespace Calbelia.CalreTix.InstallerApp
 {
-    partial class UserControl1
+    partial class AnimationControl
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -20,7 +20,7 @@ namespace Calbelia.CalreTix.InstallerApp
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UserControl1));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AnimationControl));
             this.lblCounter = new System.Windows.Forms.Label();
             this.timer1 = new System.Windows.Forms.Timer(this.components);
             this.timer2 = new System.Windows.Forms.Timer(this.components);
@@ -96,7 +96,7 @@ namespace Calbelia.CalreTix.InstallerApp
             this.btnClose.UseVisualStyleBackColor = false;
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
-            // UserControl1
+            // AnimationControl
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.FromArgb(195, 197, 200);
@@ -107,8 +107,8 @@ namespace Calbelia.CalreTix.InstallerApp
             this.Controls.Add(this.lblInstalling);
             this.Controls.Add(this.lblPercent);
             resources.ApplyResources(this, "$this");
-            this.Name = "UserControl1";
-            this.Load += new System.EventHandler(this.UserControl1_Load);
+            this.Name = "AnimationControl";
+            this.Load += new System.EventHandler(this.AnimationControl_Load);
             ((System.ComponentModel.ISupportInitialize)(this.pctCheck)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -16,7 +16,7 @@ using System.Xml;
 
 namespace Calbelia.CalreTix.InstallerApp
 {
-    public partial class UserControl1 : UserControl
+    public partial class AnimationControl : UserControl
     {
         public const string CyriLiaExe = "CalreTixOnboarding.exe";
         private float fXLoc;
@@ -44,7 +44,7 @@ namespace Calbelia.CalreTix.InstallerApp
 
         frmReboot rebootPrompt;
 
-        public UserControl1()
+        public AnimationControl()
         {
             InitializeComponent();
             // Full user painting with double buffering. This stops flicker from the ellipse that
@@ -70,9 +70,9 @@ namespace Calbelia.CalreTix.InstallerApp
             }
         }
 
-        private void UserControl1_Load(object sender, EventArgs e)
+        private void AnimationControl_Load(object sender, EventArgs e)
         {
-            string strLogEntry = " - - - - >>> UserControl1_Load: update flag = " + Convert.ToString(m_Update) + "   SWUpdate flag = " + Convert.ToString(m_SwUpdate);
+            string strLogEntry = " - - - - >>> AnimationControl_Load: update flag = " + Convert.ToString(m_Update) + "   SWUpdate flag = " + Convert.ToString(m_SwUpdate);
             LogEvent(strLogEntry);
 
             RegisterGlobalShutdownEvent();
