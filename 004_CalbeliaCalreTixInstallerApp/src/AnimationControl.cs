@@ -135,8 +135,8 @@ namespace Calbelia.CalreTix.InstallerApp
             // The counter stops short of 90% of nEndValue until the global install-done event
             // fires. It never reaches the end before the setup process has finished. Example:
             // nEndValue 100 gives 90, so ticks wait once nStartValue reaches 91.
-            int nStopUpating = (nEndValue * 90) / 100;  // 90%
-            if (nStartValue > nStopUpating)
+            int nStopUpdating = (nEndValue * 90) / 100;  // 90%
+            if (nStartValue > nStopUpdating)
             {
                 // Have to wait for PFSetup work to be DONE
                 if (m_InstallComplete) {
