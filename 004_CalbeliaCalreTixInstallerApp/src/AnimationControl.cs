@@ -628,7 +628,7 @@ namespace Calbelia.CalreTix.InstallerApp
 
         private bool IsOnBoardingStarted()
         {
-            IntPtr PowerPointHwnd = IntPtr.Zero;
+            IntPtr onBoardingHwnd = IntPtr.Zero;
 
             Process[] processlist = Process.GetProcesses();
 
@@ -641,12 +641,12 @@ namespace Calbelia.CalreTix.InstallerApp
                 try { processName = theprocess.ProcessName; } catch (InvalidOperationException) { continue; }
                 if (processName.ToLower().Contains("CalreTixOnboarding".ToLower()))  // PF-1127
                 {
-                    PowerPointHwnd = theprocess.MainWindowHandle;
+                    onBoardingHwnd = theprocess.MainWindowHandle;
                     break;
                 }
             }
 
-            bool result = (PowerPointHwnd != IntPtr.Zero);
+            bool result = (onBoardingHwnd != IntPtr.Zero);
 
             string strLogEntry = " - - - - >>> IsOnBoardingStarted: update flag = " + Convert.ToString(m_Update) + "   SWUpdate flag = " + Convert.ToString(m_SwUpdate)  + "   result = " + Convert.ToString(result);
 
