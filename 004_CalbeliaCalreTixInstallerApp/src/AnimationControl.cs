@@ -232,8 +232,7 @@ namespace Calbelia.CalreTix.InstallerApp
                     }
                     else
                     {
-                        string strLogEntry2 = " - - - - >>> timer1_Tick: silent install case: calling StartAppAfterManualUpdate with isSilent: " + m_bSilentMode;
-                        LogEvent(strLogEntry2);
+                        LogEvent(" - - - - >>> timer1_Tick: silent install case: calling StartAppAfterManualUpdate with isSilent: " + m_bSilentMode);
                         new Thread(() =>
                         {
                             // A foreground thread keeps the process alive after Application.Exit,
@@ -549,8 +548,7 @@ namespace Calbelia.CalreTix.InstallerApp
                     try
                     { 
                         // Call the main installer (in CalreTix named "Setup.exe")
-                        string strLog2 = "start main install at " + mainInstallProcess.StartInfo.FileName;
-                        LogEvent(strLog2);
+                        LogEvent("start main install at " + mainInstallProcess.StartInfo.FileName);
                         Trace.TraceInformation ("[IPC] Starting " + mainInstallProcess.StartInfo.FileName);
                         bool result = mainInstallProcess.Start();
 
@@ -675,8 +673,7 @@ namespace Calbelia.CalreTix.InstallerApp
                 strPathLPTUI = "C:\\Program Files\\Calbelia\\CalreTix\\RunNe.exe";
             }
 
-            string strPath2 = Path.Combine(strPath, "CalreTix.exe");
-            string strArgs = strPath2;
+            string strArgs = Path.Combine(strPath, "CalreTix.exe");
 
             strLogEntry = "StartAppAfterManualUpdate: path to UI = " + strPathLPTUI;
             LogEvent(strLogEntry);
@@ -764,8 +761,7 @@ namespace Calbelia.CalreTix.InstallerApp
 
                 try
                 {
-                    string strLog2 = "start app for manual upgrade case at " + proc.StartInfo.FileName;
-                    LogEvent(strLog2);
+                    LogEvent("start app for manual upgrade case at " + proc.StartInfo.FileName);
                     Trace.TraceInformation("[IPC] Starting " + proc.StartInfo.FileName);
                     proc.Start();
                 }
