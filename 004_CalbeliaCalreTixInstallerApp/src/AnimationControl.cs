@@ -574,7 +574,7 @@ namespace Calbelia.CalreTix.InstallerApp
                            // files. In silent mode the app quits. Otherwise, on the UI thread, all
                            // timers stop, the splash is hidden, and the reboot form is shown as a
                            // dialog; this background thread waits until it closes.
-                           if (nResult == 7) 
+                           if (nResult == (int)InstallerReturnType.INSTALLER_REQUIRES_REBOOT) 
                            {
                                 if(bSilentMode)    
                                 {
