@@ -38,16 +38,16 @@ namespace Calbelia.CalreTix.InstallerApp
                     break;
                 case SpecialFolderId.MainAppLocation: 
                    {
-                     using (RegistryKey fenleRixReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Calbelia\CalreTix"))
-                    if (fenleRixReg != null)
+                     using (RegistryKey calreTixReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Calbelia\CalreTix"))
+                    if (calreTixReg != null)
                     {
                         try
                         {
                             // For example, MainAppPath "C:\X" and version "1.2" give
                             // "C:\X\Software\1.2". A missing value makes Path.Combine throw, and a
                             // non-string value makes the cast throw; either leaves null.
-                            filePath = Path.Combine((string)fenleRixReg.GetValue("MainAppPath"), "Software",
-                                (string)fenleRixReg.GetValue("version"));
+                            filePath = Path.Combine((string)calreTixReg.GetValue("MainAppPath"), "Software",
+                                (string)calreTixReg.GetValue("version"));
                         }
                         catch
                         { }
